@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class AdjacentPiecesArray
+    {
+        public static AdjacentPiecesRecord[,,] Value;
+    }
+}

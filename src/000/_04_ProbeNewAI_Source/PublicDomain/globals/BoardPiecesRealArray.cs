@@ -1,0 +1,9 @@
+namespace globals
+{
+    // Note: Brackets 10 by 10 by 12
+
+    internal static class BoardPiecesRealArray
+    {
+        public static double[,,] Value;
+    }
+}

@@ -1,0 +1,8 @@
+namespace globals
+{
+    public enum BombsPersistSet
+    {
+        BombsPersistDisabled = 0,
+        BombsPersistEnabled = 1,
+    }
+}

@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class ConnectSquareArray
+    {
+        public static RouteSquareRecord[] Value;
+    }
+}

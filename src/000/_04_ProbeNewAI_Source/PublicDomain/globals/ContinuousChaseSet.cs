@@ -1,0 +1,9 @@
+namespace globals
+{
+    public enum ContinuousChaseSet
+    {
+        ContinuousChaseDisabled = 0,
+        ContinuousChaseFiveMoves = 1,
+        ContinuousChaseTenMoves = 2,
+    }
+}

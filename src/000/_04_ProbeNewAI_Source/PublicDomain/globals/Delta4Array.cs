@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class Delta4Array
+    {
+        public static DimensionRecord[] Value;
+    }
+}

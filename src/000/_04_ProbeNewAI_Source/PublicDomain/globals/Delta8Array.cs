@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class Delta8Array
+    {
+        public static DimensionRecord[] Value;
+    }
+}

@@ -1,0 +1,8 @@
+namespace globals
+{
+    public enum EqualRankAttacksWinSet
+    {
+        EqualRankAttacksWinDisabled = 0,
+        EqualRankAttacksWinEnabled = 1,
+    }
+}

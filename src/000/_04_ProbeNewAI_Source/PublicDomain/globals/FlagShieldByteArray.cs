@@ -1,0 +1,9 @@
+namespace globals
+{
+    // Note: Brackets 4
+
+    internal static class FlagShieldByteArray
+    {
+        public static byte[] Value;
+    }
+}

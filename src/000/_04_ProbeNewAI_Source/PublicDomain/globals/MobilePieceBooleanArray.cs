@@ -1,0 +1,9 @@
+namespace globals
+{
+    // Note: Brackets 12
+
+    internal static class MobilePieceBooleanArray
+    {
+        public static bool[] Value;
+    }
+}

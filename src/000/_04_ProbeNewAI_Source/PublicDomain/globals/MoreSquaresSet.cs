@@ -1,0 +1,8 @@
+namespace globals
+{
+    public enum MoreSquaresSet
+    {
+        MoreSquaresDisabled = 0,
+        MoreSquaresEnabled = 1,
+    }
+}

@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class MoveArray
+    {
+        public static MoveRecord[] Value;
+    }
+}

@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class MoveHistoryArray
+    {
+        public static MoveHistoryRecord[] Value;
+    }
+}

@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class MovesPerNodeByteArray
+    {
+        public static byte[] Value;
+    }
+}

@@ -1,0 +1,9 @@
+namespace globals
+{
+    // Note: Brackets 12
+
+    internal static class PieceRanksRealArray
+    {
+        public static double[] Value;
+    }
+}

@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class ReadWriteListArray
+    {
+        public static ReadWriteListRecord[,] Value;
+    }
+}

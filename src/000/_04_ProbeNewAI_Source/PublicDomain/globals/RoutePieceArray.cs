@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class RoutePieceArray
+    {
+        public static RoutePieceRecord[] Value;
+    }
+}

@@ -1,0 +1,9 @@
+namespace globals
+{
+    // Note: Brackets 2
+
+    internal static class RouteRealArray
+    {
+        public static double[] Value;
+    }
+}

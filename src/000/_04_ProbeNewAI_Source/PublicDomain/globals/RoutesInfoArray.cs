@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class RoutesInfoArray
+    {
+        public static RoutesInfoRecord[,] Value;
+    }
+}

@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class ShieldedSquareArray
+    {
+        public static ShieldedSquareRecord[,] Value;
+    }
+}

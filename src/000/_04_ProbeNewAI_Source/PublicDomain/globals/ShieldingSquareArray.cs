@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class ShieldingSquareArray
+    {
+        public static ShieldingSquareRecord[,] Value;
+    }
+}

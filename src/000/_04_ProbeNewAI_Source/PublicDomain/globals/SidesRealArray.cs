@@ -1,0 +1,9 @@
+namespace globals
+{
+    // Note: Brackets 5
+
+    internal static class SidesRealArray
+    {
+        public static double[] Value;
+    }
+}

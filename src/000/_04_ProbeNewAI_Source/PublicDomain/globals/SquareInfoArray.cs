@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class SquareInfoArray
+    {
+        public static SquareInfoRecord[,] Value;
+    }
+}

@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class ThreatArray
+    {
+        public static ThreatRecord[] Value;
+    }
+}

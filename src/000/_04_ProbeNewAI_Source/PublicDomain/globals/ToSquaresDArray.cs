@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class ToSquaresDArray
+    {
+        public static ToSquaresRecord[,,,] Value;
+    }
+}

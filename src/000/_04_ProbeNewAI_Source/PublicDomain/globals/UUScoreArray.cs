@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class UUScoreArray
+    {
+        public static UUScoreRecord[,] Value;
+    }
+}

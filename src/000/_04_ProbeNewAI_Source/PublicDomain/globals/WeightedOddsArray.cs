@@ -1,0 +1,7 @@
+namespace globals
+{
+    internal static class WeightedOddsArray
+    {
+        public static WeightedOddsRecord[,] Value;
+    }
+}

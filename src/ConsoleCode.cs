@@ -1,0 +1,9 @@
+namespace ConsoleCode
+{
+    public static class __Global
+    {
+        static public void AIWriteBoard (byte FromX,byte FromY,byte ToX,byte ToY)
+        {
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.IO;
+using globals;
+using static globals.__Global;
+
+namespace SaveGameLog {
+  public static class __Global {
+    public static void SaveGameLog(string FilePath) {
+      int SaveGameIndex;
+      byte mby, mbx;
+      System.IO.BinaryWriter mBinaryWriter;
+
+      mBinaryWriter = new BinaryWriter(File.Create(FilePath));
+
+      mBinaryWriter.Write((byte)(GameSettings.ProbeMovedFirst ? 1 : 0));
+      mBinaryWriter.Write((byte)GameSettings.SkillLevelState);
+      mBinaryWriter.Write(GameSettings.AIMoveTimeLimit);
+      mBinaryWriter.Write(GameSettings.AggressionLevel);
+      mBinaryWriter.Write((byte)GameSettings.EqualRankAttacksWinState);
+      mBinaryWriter.Write((byte)GameSettings.BombsPersistState);
+      mBinaryWriter.Write((byte)GameSettings.ContinuousChaseState);
+      mBinaryWriter.Write((byte)GameSettings.MoreSquaresState);
+      mBinaryWriter.Write((byte)GameSettings.ScoutRangeAttacksState);
+      mBinaryWriter.Write((byte)GameSettings.PositionRepetitionState);
+      mBinaryWriter.Write((byte)GameSettings.AISetupState);
+      mBinaryWriter.Write((byte)GameSettings.OpponentSetupState);
+      mBinaryWriter.Write((byte)GameSettings.TwoSquaresState);
+
+      for (SaveGameIndex = 1; SaveGameIndex <= 1000; ++SaveGameIndex) {
+        mBinaryWriter.Write(InprogressGame.MoveHistory[SaveGameIndex - 1].MHFromX);
+        mBinaryWriter.Write(InprogressGame.MoveHistory[SaveGameIndex - 1].MHFromY);
+        mBinaryWriter.Write(InprogressGame.MoveHistory[SaveGameIndex - 1].MHToX);
+        mBinaryWriter.Write(InprogressGame.MoveHistory[SaveGameIndex - 1].MHToY);
+      }
+
+      for (mby = 1; mby <= 10; ++mby) {
+        for (mbx = 1; mbx <= 10; ++mbx) {
+          mBinaryWriter.Write(InprogressGame.OriginalPosition[mby - 1, mbx - 1]);
+        }
+      }
+
+      mBinaryWriter.Dispose();
+    }
+  }
+}

@@ -1,0 +1,42 @@
+namespace CalculateDefenderUUFlagValues
+{
+using globals;
+using static globals.__Global;
+
+public static class __Global
+{
+	public static void CalculateDefenderUUFlagValues()
+	{
+		// Just to simplify reading and writing.
+{
+var _ScannerResults_TotalMobiles = ScannerResults.TotalMobiles;
+
+		for (byte Y = 7; Y <= 10; Y++)
+		{
+			for (byte X = 1; X <= 10; X++)
+			{
+				if (IsAUU.__Global.IsAUU(X, Y))
+				{
+					ScannerResults.DefenderUUFlagValue[Y - 1, X - 1, 0] = 900;
+				}
+			}
+		}
+
+		for (byte Y = 1; Y <= 4; Y++)
+		{
+			for (byte X = 1; X <= 10; X++)
+			{
+				if (IsAUU.__Global.IsAUU(X, Y))
+				{
+					ScannerResults.DefenderUUFlagValue[Y - 1, X - 1, 1] = (int)(
+						450
+					+	450 * (1 - _ScannerResults_TotalMobiles[1] / 40D)
+					);
+				}
+			}
+		}
+
+}
+	}
+}
+}
