@@ -46,7 +46,7 @@ namespace CalculateGuessedPieceMobilePieceOdds
                 
                 for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY += ((byte)1)) {
                     for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
-                        if (InprogressGame.GameSquareInfo[ThisY,ThisX].SquareID == Side & InprogressGame.GameSquareInfo[ThisY,ThisX].PerceivedState != PerceivedStateSet.StatusNotMoved) {
+                        if (InprogressGame.GameSquareInfo[ThisY,ThisX].SquareID == Side & InprogressGame.GameSquareInfo[ThisY,ThisX].PerceivedState != PerceivedSet.PerceivedNone) {
                             for (PossibleRank = FIRST_RANK; PossibleRank <= LAST_MOBILE_RANK; PossibleRank += ((byte)1)) {
                                 if (ScannerResults.UnknownPieces[PossibleRank - 1,Side - 1] != 0) {
                                     ThisRawOdds[ThisY - 1,ThisX - 1,PossibleRank - 1] = ((double)(ScannerResults.UnknownPieces[PossibleRank - 1,Side - 1]));

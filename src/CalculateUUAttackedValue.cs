@@ -50,7 +50,7 @@ namespace CalculateUUAttackedValue
                                 if (Scope.PieceRank == MINER_RANK) {
                                     BombValueWon = BombValue;
                                 }
-                                else if (GameSettings.BombsPersistState == BombsPersistSet.BombsPersistOff) {
+                                else if (GameSettings.BombsPersistState == BombsPersistSet.BombsPersistDisabled) {
                                     BombValueWon = (BombValue - PieceValue);
                                 }
                                 else {
@@ -118,7 +118,7 @@ namespace CalculateUUAttackedValue
                     
                 }
                 else if (Scope.PieceRank == PieceRank) {
-                    if (GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankWinsOn) {
+                    if (GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinEnabled) {
                         TotalValueLost = (TotalValueLost - (AttackerPieceValue * (((double)(ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1])) / 100)) + (ScannerResults.MobilePieceValue[PieceRank - 1,Scope.Defender - 1] * (((double)(ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1])) / 100)) * Scope.RevealRankFactor);
                     }
                     else {

@@ -16,7 +16,7 @@ namespace ContinuousChaseViolation
             byte EvaderPieceID = (byte)0;
             int NumMoves = 0;
             bool Result = false;
-            if (GameSettings.ContinuousChaseState == ContinuousChaseSet.ContinuousChaseOff) {
+            if (GameSettings.ContinuousChaseState == ContinuousChaseSet.ContinuousChaseDisabled) {
                 return Result;
             }
             

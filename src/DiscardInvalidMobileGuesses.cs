@@ -16,7 +16,7 @@ namespace DiscardInvalidMobileGuesses {
                         {
                         endVar1++;
                         do {
-                            if(globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState != 6) {
+                            if(globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState != globals.PerceivedSet.PerceivedKnown) {
                                 var Rank3 = globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank;
                                 if(Rank3 >= 1 && Rank3 <= 10 && globals.__Global.ScannerResults.UnknownPieces[globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank - 1, 1] == 0) {
                                     if(globals.__Global.InprogressGame.GameSquareInfo[Y, X].MoveCount == 0)

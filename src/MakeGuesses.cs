@@ -112,7 +112,7 @@ namespace MakeGuesses
             }
 
             if (guessRank == 0
-                && globals.__Global.GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.AttackerWinsEqualRank
+                && globals.__Global.GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinEnabled
                 && globals.__Global.ScannerResults.UnknownPieces[WeakerPieceRank - 1, 1] != 0
                 && oddsAllowMobile
                 && IsGuessAcceptable(ref state, WeakerPieceRank))
@@ -166,7 +166,7 @@ namespace MakeGuesses
                         break;
                     case SquareOpponentPiece:
                         if (globals.__Global.InprogressGame.GameSquareInfo[neighbourY, neighbourX].MoveCount != 0
-                            && globals.__Global.InprogressGame.GameSquareInfo[neighbourY, neighbourX].PerceivedState == PerceivedSet.PerceivedAttacker)
+                            && globals.__Global.InprogressGame.GameSquareInfo[neighbourY, neighbourX].PerceivedState == PerceivedSet.PerceivedRouteThreatener)
                         {
                             return false;
                         }

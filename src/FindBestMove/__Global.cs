@@ -1,6 +1,6 @@
 using System;
-using globals = Global;
-using defaultrecords = DefaultRecords;
+using globals;
+using defaultrecords;
 
 namespace FindBestMove
 {
@@ -81,7 +81,7 @@ namespace FindBestMove
             {
                 MobileThreatRating(ref Node);
 
-                if ((int)globals.__Global.GameSettings.SkillLevelState != (int)globals.SkillLevelSet.SkillNovice)
+                if ((int)globals.__Global.GameSettings.SkillLevelState != (int)globals.SkillLevelSet.SkillLevelBeginner)
                 {
                     FlagProtectRating(ref Node);
                     BombProtectRating(ref Node);
@@ -151,7 +151,7 @@ namespace FindBestMove
 
         private static void ScoutRangeAttacks(ref NodeState Node)
         {
-            if ((int)globals.__Global.GameSettings.ScoutRangeAttacksState == (int)globals.ScoutRangeAttacksSet.ScoutRangeAttacksOFF)
+            if ((int)globals.__Global.GameSettings.ScoutRangeAttacksState == (int)globals.ScoutRangeAttacksSet.ScoutRangeAttacksDisabled)
             {
                 return;
             }
@@ -162,7 +162,7 @@ namespace FindBestMove
             {
                 for (PossibleThreatX = 1; PossibleThreatX <= 10; PossibleThreatX += 1)
                 {
-                    if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].SquareID == 2 && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].PerceivedState != globals.PerceivedSet.PerceivedNoRevealState && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].MoveCount != 0 && ScoutRangeMove.__Global.ScoutRangeMove(PossibleThreatX, PossibleThreatY, globals.__Global.InprogressGame.AIFlagX, globals.__Global.InprogressGame.AIFlagY))
+                    if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].SquareID == 2 && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].PerceivedState != globals.PerceivedSet.PerceivedKnown && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].MoveCount != 0 && ScoutRangeMove.__Global.ScoutRangeMove(PossibleThreatX, PossibleThreatY, globals.__Global.InprogressGame.AIFlagX, globals.__Global.InprogressGame.AIFlagY))
                     {
                         globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].PerceivedRank = 9;
                         globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PossibleThreatY, PossibleThreatX].PerceivedState = globals.PerceivedSet.PerceivedRouteThreatener;
@@ -235,7 +235,7 @@ namespace FindBestMove
                                                 ScoutRangeEnded = true;
                                                 break;
                                             case 1:
-                                                if (Node.MoverSide == 2 && (int)globals.__Global.GameSettings.ScoutRangeAttacksState == (int)globals.ScoutRangeAttacksSet.ScoutRangeAttacksAndMoves)
+                                                if (Node.MoverSide == 2 && (int)globals.__Global.GameSettings.ScoutRangeAttacksState == (int)globals.ScoutRangeAttacksSet.ScoutRangeAttacksEnabled)
                                                 {
                                                     SetAdjacencies(ref Node, j, i, ScoutX, ScoutY, MoverPieceRank, true);
                                                 }
@@ -243,7 +243,7 @@ namespace FindBestMove
                                                 ScoutRangeEnded = true;
                                                 break;
                                             case 2:
-                                                if (Node.MoverSide == 1 && (int)globals.__Global.GameSettings.ScoutRangeAttacksState == (int)globals.ScoutRangeAttacksSet.ScoutRangeAttacksAndMoves)
+                                                if (Node.MoverSide == 1 && (int)globals.__Global.GameSettings.ScoutRangeAttacksState == (int)globals.ScoutRangeAttacksSet.ScoutRangeAttacksEnabled)
                                                 {
                                                     SetAdjacencies(ref Node, j, i, ScoutX, ScoutY, MoverPieceRank, true);
                                                 }
@@ -421,7 +421,7 @@ namespace FindBestMove
                         {
                             Node.Move[i - 1].MCToPieceValue = 2500;
                         }
-                        else if (Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedNoRevealState)
+                        else if (Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedKnown)
                         {
                             Node.Move[i - 1].MCToPieceValue = globals.__Global.ScannerResults.MobilePieceValue[Node.Move[i - 1].MCToPerceivedRank - 1, Node.OSide - 1];
                         }
@@ -436,7 +436,7 @@ namespace FindBestMove
                         {
                             Node.Move[i - 1].MCToPieceValue = 5000 / globals.__Global.InprogressMove.CurrentPly;
                         }
-                        else if (Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedNoRevealState)
+                        else if (Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedKnown)
                         {
                             Node.Move[i - 1].MCToPieceValue = globals.__Global.ScannerResults.MobilePieceValue[Node.Move[i - 1].MCToPerceivedRank - 1, Node.OSide - 1];
                         }
@@ -525,7 +525,7 @@ namespace FindBestMove
                     {
                         Node.Move[i - 1].MCMoveResult = globals.MoveResultSet.MoveResultWinAttack;
                     }
-                    else if ((int)globals.__Global.GameSettings.BombsPersistState == (int)globals.BombsPersistSet.BombsDoNotPersist)
+                    else if ((int)globals.__Global.GameSettings.BombsPersistState == (int)globals.BombsPersistSet.BombsPersistDisabled)
                     {
                         Node.Move[i - 1].MCMoveResult = globals.MoveResultSet.MoveResultDrawAttack;
                     }
@@ -627,21 +627,21 @@ namespace FindBestMove
                 switch (Node.Move[i - 1].MCMoveResult)
                 {
                     case globals.MoveResultSet.MoveResultWinAttack:
-                        if (Node.Move[i - 1].MCFromPerceivedState != globals.PerceivedSet.PerceivedNoRevealState && globals.__Global.InprogressGame.CurrentMove + globals.__Global.InprogressMove.CurrentPly - 1 - Node.Move[i - 1].MCFromFirstMove < 20)
+                        if (Node.Move[i - 1].MCFromPerceivedState != globals.PerceivedSet.PerceivedKnown && globals.__Global.InprogressGame.CurrentMove + globals.__Global.InprogressMove.CurrentPly - 1 - Node.Move[i - 1].MCFromFirstMove < 20)
                         {
                             Node.Move[i - 1].MRRevealPieceRankAttackRating = -(int)(Node.Move[i - 1].MCFromPieceValue * globals.__Global.AIRevealRankLostValueFactor[Node.Move[i - 1].MCFromPieceRankToUse - 1] * globals.__Global.AIPieceAggressionFactor[(int)globals.__Global.GameSettings.AggressionLevel]);
                         }
 
                         break;
                     case globals.MoveResultSet.MoveResultLoseAttack:
-                        if (Node.Move[i - 1].MCToPerceivedRank >= 1 && Node.Move[i - 1].MCToPerceivedRank <= 10 && Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedNoRevealState)
+                        if (Node.Move[i - 1].MCToPerceivedRank >= 1 && Node.Move[i - 1].MCToPerceivedRank <= 10 && Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedKnown)
                         {
                             Node.Move[i - 1].MRRevealPieceRankAttackRating = (int)(Node.Move[i - 1].MCToPieceValue * globals.__Global.OppRevealRankLostValueFactor[Node.Move[i - 1].MCToPerceivedRank - 1] * globals.__Global.OppPieceAggressionFactor[(int)globals.__Global.GameSettings.AggressionLevel]);
                         }
 
                         break;
                     case globals.MoveResultSet.MoveResultDrawAttack:
-                        if (Node.Move[i - 1].MCToPerceivedRank >= 1 && Node.Move[i - 1].MCToPerceivedRank <= 10 && Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedNoRevealState)
+                        if (Node.Move[i - 1].MCToPerceivedRank >= 1 && Node.Move[i - 1].MCToPerceivedRank <= 10 && Node.Move[i - 1].MCToPerceivedState != globals.PerceivedSet.PerceivedKnown)
                         {
                             if (Node.Move[i - 1].MCToPerceivedState == globals.PerceivedSet.PerceivedRouteThreatener)
                             {
@@ -887,7 +887,7 @@ namespace FindBestMove
 
         private static void RevealMoverPenaltyRating(ref NodeState Node)
         {
-            if ((int)globals.__Global.GameSettings.SkillLevelState == (int)globals.SkillLevelSet.SkillNovice)
+            if ((int)globals.__Global.GameSettings.SkillLevelState == (int)globals.SkillLevelSet.SkillLevelBeginner)
             {
                 return;
             }
@@ -908,7 +908,7 @@ namespace FindBestMove
                         continue;
                 }
 
-                if (Node.Move[i - 1].MCFromPerceivedState == globals.PerceivedSet.PerceivedNoRevealState)
+                if (Node.Move[i - 1].MCFromPerceivedState == globals.PerceivedSet.PerceivedKnown)
                 {
                     continue;
                 }
@@ -942,11 +942,11 @@ namespace FindBestMove
                 {
                     Node.Move[i - 1].MRRevealMoverPenaltyRating = -globals.__Global.RevealProtectMovePenaltyValue[Node.Move[i - 1].MCFromActualRank - 1];
                 }
-                else if (Node.Move[i - 1].MCFromMoveCount == 0 && Node.Move[i - 1].MCFromPerceivedState != globals.PerceivedSet.PerceivedNoRevealState && (globals.__Global.ScannerResults.WeightedOdds[Node.Move[i - 1].MCFromY - 1, Node.Move[i - 1].MCFromX - 1].WeightedOddsFlag >= 5 || globals.__Global.ScannerResults.WeightedOdds[Node.Move[i - 1].MCFromY - 1, Node.Move[i - 1].MCFromX - 1].WeightedOddsBomb >= 10))
+                else if (Node.Move[i - 1].MCFromMoveCount == 0 && Node.Move[i - 1].MCFromPerceivedState != globals.PerceivedSet.PerceivedKnown && (globals.__Global.ScannerResults.WeightedOdds[Node.Move[i - 1].MCFromY - 1, Node.Move[i - 1].MCFromX - 1].WeightedOddsFlag >= 5 || globals.__Global.ScannerResults.WeightedOdds[Node.Move[i - 1].MCFromY - 1, Node.Move[i - 1].MCFromX - 1].WeightedOddsBomb >= 10))
                 {
                     Node.Move[i - 1].MRRevealMoverPenaltyRating = -globals.__Global.RevealFirstMovePenaltyValue[Node.Move[i - 1].MCFromActualRank - 1];
                 }
-                else if (Node.Move[i - 1].MCFromMoveCount == 0 && Node.Move[i - 1].MCFromPerceivedState != globals.PerceivedSet.PerceivedNoRevealState && DiagonalToAIFlag(ref Node, Node.Move[i - 1].MCFromX, Node.Move[i - 1].MCFromY))
+                else if (Node.Move[i - 1].MCFromMoveCount == 0 && Node.Move[i - 1].MCFromPerceivedState != globals.PerceivedSet.PerceivedKnown && DiagonalToAIFlag(ref Node, Node.Move[i - 1].MCFromX, Node.Move[i - 1].MCFromY))
                 {
                     Node.Move[i - 1].MRRevealMoverPenaltyRating = -globals.__Global.RevealFlagDiagonalPenaltyValue[Node.Move[i - 1].MCFromActualRank - 1];
                 }
@@ -1003,7 +1003,7 @@ namespace FindBestMove
             {
                 NeighbourX = (byte)(PieceX + globals.__Global.GameBoard.StandardOrder[i - 1].DimensionX);
                 NeighbourY = (byte)(PieceY + globals.__Global.GameBoard.StandardOrder[i - 1].DimensionY);
-                if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[NeighbourY, NeighbourX].SquareID == 2 && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[NeighbourY, NeighbourX].PerceivedState != globals.PerceivedSet.PerceivedUnknownState && AttackerWins.__Global.AttackerWins(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[NeighbourY, NeighbourX].PerceivedRank, PieceRank))
+                if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[NeighbourY, NeighbourX].SquareID == 2 && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[NeighbourY, NeighbourX].PerceivedState != globals.PerceivedSet.PerceivedNone && AttackerWins.__Global.AttackerWins(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[NeighbourY, NeighbourX].PerceivedRank, PieceRank))
                 {
                     retValue = true;
                     return retValue;
@@ -1041,7 +1041,7 @@ namespace FindBestMove
                     continue;
                 }
 
-                if ((int)globals.__Global.GameSettings.EqualRankAttacksWinState == (int)globals.EqualRankAttacksWinSet.EqualRankAttacksWinOn && Node.Move[i - 1].MCFromStrAdjacentMoverPiece.StrongestPieceRank == 1)
+                if ((int)globals.__Global.GameSettings.EqualRankAttacksWinState == (int)globals.EqualRankAttacksWinSet.EqualRankAttacksWinEnabled && Node.Move[i - 1].MCFromStrAdjacentMoverPiece.StrongestPieceRank == 1)
                 {
                     continue;
                 }

@@ -63,7 +63,7 @@ namespace SearchForAIBombProtectRoutes {
       }
       mProtectEvaluated[mThisY - 1, mThisX - 1] = true;
 
-      if (InprogressNode[InprogressMove.CurrentPly - 1].SquareToSquares[mProtectY - 1, mProtectX - 1, mThisY - 1, mThisX - 1].Access == 1 && !(mThisX == mBombTargetX && mThisY == mBombTargetY) && !(mThisX == mThisThreatenerX && mThisY == mThisThreatenerY)) {
+      if (InprogressNode[InprogressMove.CurrentPly - 1].SquareToSquares[mProtectY - 1, mProtectX - 1, mThisY - 1, mThisX - 1].Access == AccessSet.AccessContinue && !(mThisX == mBombTargetX && mThisY == mBombTargetY) && !(mThisX == mThisThreatenerX && mThisY == mThisThreatenerY)) {
         mProtectDistance = InprogressNode[InprogressMove.CurrentPly - 1].SquareToSquares[mProtectY - 1, mProtectX - 1, mThisY - 1, mThisX - 1].ToSquareDistance;
         mThreatenerDistance = InprogressNode[InprogressMove.CurrentPly - 1].SquareToSquares[mThisThreatenerY - 1, mThisThreatenerX - 1, mThisY - 1, mThisX - 1].ToSquareDistance;
         if (mProtectDistance + mDistancePenalty <= mThreatenerDistance + 1) {

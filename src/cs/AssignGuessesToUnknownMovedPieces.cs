@@ -16,7 +16,7 @@ public static class __Global
 			{
 				if
 				(	InprogressGame.GameSquareInfo[Y, X].MoveCount > 0
-				&&	(InprogressGame.GameSquareInfo[Y, X].PerceivedState == PerceivedSet.PerceivedUnknown
+				&&	(InprogressGame.GameSquareInfo[Y, X].PerceivedState == PerceivedSet.PerceivedNone
 					|| InprogressGame.GameSquareInfo[Y, X].PerceivedRank == 0
 					)
 				)

@@ -105,7 +105,7 @@ var _InToY = ToY;
 			else
 			if
 			(	_AttackerPieceRank == _DefenderPieceRank
-			&&	GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinMutualDestruction
+			&&	GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinDisabled
 			)
 			{
 				attackerAndDefenderDestroyed(
@@ -150,7 +150,7 @@ var _InToY = ToY;
 				);
 			}
 			else
-			if (GameSettings.BombsPersistState == BombsPersistSet.BombsPersistNo)
+			if (GameSettings.BombsPersistState == BombsPersistSet.BombsPersistDisabled)
 			{
 				InprogressGame.GameSquareInfo[_InToY, _InToX].CapturedBomb = true;
 				attackerAndDefenderDestroyed(

@@ -28,7 +28,7 @@ public static class __Global
 			Result =
 				AttackerPieceRank == 10
 				|| AttackerPieceRank == 1
-					&& GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinYes;
+					&& GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinEnabled;
 			break;
 
 		case 2:
@@ -43,7 +43,7 @@ public static class __Global
 			Result =
 				AttackerPieceRank < DefenderPieceRank
 				|| AttackerPieceRank == DefenderPieceRank
-					&& GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinYes;
+					&& GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinEnabled;
 			break;
 
 		case 11:

@@ -58,7 +58,7 @@ public static class __Global
 		case 12:
 			Result =
 				AttackerPieceRank == 8
-				|| GameSettings.BombsPersistState == BombsPersistSet.BombsPersistNo;
+				|| GameSettings.BombsPersistState == BombsPersistSet.BombsPersistDisabled;
 			break;
 
 		default:

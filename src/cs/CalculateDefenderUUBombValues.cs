@@ -14,8 +14,8 @@ public static class __Global
 				if (IsAUU.__Global.IsAUU(X, Y))
 				{
 					if
-					(	GameSettings.AISetupState == AISetupSet.AISetupRandom
-					||	GameSettings.BombsPersistState == BombsPersistSet.BombsPersistNo
+					(	GameSettings.AISetupState == SetupSet.SetupRandom
+					||	GameSettings.BombsPersistState == BombsPersistSet.BombsPersistDisabled
 					)
 					{
 						ScannerResults.DefenderUUBombValue[Y - 1, X - 1, 0] = 100;
@@ -35,8 +35,8 @@ public static class __Global
 				if (IsAUU.__Global.IsAUU(X, Y))
 				{
 					if
-					(	GameSettings.OpponentSetupState == OpponentSetupSet.OpponentSetupRandom
-					||	GameSettings.BombsPersistState == BombsPersistSet.BombsPersistNo
+					(	GameSettings.OpponentSetupState == SetupSet.SetupRandom
+					||	GameSettings.BombsPersistState == BombsPersistSet.BombsPersistDisabled
 					)
 					{
 						ScannerResults.DefenderUUBombValue[Y - 1, X - 1, 1] = 100;

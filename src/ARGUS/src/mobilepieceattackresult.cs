@@ -22,7 +22,7 @@ namespace MobilePieceAttackResult
                     }
                     else if (AttackerPieceRank == 1)
                     {
-                        if (globals.__Global.GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.SpyLosesWhenAttackerPiece)
+                        if (globals.__Global.GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinDisabled)
                         {
                             MRR = MoveResultSet.MoveResultDrawAttack;
                         }
@@ -52,11 +52,11 @@ namespace MobilePieceAttackResult
                     }
                     else if (AttackerPieceRank == DefenderPieceRank)
                     {
-                        if (globals.__Global.GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.SpyLosesWhenAttackerPiece)
+                        if (globals.__Global.GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinDisabled)
                         {
 
-                            if (DefenderPerceivedState == PerceivedSet.PerceivedAttacker
-                                && globals.__Global.GameSettings.SkillLevelState == SkillLevelSet.SkillModerateAI)
+                            if (DefenderPerceivedState == PerceivedSet.PerceivedRouteThreatener
+                                && globals.__Global.GameSettings.SkillLevelState == SkillLevelSet.SkillLevelIntermediate)
                             {
                                 MRR = MoveResultSet.MoveResultLoseAttack;
                             }

@@ -27,11 +27,11 @@ namespace MobilePieceValuation
             {
                 case 1:
                     OpponentSide = 2;
-                    SetupStatusAI = (globals.__Global.GameSettings.AISetupState == SetupStatusSet.SetupStatusKnown);
+                    SetupStatusAI = (globals.__Global.GameSettings.AISetupState == SetupSet.SetupRandom);
                     break;
                 case 2:
                     OpponentSide = 1;
-                    SetupStatusAI = (globals.__Global.GameSettings.OpponentSetupState == SetupStatusSet.SetupStatusKnown);
+                    SetupStatusAI = (globals.__Global.GameSettings.OpponentSetupState == SetupSet.SetupRandom);
                     break;
             }
 
@@ -77,7 +77,7 @@ namespace MobilePieceValuation
                     {
                         MobilePieceValueTemp = 50;
                     }
-                    else if ((SetupStatusAI || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistAlways) ||
+                    else if ((SetupStatusAI || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistEnabled) ||
                       (ThisPieceSide == 2 && !globals.__Global.InprogressGame.AIFlagIsBombed))
                     {
                         MobilePieceValueTemp = 75;

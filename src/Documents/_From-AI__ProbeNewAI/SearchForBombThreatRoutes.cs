@@ -117,7 +117,7 @@ namespace SearchForBombThreatRoutes
 
                     break;
                 case 2:
-                    if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)TargetY, (int)TargetX].ActualRank == 12) && (state.PieceRank == 8 || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistAlways))                    {
+                    if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)TargetY, (int)TargetX].ActualRank == 12) && (state.PieceRank == 8 || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistEnabled))                    {
                         returnBool = true;
                     }
 

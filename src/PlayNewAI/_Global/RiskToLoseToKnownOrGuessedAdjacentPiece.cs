@@ -31,26 +31,26 @@ namespace RiskToLoseToKnownOrGuessedAdjacentPiece {
 
       if (mVulnerableToAttackByUnknownMobilePiece && !(PieceRank >= 5 && PieceRank <= 9)) mAdjacentRiskRecord.UUAttackRisks = AdjacentThreatener.AdjacentUUs;
 
-      if (AdjacentThreatener.StrongestPieceRank == PieceRank && GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.Neither) mAdjacentRiskRecord.RiskDrawAttacked = true;
+      if (AdjacentThreatener.StrongestPieceRank == PieceRank && GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinDisabled) mAdjacentRiskRecord.RiskDrawAttacked = true;
 
       if (PieceRank == 1 && AdjacentThreatener.AdjacentSpy) {
         mAdjacentRiskRecord.RiskStrongerMobileAttacked = true;
-        if (AdjacentThreatener.StrongestPerceivedState == PerceivedSet.Known) mAdjacentRiskRecord.StrongerIsKnown = true;
+        if (AdjacentThreatener.StrongestPerceivedState == PerceivedSet.PerceivedKnown) mAdjacentRiskRecord.StrongerIsKnown = true;
       }
 
       if (AdjacentThreatener.StrongestPieceRank >= 1 && AdjacentThreatener.StrongestPieceRank <= 10 && AttackerWins.__Global.AttackerWins(AdjacentThreatener.StrongestPieceRank, PieceRank)) {
         mAdjacentRiskRecord.RiskStrongerMobileAttacked = true;
-        if (AdjacentThreatener.StrongestPerceivedState == PerceivedSet.Known) mAdjacentRiskRecord.StrongerIsKnown = true;
+        if (AdjacentThreatener.StrongestPerceivedState == PerceivedSet.PerceivedKnown) mAdjacentRiskRecord.StrongerIsKnown = true;
       }
 
       if (mAdjacentRiskRecord.RiskStrongerMobileAttacked && AttackerWins.__Global.AttackerWins(AdjacentProtector.StrongestPieceRank, AdjacentThreatener.StrongestPieceRank)) {
         mAdjacentRiskRecord.ProtectedFromStrongerAttack = true;
-        if (AdjacentProtector.StrongestPerceivedState == PerceivedSet.Known) mAdjacentRiskRecord.ProtectorFromStrongerIsKnown = true;
+        if (AdjacentProtector.StrongestPerceivedState == PerceivedSet.PerceivedKnown) mAdjacentRiskRecord.ProtectorFromStrongerIsKnown = true;
       }
 
       if (AdjacentThreatener.StrongestPieceRank == 1 && AdjacentProtector.AdjacentSpy) {
         mAdjacentRiskRecord.ProtectorSpy = true;
-        if (AdjacentProtector.SpyPerceivedState == PerceivedSet.Known) mAdjacentRiskRecord.ProtectorSpyIsKnown = true;
+        if (AdjacentProtector.SpyPerceivedState == PerceivedSet.PerceivedKnown) mAdjacentRiskRecord.ProtectorSpyIsKnown = true;
       }
 
       return mAdjacentRiskRecord;

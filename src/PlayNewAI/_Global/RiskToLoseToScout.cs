@@ -28,7 +28,7 @@ namespace RiskToLoseToScout {
       RiskToLoseToScout.UUAttackRisks = 0;
       AdjacentRiskRecord RiskToLoseToScout1;
 
-      if (GameSettings.ScoutRangeAttacksState == ScoutRangeAttacksSet.No) {
+      if (GameSettings.ScoutRangeAttacksState == ScoutRangeAttacksSet.ScoutRangeAttacksDisabled) {
         RiskToLoseToScout1 = RiskToLoseToScout;
         return RiskToLoseToScout1;
       }
@@ -53,7 +53,7 @@ namespace RiskToLoseToScout {
             if (InprogressNode[InprogressMove.CurrentPly - 1].NodeSquareInfo[mDimensionY, mDimensionX].PerceivedRank == 9) {
               switch (PieceRank) {
                 case 9:
-                  if (GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.ScoutCanBeAttacked) RiskToLoseToScout.RiskStrongerMobileAttacked = true;
+                  if (GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinEnabled) RiskToLoseToScout.RiskStrongerMobileAttacked = true;
                   break;
                 case 10:
                   RiskToLoseToScout.RiskStrongerMobileAttacked = true;

@@ -11,7 +11,7 @@ namespace MoreSquaresViolation {
             byte[,] TestPosition = new byte[10, 10];
             bool MoreSquaresViolationReturnValue = default;
             MoreSquaresViolationReturnValue = false;
-            if ((int)(globals.__Global.GameSettings.MoreSquaresState) == (int)(globals.MoreSquaresSet.MoreSquaresAllowed)) {
+            if ((int)(globals.__Global.GameSettings.MoreSquaresState) == (int)(globals.MoreSquaresSet.MoreSquaresDisabled)) {
                 return MoreSquaresViolationReturnValue;
             }
             if (globals.__Global.InprogressGame.CurrentMove < 12) {

@@ -8,7 +8,7 @@ namespace PositionRepetitionViolation {
             byte[,] TestPosition = new byte[10, 10];
             bool PositionRepetitionViolationReturnValue = default;
             PositionRepetitionViolationReturnValue = false;
-            if ((int)(globals.__Global.GameSettings.PositionRepetitionState) == (int)(globals.PositionRepetitionSet.PositionRepetitionAllowed)) {
+            if ((int)(globals.__Global.GameSettings.PositionRepetitionState) == (int)(globals.PositionRepetitionSet.PositionRepetitionDisabled)) {
                 return PositionRepetitionViolationReturnValue;
             }
             if (globals.__Global.InprogressGame.CurrentMove < 22) {

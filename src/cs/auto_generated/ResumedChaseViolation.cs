@@ -14,7 +14,7 @@ namespace ResumedChaseViolation {
             int MoveCountTen;
             bool ResumedChaseViolationReturnValue = default;
             ResumedChaseViolationReturnValue = false;
-            if ((int)(globals.__Global.GameSettings.ResumedChaseState) == (int)(globals.ResumedChaseSet.ResumedChaseAllowed)) {
+            if ((int)(globals.__Global.GameSettings.ResumedChaseState) == (int)(globals.ResumedChaseSet.ResumedChaseDisabled)) {
                 return ResumedChaseViolationReturnValue;
             }
             if (globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].SquareID != 3) {

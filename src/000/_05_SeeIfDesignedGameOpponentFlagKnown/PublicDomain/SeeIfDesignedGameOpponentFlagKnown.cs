@@ -7,7 +7,7 @@ namespace SeeIfDesignedGameOpponentFlagKnown
     {
         public static void SeeIfDesignedGameOpponentFlagKnown()
         {
-            if (GameSettings.OpponentSetupState == SetupSet.SetupNone)
+            if (GameSettings.OpponentSetupState == SetupSet.SetupRandom)
             {
                 return;
             }

@@ -38,7 +38,7 @@ namespace SeeIfOnlyOneUnknownMobileRank
             {
                 for (byte Y = 1; Y <= 10; Y++)
                 {
-                    if ((InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && InprogressGame.GameSquareInfo[Y, X].MoveCount > 0) && InprogressGame.GameSquareInfo[Y, X].PerceivedState != PerceivedSet.PerceivedGuessed)
+                    if ((InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && InprogressGame.GameSquareInfo[Y, X].MoveCount > 0) && InprogressGame.GameSquareInfo[Y, X].PerceivedState != PerceivedSet.PerceivedSpeculative)
                     {
                         // Note: Set piece to last mobile rank
                         InprogressGame.GameSquareInfo[Y, X].ActualRank = RankOfOnly;

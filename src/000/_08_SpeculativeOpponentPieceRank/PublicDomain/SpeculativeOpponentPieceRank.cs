@@ -25,7 +25,7 @@ namespace SpeculativeOpponentPieceRank
                     if (InprogressGame.GameSquareInfo[TY, TX].SquareID == 2)
                     {
                         byte Rank = InprogressGame.GameSquareInfo[TY, TX].ActualRank;
-                        if ((Rank >= 1) && (Rank <= 10) && (InprogressGame.GameSquareInfo[TY, TX].PerceivedState != PerceivedSet.PerceivedGuessed))
+                        if ((Rank >= 1) && (Rank <= 10) && (InprogressGame.GameSquareInfo[TY, TX].PerceivedState != PerceivedSet.PerceivedSpeculative))
                         {
                             OpponentRankArray[InprogressGame.GameSquareInfo[TY, TX].ActualRank - 1] += 1;
                         }

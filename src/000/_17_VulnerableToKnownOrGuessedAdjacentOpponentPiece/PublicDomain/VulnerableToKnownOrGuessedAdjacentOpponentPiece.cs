@@ -15,7 +15,7 @@ namespace VulnerableToKnownOrGuessedAdjacentOpponentPiece
             {
                 byte TX = (byte)(PieceX + GameBoard.StandardOrder[A - 1].DimensionX);
                 byte TY = (byte)(PieceY + GameBoard.StandardOrder[A - 1].DimensionY);
-                if ((Board[TY, TX].SquareID == 2 && Board[TY, TX].PerceivedState != PerceivedSet.PerceivedAUU && (AttackerWins.__Global.AttackerWins(Board[TY, TX].PerceivedRank, PieceRank) == true)))
+                if ((Board[TY, TX].SquareID == 2 && Board[TY, TX].PerceivedState != PerceivedSet.PerceivedNone && (AttackerWins.__Global.AttackerWins(Board[TY, TX].PerceivedRank, PieceRank) == true)))
                 {
                     ReturnIsAdjacentMobilePiece = true;
                     return ReturnIsAdjacentMobilePiece;

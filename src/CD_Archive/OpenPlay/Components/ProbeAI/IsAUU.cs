@@ -9,7 +9,7 @@ namespace IsAUU
             bool result = globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID != 3 &&
                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].MoveCount == 0 &&
                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState != 
-                        globals.PerceivedSet.PerceivedCheckAndRun;
+                        globals.PerceivedSet.PerceivedKnown;
             return result;
         }
     }

@@ -105,7 +105,7 @@ namespace SearchForAIFlagProtectRoutes
             else
             {               //====================================================== Mobile Move Branch --------
 
-                if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ProtectY - 1, g.ProtectX - 1, h.ThisY - 1, h.ThisX - 1].Access == 1)        //piece must have access to flag target
+                if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ProtectY - 1, g.ProtectX - 1, h.ThisY - 1, h.ThisX - 1].Access == globals.AccessSet.AccessContinue)        //piece must have access to flag target
                     && (h.ThisX != g.FlagTargetX || h.ThisY != g.FlagTargetY)
                      && (h.ThisX != g.ThisThreatenerX || h.ThisY != g.ThisThreatenerY))     //-- FlagProtectRoute can't be at flag threatener because flag protect route piece isn't supposed to be *hostile* towards the FlagThreatener. 
                 {

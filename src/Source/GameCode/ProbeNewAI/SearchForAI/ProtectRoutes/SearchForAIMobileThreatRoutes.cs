@@ -32,7 +32,7 @@ namespace SearchForAIMobileThreatRoutes
                     if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].SquareID == 2 
                             && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.PieceY - 1,g.PieceX - 1,PursuitY - 1,PursuitX - 1].Access != 0 
                             && AttackerLoseAttacker_Check(ref g, PursuitX, PursuitY) == true 
-                            && !(PiecePerceivedState != globals.PerceivedSet.PerceivedStateDisguised 
+                            && !(PiecePerceivedState != globals.PerceivedSet.PerceivedKnown 
                             && PieceValue * globals.__Global.AIRevealRankLostValueFactor[g.PieceRank - 1] * globals.__Global.AIPieceAggressionFactor[(int)globals.__Global.GameSettings.AggressionLevel] > globals.__Global.ScannerResults.MobilePieceValue[globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].PerceivedRank - 1,1]))      //Skip the target if revealing this piece's rank risks more than the target is worth.
                     {
                         //Valid Threat
@@ -62,7 +62,7 @@ namespace SearchForAIMobileThreatRoutes
             if (FoundPursuitPath == true)
             {
                 globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[g.PieceY - 1,g.PieceX - 1].MobileThreatRoute = true;
-                globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[g.PieceY - 1,g.PieceX - 1].MobileThreatTargetPieceID = FoundPursuitTargetPieceID;
+                globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[g.PieceY - 1,g.PieceX - 1].MobileThreatTargetPieceID = (byte)FoundPursuitTargetPieceID;
                 globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[g.PieceY - 1,g.PieceX - 1].MobileThreatTargetX = FoundPursuitTargetX;
                 globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[g.PieceY - 1,g.PieceX - 1].MobileThreatTargetY = FoundPursuitTargetY;
                 globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[g.PieceY - 1,g.PieceX - 1].MobileThreatTargetFreeRange = FoundPursuitTargetPieceFreeRange;
