@@ -87,7 +87,7 @@ namespace SearchForAIMobileThreatRoutes
             {
                 LocalMoveResult = MobilePieceAttackResult. __Global. MobilePieceAttackResult((byte)g.PieceRank, (byte)globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[TargetY,TargetX].PerceivedRank, 1, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[TargetY,TargetX].PerceivedState);
             }
-            bool TempReturn = LocalMoveResult == globals.MoveResultSet.MoveResultLoseAttack;
+            bool TempReturn = LocalMoveResult == globals.MoveResultSet.MoveResultWinAttack;
             return TempReturn;
         }           //Function
 
