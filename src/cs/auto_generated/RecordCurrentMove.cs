@@ -4,7 +4,7 @@ namespace RecordCurrentMove {
             globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromPieceID = MoverPieceID;
             globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX = FromX;
             globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY = FromY;
-            globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToPieceID = MoverPieceID;
+            globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToPieceID = DefenderPieceID;
             globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX = ToX;
             globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY = ToY;
         }
