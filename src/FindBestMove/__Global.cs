@@ -1303,6 +1303,10 @@ namespace FindBestMove
                 {
                     RemoveMoveAtThisMove_I(ref Node, ref ThisMove);
                 }
+                else if (TwoSquaresViolation.__Global.TwoSquaresViolation(Node.Move[ThisMove.ThisMove_I - 1].MCFromX, Node.Move[ThisMove.ThisMove_I - 1].MCFromY, Node.Move[ThisMove.ThisMove_I - 1].MCToX, Node.Move[ThisMove.ThisMove_I - 1].MCToY) || MoreSquaresViolation.__Global.MoreSquaresViolation(Node.Move[ThisMove.ThisMove_I - 1].MCFromX, Node.Move[ThisMove.ThisMove_I - 1].MCFromY, Node.Move[ThisMove.ThisMove_I - 1].MCToX, Node.Move[ThisMove.ThisMove_I - 1].MCToY))
+                {
+                    RemoveMoveAtThisMove_I(ref Node, ref ThisMove);
+                }
                 else
                 {
                     ThisMove.ThisMove_I = (byte)(ThisMove.ThisMove_I + 1);
