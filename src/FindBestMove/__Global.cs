@@ -1564,6 +1564,11 @@ namespace FindBestMove
             {
                 globals.__Global.InprogressMove.DebugNodeRatingsWorse++;
             }
+
+            if (globals.__Global.InprogressMove.CurrentPly == 1)
+            {
+                DebugCode.__Global.WriteDebugMove(ThisMove_I2, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1], Node.Prune);
+            }
         }
 
         private static void SearchChildNode(ref NodeState Node, ref byte ThisMove_I2)

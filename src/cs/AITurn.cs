@@ -37,6 +37,7 @@ try
 			return;
 		}
 		BeforeMoveScanner.__Global.BeforeMoveScanner();
+		DebugCode.__Global.WriteDebugBeforeMoveScanner();
 
 		if (GameSettings.SkillLevelState == SkillLevelSet.SkillLevelExpert)
 		{
@@ -44,6 +45,7 @@ try
 		}
 
 		InprogressMove.DebugExcludedScoutMoves = 0;
+		InprogressMove.DebugExcludedNeutralOpponentMoves = 0;
 		InprogressMove.DebugMovesEvaluated = 0;
 		InprogressMove.DebugNodesRecursed = 0;
 		InprogressMove.DebugNodeRatingsBetter = 0;
@@ -104,6 +106,7 @@ try
 		{
 			InprogressGame.LongestMoveTimeSeconds = InprogressGame.LastMoveTimeSeconds;
 		}
+		DebugCode.__Global.WriteDebugEndOfMove();
 	}
 
 finally
