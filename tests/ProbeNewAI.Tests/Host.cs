@@ -78,7 +78,41 @@ namespace ProbeNewAI.Tests
             return moves;
         }
 
+        public bool EqualRankAttacksWin;
+        public bool BombsPersist = true;
+        public bool LastWillAcceptDraw;
+
+        // The board after an attack as the rules name it: (side, rank) on the target square; the mover's square empties
+        public (byte, byte) Outcome(byte AttackerSide, byte AttackerRank, byte DefenderSide, byte DefenderRank)
+        {
+            if (DefenderSide == 3) return (AttackerSide, AttackerRank);
+            bool wins = DefenderRank == 11 || (DefenderRank == 12 ? AttackerRank == 8 : AttackerRank < DefenderRank
+                || (DefenderRank == 1 && AttackerRank == 10) || (AttackerRank == DefenderRank && EqualRankAttacksWin));
+            bool bothFall = (AttackerRank == DefenderRank && !EqualRankAttacksWin) || (DefenderRank == 12 && !BombsPersist);
+            return wins ? (AttackerSide, AttackerRank) : bothFall ? ((byte)3, (byte)0) : (DefenderSide, DefenderRank);
+        }
+
+        // Submits a move and checks the board after it against the rules
+        public void Submit(byte MoverSide, byte FromX, byte FromY, byte ToX, byte ToY)
+        {
+            var expected = Outcome(MoverSide, Rank(FromX, FromY), Side(ToX, ToY), Rank(ToX, ToY));
+            if (MoverSide == 1) Api.SubmitAIMoveResult(FromX, FromY, ToX, ToY, Side(ToX, ToY) == 2 ? Rank(ToX, ToY) : (byte)0);
+            else Api.SubmitOpponentMove(FromX, FromY, ToX, ToY, Rank(FromX, FromY), false);
+            Assert.Equal(3, Side(FromX, FromY));
+            Assert.Equal(expected, (Side(ToX, ToY), Rank(ToX, ToY)));
+        }
+
         public bool IsLegal(byte MoverSide, byte FromX, byte FromY, byte ToX, byte ToY) => LegalMoves(MoverSide).Contains((FromX, FromY, ToX, ToY));
+
+        // Every square's side and rank
+        public string Board()
+        {
+            var text = new System.Text.StringBuilder();
+            for (int Y = 1; Y <= 10; Y++)
+                for (int X = 1; X <= 10; X++)
+                    text.Append(Side(X, Y)).Append(':').Append(Rank(X, Y)).Append(' ');
+            return text.ToString();
+        }
 
         public bool FlagStands(byte FlagSide)
         {
@@ -101,8 +135,8 @@ namespace ProbeNewAI.Tests
             }
             Assert.True(IsLegal(1, FromX, FromY, ToX, ToY), $"illegal AI move {FromX},{FromY} -> {ToX},{ToY}");
             Assert.Equal(Rank(FromX, FromY), PieceRank);
-            byte Defender = Side(ToX, ToY) == 2 ? Rank(ToX, ToY) : (byte)0;
-            Api.SubmitAIMoveResult(FromX, FromY, ToX, ToY, Defender);
+            LastWillAcceptDraw = WillAcceptDraw;
+            Submit(1, FromX, FromY, ToX, ToY);
             return true;
         }
 
@@ -112,7 +146,7 @@ namespace ProbeNewAI.Tests
             var moves = LegalMoves(2);
             if (moves.Count == 0) return false;
             var (FromX, FromY, ToX, ToY) = moves[Rnd.Next(moves.Count)];
-            Api.SubmitOpponentMove(FromX, FromY, ToX, ToY, Rank(FromX, FromY), false);
+            Submit(2, FromX, FromY, ToX, ToY);
             return true;
         }
 

@@ -6,15 +6,6 @@ namespace ProbeNewAI.Tests
 {
     public class SaveTests
     {
-        private static string Board(Host host)
-        {
-            var text = new System.Text.StringBuilder();
-            for (int Y = 1; Y <= 10; Y++)
-                for (int X = 1; X <= 10; X++)
-                    text.Append(host.Side(X, Y)).Append(':').Append(host.Rank(X, Y)).Append(' ');
-            return text.ToString();
-        }
-
         private static string TempPath(string Name) => Path.Combine(Path.GetTempPath(), "probe-" + Guid.NewGuid().ToString("N") + "-" + Name);
 
         [Fact]
@@ -22,9 +13,10 @@ namespace ProbeNewAI.Tests
         {
             var host = Host.NewGame(0, 7);
             host.Api.SetBombsPersist(false);
+            host.BombsPersist = false;
             host.Api.SetTwoSquaresRule(1);
             host.Play(12);
-            string board = Board(host);
+            string board = host.Board();
             int move = host.Api.GetCurrentMove();
             string path = TempPath("game.bin");
             host.Api.SaveGame(path);
@@ -32,7 +24,7 @@ namespace ProbeNewAI.Tests
             var resumed = new Host(8);
             resumed.Api.ResumeGame(path);
             File.Delete(path);
-            Assert.Equal(board, Board(resumed));
+            Assert.Equal(board, resumed.Board());
             Assert.Equal(move, resumed.Api.GetCurrentMove());
             bool firstMover = false;
             resumed.Api.GetFirstMover(ref firstMover);
@@ -47,14 +39,14 @@ namespace ProbeNewAI.Tests
         {
             var host = Host.NewGame(0, 9);
             int plies = host.Play(10);
-            string board = Board(host);
+            string board = host.Board();
             string log = TempPath("log");
             string debugFiles = TempPath("move");
             host.Api.SaveGameLog(log + ".bin");
 
             var replay = new Host(10);
             replay.Api.ProcessGameLog(log, debugFiles);
-            Assert.Equal(board, Board(replay));
+            Assert.Equal(board, replay.Board());
             Assert.Equal(plies + 1, replay.Api.GetCurrentMove());
 
             for (int N = 1; N <= plies; N++)
@@ -62,7 +54,7 @@ namespace ProbeNewAI.Tests
                 var saved = new Host(11);
                 saved.Api.ResumeGame(debugFiles + N + ".bin");
                 Assert.Equal(N + 1, saved.Api.GetCurrentMove());
-                if (N == plies) Assert.Equal(board, Board(saved));
+                if (N == plies) Assert.Equal(board, saved.Board());
                 File.Delete(debugFiles + N + ".bin");
             }
             File.Delete(log + ".bin");
