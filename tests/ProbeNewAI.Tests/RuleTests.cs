@@ -21,6 +21,7 @@ namespace ProbeNewAI.Tests
             var host = new Host(3);
             host.Api.ResumeGame(Path);
             host.Api.SetSkillLevel(0);
+            host.Api.SetMoveTimeLimit(30);
             host.Api.SetTwoSquaresRule(TwoSquaresRule);
             return host;
         }
