@@ -6,12 +6,14 @@ namespace DebugCode
     public static class __Global
     {
         // Note: Plain text appended to ProbeDebug.txt in the folder that DebugSetFilesPath names; nothing without one
+        private static bool NoDebugPath()
+        {
+            return string.IsNullOrEmpty(globals.__Global.DebugFilePath);
+        }
+
         private static void Append(string Text)
         {
-            if (!string.IsNullOrEmpty(globals.__Global.DebugFilePath))
-            {
-                File.AppendAllText(Path.Combine(globals.__Global.DebugFilePath, "ProbeDebug.txt"), Text);
-            }
+            File.AppendAllText(Path.Combine(globals.__Global.DebugFilePath, "ProbeDebug.txt"), Text);
         }
 
         private static string Ranks<T>(T[,] Values, int Side, int LastRank)
@@ -26,7 +28,7 @@ namespace DebugCode
 
         public static void WriteDebugBeforeMoveScanner()
         {
-            if (string.IsNullOrEmpty(globals.__Global.DebugFilePath))
+            if (NoDebugPath())
             {
                 return;
             }
@@ -50,6 +52,11 @@ namespace DebugCode
 
         public static void WriteDebugMove(int ThisMoveIndex, MoveRecord ThisMove, bool Prune)
         {
+            if (NoDebugPath())
+            {
+                return;
+            }
+
             Append("  move " + ThisMoveIndex + ": " + ThisMove.MCFromX + "," + ThisMove.MCFromY + " -> " + ThisMove.MCToX + "," + ThisMove.MCToY
                 + " rank " + ThisMove.MCFromPieceRankToUse + " onto rank " + ThisMove.MCToPerceivedRank + ", net rating " + ThisMove.MRMoveNetRating
                 + ", sequence rating " + ThisMove.MRSequenceToHereRating + (Prune ? ", pruned" : "") + System.Environment.NewLine);
@@ -57,6 +64,11 @@ namespace DebugCode
 
         public static void WriteDebugEndOfMove()
         {
+            if (NoDebugPath())
+            {
+                return;
+            }
+
             InprogressMoveRecord Move = globals.__Global.InprogressMove;
             Append("  chosen " + Move.BestMoveFromX + "," + Move.BestMoveFromY + " -> " + Move.BestMoveToX + "," + Move.BestMoveToY
                 + " rank " + Move.BestMoveFromActualRank + ", rating " + Move.MoveBestRating + System.Environment.NewLine
