@@ -38,6 +38,12 @@ namespace ProbeNewAI.Tests
         public void PlaceOpponentArmy()
         {
             Api.BufferRandomSetup();
+            PlaceBufferedArmy();
+        }
+
+        // The buffered setup as the opponent's army on rows 1-4
+        public void PlaceBufferedArmy()
+        {
             for (byte Y = 1; Y <= 4; Y++)
             {
                 for (byte X = 1; X <= 10; X++)

@@ -41,9 +41,7 @@ namespace ProbeNewAI.Tests
             host.Api.SetAISetupType(2);
             host.Api.CreateAISetup();
             host.Api.BufferSuperSetup(setups, 3);
-            for (byte Y = 1; Y <= 4; Y++)
-                for (byte X = 1; X <= 10; X++)
-                    host.Api.SetPieceRank(X, Y, host.Api.ReturnBufferedSetupPiece(X, Y));
+            host.PlaceBufferedArmy();
             host.Api.StartNewGame();
             host.Play(12);
 
