@@ -119,7 +119,7 @@ namespace CalculateUUAttackedValue
                 }
                 else if (Scope.PieceRank == PieceRank) {
                     if (GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinEnabled) {
-                        TotalValueLost = (TotalValueLost - (AttackerPieceValue * (((double)(ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1])) / 100)) + (ScannerResults.MobilePieceValue[PieceRank - 1,Scope.Defender - 1] * (((double)(ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1])) / 100)) * Scope.RevealRankFactor);
+                        TotalValueLost = (TotalValueLost + (ScannerResults.MobilePieceValue[PieceRank - 1,Scope.Defender - 1] * UUAttackedChance[Scope.PieceRank - 1,PieceRank - 1] * (((double)(ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1])) / 100)));
                     }
                     else {
                         TotalValueLost = (TotalValueLost + ((ScannerResults.MobilePieceValue[PieceRank - 1,Scope.Defender - 1] - AttackerPieceValue) * (((double)(ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1])) / 100)));

@@ -30,7 +30,7 @@ namespace CalculateUnknownAttacksByRank
                     }
                     
                     if (ScannerResults.TotalUnknownMobiles[Attacker - 1] > 0) {
-                        byte PercentUnmoved = ((byte)(ScannerResults.TotalUnknownUnmovedMobiles[Attacker - 1] * ScannerResults.UnknownMobilesIBeat[PossibleMobileRank - 1,Defender - 1] / (byte)100 + 1));
+                        byte PercentUnmoved = ((byte)(ScannerResults.TotalUnknownUnmovedMobiles[Attacker - 1] * ScannerResults.UnknownMobilesIBeat[PossibleMobileRank - 1,Defender - 1] / ScannerResults.TotalUnknownMobiles[Attacker - 1]));
                         if (PossibleMobileRank == MINER_RANK) {
                             PercentUnmoved = ((byte)(PercentUnmoved + ScannerResults.UnknownPieces[BOMB_RANK - 1,Attacker - 1]));
                         }

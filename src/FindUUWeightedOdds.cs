@@ -18,6 +18,7 @@ namespace FindUUWeightedOdds
                     globals.__Global.ScannerResults.ShieldingSquare[ThisY - 1, ThisX - 1].ShieldingStrength = 0;
                     globals.__Global.ScannerResults.ShieldingSquare[ThisY - 1, ThisX - 1].ShieldingShieldedX = 0;
                     globals.__Global.ScannerResults.ShieldingSquare[ThisY - 1, ThisX - 1].ShieldingShieldedY = 0;
+                    globals.__Global.ScannerResults.ShieldingSquare[ThisY - 1, ThisX - 1].LikelyFlagProtector = false;
                 }
             }
 			// This routine will assign "weight" values to all squares containing "UU" pieces.

@@ -94,7 +94,8 @@ namespace MakeGuesses
                 {
                     guessRank = 10;
                 }
-                else if (globals.__Global.ScannerResults.UnknownPieces[0, 1] != 0)
+                else if (globals.__Global.GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinEnabled
+                    && globals.__Global.ScannerResults.UnknownPieces[0, 1] != 0 && oddsAllowMobile && IsGuessAcceptable(ref state, 1))
                 {
                     guessRank = 1;
                 }

@@ -20,7 +20,6 @@ namespace FindBestMove
                 for (X = 0; X <= 11; X += 1)
                 {
                     defaultrecords.__Global.AssignSquareInfoRecord(FromBoard[Y, X], ref Board[Y, X]);
-                    Board[Y, X].FreeRange = FromBoard[Y, X].FreeRange;
                 }
             }
 

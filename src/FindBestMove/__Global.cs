@@ -280,9 +280,9 @@ namespace FindBestMove
                 LastIndex = i;
             }
 
-            if (LastIndex != 0)
+            for (i = 1; i <= LastIndex; i += 1)
             {
-                Node.Move[LastIndex - 1].MCFromPieceValue = 5000;
+                Node.Move[i - 1].MCFromPieceValue = 5000;
             }
         }
 
@@ -671,12 +671,11 @@ namespace FindBestMove
                         {
                             if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[Node.Move[i - 1].MCFromY - 1, Node.Move[i - 1].MCFromX - 1, Node.Move[i - 1].MCToY - 1, Node.Move[i - 1].MCToX - 1].FlagThreatNextSquares != 0)
                             {
+                                Node.Move[i - 1].MRFlagThreatRating = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[Node.Move[i - 1].MCFromY - 1, Node.Move[i - 1].MCFromX - 1].FlagThreatValue;
                                 if (globals.__Global.InprogressMove.CurrentPly == 1 && Node.Move[i - 1].MRFlagThreatRating >= 25)
                                 {
                                     globals.__Global.InprogressMove.AtLeastOneStrongFlagThreat = true;
                                 }
-
-                                Node.Move[i - 1].MRFlagThreatRating = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[Node.Move[i - 1].MCFromY - 1, Node.Move[i - 1].MCFromX - 1].FlagThreatValue;
                             }
                             else
                             {

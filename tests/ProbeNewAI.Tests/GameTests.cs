@@ -40,6 +40,80 @@ namespace ProbeNewAI.Tests
             Assert.Equal(1 + plies, host.Api.GetCurrentMove());
         }
 
+        [Fact]
+        public void EqualRankAttacksWinMakeAttacksOnUnknownPiecesWorthMore()
+        {
+            var values = new int[2];
+            foreach (bool EqualRankAttacksWin in new[] { false, true })
+            {
+                var host = new Host(5);
+                host.Api.SetSkillLevel(0);
+                host.Api.SetEqualRankAttacksWin(EqualRankAttacksWin);
+                host.CreateRandomAIArmy();
+                host.PlaceOpponentArmy();
+                host.Api.StartNewGame();
+                host.AskAIMove();
+                values[EqualRankAttacksWin ? 1 : 0] = globals.__Global.ScannerResults.DefenderUUAttackedValue[3, 1, 4, 1];   // an AI rank 4 on X 5, Y 2
+            }
+            Assert.True(values[1] > values[0], $"{values[1]} <= {values[0]}");
+        }
+
+        // An opponent army of bombs but for its flag on X 1, Y 1, a scout on X 1, Y 4 and a rank 5 on X 10, Y 4
+        [Fact]
+        public void AKnownPieceKeepsItsRankWhenOneUnknownMobileRankIsLeft()
+        {
+            var host = new Host(1);
+            host.Api.SetSkillLevel(0);
+            host.CreateRandomAIArmy();
+            for (byte Y = 1; Y <= 4; Y++)
+                for (byte X = 1; X <= 10; X++)
+                    host.Api.SetPieceRank(X, Y, 12);
+            host.Api.SetPieceRank(1, 1, 11);
+            host.Api.SetPieceRank(1, 4, 9);
+            host.Api.SetPieceRank(10, 4, 5);
+            host.Api.SetFirstMover(false);
+            host.Api.StartNewGame();
+            host.Submit(2, 1, 4, 1, 6);   // the scout's range move makes it known
+            host.AskAIMove();
+            Assert.Equal(9, host.Rank(1, 6));
+            Assert.Equal(globals.PerceivedSet.PerceivedKnown, globals.__Global.InprogressGame.GameSquareInfo[6, 1].PerceivedState);
+        }
+
+        [Fact]
+        public void AGuessOlderThanThirtyMovesIsDiscardedAnywhereOnTheBoard()
+        {
+            var host = new Host(1);
+            host.Api.SetSkillLevel(0);
+            host.CreateRandomAIArmy();
+            host.PlaceOpponentArmy();
+            host.Api.SetPieceRank(1, 7, 9);
+            host.Api.SetPieceRank(1, 4, 9);
+            host.Api.StartNewGame();
+            host.Submit(1, 1, 7, 1, 6);
+            host.Submit(2, 1, 4, 1, 5);
+            for (byte i = 0; i < 16; i++)
+            {
+                host.Submit(1, (byte)(1 + i % 2), 6, (byte)(2 - i % 2), 6);
+                host.Submit(2, (byte)(1 + i % 2), 5, (byte)(2 - i % 2), 5);
+            }
+            var square = globals.__Global.InprogressGame.GameSquareInfo[5, 1];
+            square.PerceivedRank = 5;   // guessed a protector at move 1
+            square.PerceivedState = globals.PerceivedSet.PerceivedProtector;
+            square.GuessMove = 1;
+            host.AskAIMove();
+            Assert.NotEqual(globals.PerceivedSet.PerceivedProtector, square.PerceivedState);
+        }
+
+        [Fact]
+        public void EachBeforeMoveScanMarksFlagProtectorsAfresh()
+        {
+            var host = Host.NewGame(0);
+            var square = globals.__Global.ScannerResults.ShieldingSquare[4, 0];   // X 1, Y 5: empty, so it shields nothing
+            square.LikelyFlagProtector = true;   // as an earlier scan left it
+            host.AskAIMove();
+            Assert.False(square.LikelyFlagProtector);
+        }
+
         // An AI piece on X 1, Y 6 and an opponent piece on X 1, Y 5 with the case's ranks: the attacker's side attacks the other
         [Theory]
         [InlineData(1, 3, 5, false, true, 1, 3)]     // the stronger rank wins
@@ -57,8 +131,7 @@ namespace ProbeNewAI.Tests
             var host = new Host(1);
             host.Api.SetEqualRankAttacksWin(EqualRankAttacksWin);
             host.Api.SetBombsPersist(BombsPersist);
-            host.Api.SetAISetupType(0);
-            host.Api.CreateAISetup();
+            host.CreateRandomAIArmy();
             host.PlaceOpponentArmy();
             host.Api.SetPieceRank(1, 7, 9);
             host.Api.SetPieceRank(1, 4, 9);

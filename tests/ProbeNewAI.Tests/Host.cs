@@ -28,11 +28,16 @@ namespace ProbeNewAI.Tests
             host.Api.SetSkillLevel(SkillLevel);
             host.Api.SetMoveTimeLimit(1);
             host.Api.SetAggressionLevel(1);
-            host.Api.SetAISetupType(0);
-            host.Api.CreateAISetup();
+            host.CreateRandomAIArmy();
             host.PlaceOpponentArmy();
             host.Api.StartNewGame();
             return host;
+        }
+
+        public void CreateRandomAIArmy()
+        {
+            Api.SetAISetupType(0);
+            Api.CreateAISetup();
         }
 
         public void PlaceOpponentArmy()
@@ -126,6 +131,16 @@ namespace ProbeNewAI.Tests
                 for (int X = 1; X <= 10; X++)
                     if (Side(X, Y) == FlagSide && Rank(X, Y) == 11) return true;
             return false;
+        }
+
+        // The AI's move as it answers it, not submitted
+        public (byte, byte, byte, byte) AskAIMove()
+        {
+            byte FromX = 0, FromY = 0, ToX = 0, ToY = 0, PieceRank = 0;
+            bool Resigns = false, WillAcceptDraw = false;
+            Api.GetAIMove(ref FromX, ref FromY, ref ToX, ref ToY, ref PieceRank, ref Resigns, ref WillAcceptDraw);
+            Assert.False(Resigns);
+            return (FromX, FromY, ToX, ToY);
         }
 
         // The AI's move, checked legal and submitted with the rank on the target square; false when the AI resigns

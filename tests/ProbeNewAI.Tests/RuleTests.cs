@@ -7,15 +7,6 @@ namespace ProbeNewAI.Tests
 {
     public class RuleTests
     {
-        private static (byte, byte, byte, byte) AskAIMove(Host host)
-        {
-            byte FromX = 0, FromY = 0, ToX = 0, ToY = 0, PieceRank = 0;
-            bool Resigns = false, WillAcceptDraw = false;
-            host.Api.GetAIMove(ref FromX, ref FromY, ref ToX, ref ToY, ref PieceRank, ref Resigns, ref WillAcceptDraw);
-            Assert.False(Resigns);
-            return (FromX, FromY, ToX, ToY);
-        }
-
         private static Host Resume(string Path, byte TwoSquaresRule)
         {
             var host = new Host(3);
@@ -26,17 +17,24 @@ namespace ProbeNewAI.Tests
             return host;
         }
 
-        [Fact]
-        public void TheTwoSquaresRuleForbidsTheThirdMoveBetweenTwoSquares()
+        // A beginner's game with the move repetition and chase rules off, but the resumed chase rule
+        private static Host RulesOff(int Seed, int MoveTimeLimit)
         {
-            string setups = Path.Combine(AppContext.BaseDirectory, "SuperSetups.bin");
-            var host = new Host(2);
+            var host = new Host(Seed);
             host.Api.SetSkillLevel(0);
-            host.Api.SetMoveTimeLimit(5);
+            host.Api.SetMoveTimeLimit(MoveTimeLimit);
             host.Api.SetTwoSquaresRule(0);
             host.Api.SetMoreSquaresRule(false);
             host.Api.SetContinuousChaseRule(0);
             host.Api.SetPositionRepetitionRule(false);
+            return host;
+        }
+
+        [Fact]
+        public void TheTwoSquaresRuleForbidsTheThirdMoveBetweenTwoSquares()
+        {
+            string setups = Path.Combine(AppContext.BaseDirectory, "SuperSetups.bin");
+            var host = RulesOff(2, 5);
             host.Api.DebugSetSuperSetupIndex(1);
             host.Api.SetAISetupType(2);
             host.Api.CreateAISetup();
@@ -46,7 +44,7 @@ namespace ProbeNewAI.Tests
             host.Play(12);
 
             // The AI's own choice A -> B, back B -> A, while the opponent moves a far piece away and back
-            var (AX, AY, BX, BY) = AskAIMove(host);
+            var (AX, AY, BX, BY) = host.AskAIMove();
             Assert.Equal(3, host.Side(BX, BY));
             var far = host.LegalMoves(2).First(m => host.Side(m.ToX, m.ToY) == 3 && Math.Abs(m.FromX - AX) + Math.Abs(m.FromY - AY) > 4 && Math.Abs(m.ToX - AX) + Math.Abs(m.ToY - AY) > 4);
             host.Api.SubmitAIMoveResult(AX, AY, BX, BY, 0);
@@ -56,12 +54,51 @@ namespace ProbeNewAI.Tests
             string path = Path.Combine(Path.GetTempPath(), "probe-rule-" + Guid.NewGuid().ToString("N") + ".bin");
             host.Api.SaveGame(path);
 
-            Assert.Equal((AX, AY, BX, BY), AskAIMove(Resume(path, 0)));
+            Assert.Equal((AX, AY, BX, BY), Resume(path, 0).AskAIMove());
             var ruled = Resume(path, 1);
-            var move = AskAIMove(ruled);
+            var move = ruled.AskAIMove();
             File.Delete(path);
             Assert.NotEqual((AX, AY, BX, BY), move);
             Assert.True(ruled.IsLegal(1, move.Item1, move.Item2, move.Item3, move.Item4));
+        }
+
+        // Armies of bombs around their flags; the AI's spy chases the opponent's scout (known from its range move)
+        // three times on X 5-6, Y 5-6, breaks off for a move and may then come back beside it
+        [Fact]
+        public void AResumedChaseMayGoBesideTheScoutItChased()
+        {
+            var host = RulesOff(4, 30);
+            host.CreateRandomAIArmy();
+            host.Api.BufferRandomSetup();
+            host.PlaceBufferedArmy();
+            for (byte Y = 1; Y <= 10; Y++)
+                for (byte X = 1; X <= 10; X++)
+                    if ((Y <= 4 || Y >= 7) && host.Rank(X, Y) != 11) host.Api.SetPieceRank(X, Y, 12);
+            host.Api.SetPieceRank(5, 7, 10);
+            host.Api.SetPieceRank(1, 7, 7);
+            host.Api.SetPieceRank(6, 4, 9);
+            host.Api.SetPieceRank(1, 4, 7);
+            host.Api.StartNewGame();
+            host.Submit(1, 1, 7, 1, 6);
+            host.Submit(2, 6, 4, 6, 6);
+            host.Submit(1, 5, 7, 5, 6);
+            host.Submit(2, 6, 6, 6, 5);
+            host.Submit(1, 5, 6, 6, 6);
+            host.Submit(2, 6, 5, 5, 5);
+            host.Submit(1, 6, 6, 5, 6);
+            host.Submit(2, 5, 5, 6, 5);
+            host.Submit(1, 1, 6, 1, 7);
+            host.Submit(2, 1, 4, 1, 5);
+
+            string folder = Path.Combine(Path.GetTempPath(), "probe-chase-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            host.Api.DebugSetFilesPath(folder);
+            host.AskAIMove();
+            host.Api.DebugSetFilesPath(null);
+            string text = File.ReadAllText(Path.Combine(folder, "ProbeDebug.txt"));
+            Directory.Delete(folder, true);
+            Assert.Contains(": 5,6 -> 6,6 rank 10", text);
+            Assert.Contains(": 5,6 -> 5,5 rank 10", text);
         }
     }
 }

@@ -7,7 +7,7 @@ namespace DiscardGuessesAfterMoveLimit
         {
             byte X;
             byte Y;
-            for (ushort XLooper = 1, loopTo = 4; XLooper <= loopTo; XLooper++)
+            for (ushort XLooper = 1, loopTo = 10; XLooper <= loopTo; XLooper++)
             {
                 X = (byte)XLooper;
                 for (ushort YLooper = 1, loopTo1 = 10; YLooper <= loopTo1; YLooper++)

@@ -229,6 +229,7 @@ namespace defaultrecords
             ToRecord.CapturedBomb = FromRecord.CapturedBomb;
             ToRecord.ShieldBomb = FromRecord.ShieldBomb;
             ToRecord.ActualRank = FromRecord.ActualRank;
+            ToRecord.FreeRange = FromRecord.FreeRange;
             ToRecord.PerceivedRank = FromRecord.PerceivedRank;
             ToRecord.PieceID = FromRecord.PieceID;
             ToRecord.SquareID = FromRecord.SquareID;

@@ -83,7 +83,7 @@ namespace ResumedChaseViolation {
                 }
             }
             if (ToX < 10) {
-                PieceIDNine = (byte)(ToX + 1);
+                PieceIDNine = ToX;
                 PieceIDEight = ToY;
                 do {
                     PieceIDNine += 1;
@@ -93,7 +93,7 @@ namespace ResumedChaseViolation {
                 }
             }
             if (ToX > 1) {
-                PieceIDNine = (byte)(ToX - 1);
+                PieceIDNine = ToX;
                 PieceIDEight = ToY;
                 do {
                     PieceIDNine -= 1;
@@ -104,7 +104,7 @@ namespace ResumedChaseViolation {
             }
             if (ToY < 10) {
                 PieceIDNine = ToX;
-                PieceIDEight = (byte)(ToY + 1);
+                PieceIDEight = ToY;
                 do {
                     PieceIDEight += 1;
                 } while (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 3);
@@ -114,7 +114,7 @@ namespace ResumedChaseViolation {
             }
             if (ToY > 1) {
                 PieceIDNine = ToX;
-                PieceIDEight = (byte)(ToY - 1);
+                PieceIDEight = ToY;
                 do {
                     PieceIDEight -= 1;
                 } while (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 3);

@@ -201,6 +201,7 @@ namespace FindRoutes {
                                                 GuessPiece.__Global.GuessPiece(9, 9, x, y, globals.PerceivedSet.PerceivedRouteThreatener);
                                             } else {
                                                 globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedRank = savedRank;
+                                                rank = savedRank;
                                                 FindDistancesFromSquares.__Global.FindDistancesFromSquares(rank, x, y, MoverSide, perceivedState, ref flagRouteFound, ref bombRouteFound, ref otherRouteFound);
                                             }
                                         }
@@ -218,6 +219,7 @@ namespace FindRoutes {
                                             GuessPiece.__Global.GuessPiece(8, 8, x, y, globals.PerceivedSet.PerceivedRouteThreatener);
                                         } else {
                                             globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedRank = savedRank;
+                                            rank = savedRank;
                                             FindDistancesFromSquares.__Global.FindDistancesFromSquares(rank, x, y, MoverSide, perceivedState, ref flagRouteFound, ref bombRouteFound, ref otherRouteFound);
                                         }
                                     }

@@ -32,13 +32,13 @@ namespace SeeIfOnlyOneUnknownMobileRank
                 return; // Note: No unknowns left at all
             }
 
-            // Now switch all moved pieces that are not guessed to that rank
+            // Now switch all moved pieces that are neither guessed nor known to that rank
 
             for (byte X = 1; X <= 10; X++)
             {
                 for (byte Y = 1; Y <= 10; Y++)
                 {
-                    if ((InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && InprogressGame.GameSquareInfo[Y, X].MoveCount > 0) && InprogressGame.GameSquareInfo[Y, X].PerceivedState != PerceivedSet.PerceivedSpeculative)
+                    if ((InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && InprogressGame.GameSquareInfo[Y, X].MoveCount > 0) && InprogressGame.GameSquareInfo[Y, X].PerceivedState != PerceivedSet.PerceivedSpeculative && InprogressGame.GameSquareInfo[Y, X].PerceivedState != PerceivedSet.PerceivedKnown)
                     {
                         // Note: Set piece to last mobile rank
                         InprogressGame.GameSquareInfo[Y, X].ActualRank = RankOfOnly;

@@ -96,14 +96,15 @@ namespace SearchForAIFlagProtectRoutes
                         byte PriorCountPathingAlone = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ThisThreatenerY - 1, g.ThisThreatenerX - 1, g.PathY - 1, g.PathX - 1].ToSquareDistance;
                         if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ProtectY - 1, g.ProtectX - 1, g.PathY - 1, g.PathX - 1].Access != 0 && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ProtectY - 1, g.ProtectX - 1, g.PathY - 1, g.PathX - 1].ToSquareDistance <= PriorCountPathingAlone + g.DistancePenalty)     //--Including blue Move Penalty.  Does this piece have access to square in focus and does it have time to get to that square with minimum pathing?
                         {
+                            h.ThisX = g.PathX;          //The route leads to the passed-over square that is intercepted.
+                            h.ThisY = g.PathY;
                             SetRouteInfo(ref g, ref h);
                             return;             //No point in trying other squares along the tree.
                         }
                     }
                 }       //Square focus on target/threatener pathing
             }
-            else
-            {               //====================================================== Mobile Move Branch --------
+            {               //====================================================== Mobile Move Branch, also the landing square of a Scout Range Move --------
 
                 if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ProtectY - 1, g.ProtectX - 1, h.ThisY - 1, h.ThisX - 1].Access == globals.AccessSet.AccessContinue)        //piece must have access to flag target
                     && (h.ThisX != g.FlagTargetX || h.ThisY != g.FlagTargetY)
@@ -123,7 +124,7 @@ namespace SearchForAIFlagProtectRoutes
                     CheckForFlagProtectRoutes(ref g, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ThisThreatenerY - 1, g.ThisThreatenerX - 1, h.ThisY - 1, h.ThisX - 1].FlagThreatNextSquare[PathTreeNode - 1].RouteSquareX, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.ThisThreatenerY - 1, g.ThisThreatenerX - 1, h.ThisY - 1, h.ThisX - 1].FlagThreatNextSquare[PathTreeNode - 1].RouteSquareY, h.ThisX, h.ThisY);
                 }
 
-            }           //If ScoutRange Move else Mobile Move.
+            }           //Mobile Move, after the ScoutRange Move's passed-over squares.
         }       //Routine
 
         static void SetRouteInfo(ref SearchForAIFlagProtectRoutesGlobals g, ref ForLoopNotePad h)
