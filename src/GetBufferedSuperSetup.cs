@@ -9,7 +9,7 @@ namespace GetBufferedSuperSetup
         {
             // Setups are held in a random access file
 
-            var tmp = File.OpenRead(SetupFilePath);
+            using var tmp = File.OpenRead(SetupFilePath);
             var rdr = new BinaryReader(tmp);
             tmp.Seek((SetupIndex - 1) * 40, SeekOrigin.Begin);
 

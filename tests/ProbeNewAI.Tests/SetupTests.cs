@@ -55,6 +55,17 @@ namespace ProbeNewAI.Tests
             throw new Exception("no flag");
         }
 
+        // The spy beside the general
+        private static bool SpyGuardsGeneral(byte[,] setup)
+        {
+            for (int Y = 0; Y < 4; Y++)
+                for (int X = 0; X < 10; X++)
+                    if (setup[Y, X] == 10)
+                        return (Y < 3 && setup[Y + 1, X] == 2) || (Y > 0 && setup[Y - 1, X] == 2)
+                            || (X > 0 && setup[Y, X - 1] == 2) || (X < 9 && setup[Y, X + 1] == 2);
+            throw new Exception("no spy");
+        }
+
         private static byte[,] FileRecord(int Index)
         {
             byte[] bytes = File.ReadAllBytes(SetupsFile);
@@ -93,6 +104,16 @@ namespace ProbeNewAI.Tests
                 host.Api.BufferGeneratedSetup();
                 AssertFullArmy(Buffered(host));
                 Assert.False(FlagShielded(Buffered(host)));
+            }
+
+            // Shielded and open setups mixed: each counts the deductions of its flag and spy, whatever its front row
+            host = new Host(5);
+            for (int i = 0; i < 60; i++)
+            {
+                host.Api.SetGeneratedSetupParameters(50, 50, 0, 0, 50, 20);
+                host.Api.BufferGeneratedSetup();
+                int least = (globals.__Global.GameBoard.BufferedSetupShielded ? 0 : 5) + (SpyGuardsGeneral(Buffered(host)) ? 0 : 5);
+                Assert.True(globals.__Global.GameBoard.BufferedSetupDeductions >= least, $"{globals.__Global.GameBoard.BufferedSetupDeductions} < {least}");
             }
         }
 

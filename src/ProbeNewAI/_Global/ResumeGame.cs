@@ -7,11 +7,10 @@ namespace ResumeGame {
     public static void ResumeGame(string FilePath) {
       int miMoveHistoryIndex;
       byte mby, mbx;
-      System.IO.BinaryReader mBinaryReader;
 
       InitializeNewGame.__Global.InitializeNewGame();
 
-      mBinaryReader = new BinaryReader(
+      using System.IO.BinaryReader mBinaryReader = new BinaryReader(
         System.IO.File.OpenRead(FilePath)
         );
 

@@ -10,7 +10,7 @@ namespace ProcessGameLog {
 
             InitializeNewGame.__Global.InitializeNewGame();
 
-            FileStream fileStream = File.OpenRead(LogPath + ".bin");
+            using FileStream fileStream = File.OpenRead(LogPath + ".bin");
             BinaryReader inFile = new BinaryReader((Stream)fileStream);
 
             globals.__Global.GameSettings.ProbeMovedFirst = inFile.ReadBoolean();

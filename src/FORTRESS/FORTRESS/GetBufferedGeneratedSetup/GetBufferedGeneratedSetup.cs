@@ -770,7 +770,7 @@ namespace GetBufferedGeneratedSetup
                         BFM++;
                     }
 
-                    if (GameBoard.BufferedSetup[Y - 1, X - 1] == 10 && PieceDistance(GameBoard.BufferedSetup[Y - 1, X - 1], X, Y) > 1)
+                    if (GameBoard.BufferedSetup[Y - 1, X - 1] == 10 && PieceDistance(2, X, Y) > 1)
                     {
                         MobileAdjacentToB = true;
                     }
@@ -792,7 +792,11 @@ namespace GetBufferedGeneratedSetup
             }
 
             BBonus = (byte)(BBonus + 4 * BnB);
-            BBonus = (byte)(BBonus + 5 * (BE - 4));
+            if (BE > 4)
+            {
+                BBonus = (byte)(BBonus + 5 * (BE - 4));
+            }
+
             BBonus = (byte)(BBonus + 7 * BtU);
 
             if (BSf > 2)

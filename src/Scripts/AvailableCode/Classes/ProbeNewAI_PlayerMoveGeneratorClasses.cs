@@ -709,7 +709,7 @@ namespace GenerateDesignedSetup
                     {
                         BombBottomRowCount += 1;
                     }
-                    if (globals.__Global.GameBoard.BufferedSetup[y - 1, x - 1] == 10 && DistanceToPiece(ref State, globals.__Global.GameBoard.BufferedSetup[y - 1, x - 1], x, y) > 1)
+                    if (globals.__Global.GameBoard.BufferedSetup[y - 1, x - 1] == 10 && DistanceToPiece(ref State, 2, x, y) > 1)
                     {
                         OnlyBombsSquareFlag = true;
                     }
@@ -728,7 +728,10 @@ namespace GenerateDesignedSetup
                 Deductions = (byte)(Deductions + 6 * (BombSwarmCount - 2));
             }
             Deductions = (byte)(Deductions + 4 * ProximateBombCount);
-            Deductions = (byte)(Deductions + 5 * (LakeGuardCount - 4));
+            if (LakeGuardCount > 4)
+            {
+                Deductions = (byte)(Deductions + 5 * (LakeGuardCount - 4));
+            }
             Deductions = (byte)(Deductions + 7 * AgentFortressCount);
             if (TrippedBombCount > 2)
             {
