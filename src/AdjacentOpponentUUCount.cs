@@ -7,7 +7,6 @@ namespace AdjacentOpponentUUCount
     {
         public static byte AdjacentOpponentUUCount(byte X, byte Y)
         {
-            byte returnValue = 0;
             byte direction;
             byte adjacentX;
             byte adjacentY;
@@ -15,17 +14,16 @@ namespace AdjacentOpponentUUCount
 
             for (direction = 1; direction <= 4; direction++)
             {
-                adjacentX = (byte)(X + GameBoard.StandardOrder[(direction - 1)].DimensionX);
-                adjacentY = (byte)(Y + GameBoard.StandardOrder[(direction - 1)].DimensionY);
-                if ((InprogressGame.GameSquareInfo[adjacentY, adjacentX].SquareID > (byte)0)
+                adjacentX = (byte)(X + GameBoard.StandardOrder[direction - 1].DimensionX);
+                adjacentY = (byte)(Y + GameBoard.StandardOrder[direction - 1].DimensionY);
+                if ((InprogressGame.GameSquareInfo[adjacentY, adjacentX].SquareID > 0)
                     && (IsAUU.__Global.IsAUU(adjacentX, adjacentY)))
                 {
                     adjacentUUCount++;
                 }
             }
 
-            returnValue = adjacentUUCount;
-            return returnValue;
+            return adjacentUUCount;
         }
     }
 }

@@ -7,13 +7,11 @@ namespace AdjacentStrongestPiecesInfoAsSeenByAI
     {
         public static AdjacentPiecesRecord AdjacentStrongestPiecesInfoAsSeenByAI(byte PieceX, byte PieceY, byte SideToUse)
         {
-            const int perceivedlState = 6;
             byte direction;
             byte adjacentX;
             byte adjacentY;
-            const byte pieceRankSpyScout = 10;
-            var result = default(AdjacentPiecesRecord);
-            result = new AdjacentPiecesRecord();
+            const byte pieceRankSpy = 10;
+            var result = new AdjacentPiecesRecord();
 
             void UpdateAdjacentPieceInfo(byte ThisX, byte ThisY)
             {
@@ -51,13 +49,13 @@ namespace AdjacentStrongestPiecesInfoAsSeenByAI
                                 result.StrongestPerceivedState =
                                     InprogressNode[InprogressMove.CurrentPly - 1].NodeSquareInfo[ThisY, ThisX].PerceivedState;
                             }
-                            if (thesePiecesRank == pieceRankSpyScout)
+                            if (thesePiecesRank == pieceRankSpy)
                                 {
                                 result.AdjacentSpy = true;
                                 result.SpyPerceivedState = InprogressNode[InprogressMove.CurrentPly - 1].NodeSquareInfo[ThisY, ThisX].PerceivedState;
                             }
-                            if ((int)InprogressNode[InprogressMove.CurrentPly-1].NodeSquareInfo[ThisY, ThisX].PerceivedState !=
-                                perceivedlState)
+                            if (InprogressNode[InprogressMove.CurrentPly-1].NodeSquareInfo[ThisY, ThisX].PerceivedState !=
+                                PerceivedSet.PerceivedKnown)
                             {
                                 result.AdjacentGuessedPieces =
                                     (byte)(result.AdjacentGuessedPieces + 1);

@@ -9,7 +9,7 @@ public static class __Global
 	public static void BeforeMoveScanner()
 	{
 		AssignGuessesToUnknownMovedPieces.__Global.AssignGuessesToUnknownMovedPieces();
-		resetScannerResults();
+		ResetScannerResults();
 		SeeIfAIFlagIsBombed.__Global.SeeIfAIFlagIsBombed();
 		CountPieces.__Global.CountPieces();
 		DiscardGuessesAfterMoveLimit.__Global.DiscardGuessesAfterMoveLimit();
@@ -31,27 +31,27 @@ public static class __Global
 		CalculateUUAttackedValue.__Global.CalculateUUAttackedValue();
 	}
 
-	private static void resetScannerResults()
+	private static void ResetScannerResults()
 	{
-		for (byte Director = 1; Director <= 2; Director++)
+		for (byte Side = 1; Side <= 2; Side++)
 		{
-			ScannerResults.TotalMobiles[Director - 1] = 0;
-			ScannerResults.TotalUnknownUnmovedPieces[Director - 1] = 0;
-			ScannerResults.TotalUnknownUnmovedMobiles[Director - 1] = 0;
-			ScannerResults.TotalUnknownMobiles[Director - 1] = 0;
-			ScannerResults.StrongestUnknownMobile[Director - 1] = 255;
-			ScannerResults.StrongestMobile[Director - 1] = 255;
-			ScannerResults.AverageUnknownMobilePieceRank[Director - 1] = 0;
-			ScannerResults.AverageUnknownMobilePieceValue[Director - 1] = 0;
+			ScannerResults.TotalMobiles[Side - 1] = 0;
+			ScannerResults.TotalUnknownUnmovedPieces[Side - 1] = 0;
+			ScannerResults.TotalUnknownUnmovedMobiles[Side - 1] = 0;
+			ScannerResults.TotalUnknownMobiles[Side - 1] = 0;
+			ScannerResults.StrongestUnknownMobile[Side - 1] = 255;
+			ScannerResults.StrongestMobile[Side - 1] = 255;
+			ScannerResults.AverageUnknownMobilePieceRank[Side - 1] = 0;
+			ScannerResults.AverageUnknownMobilePieceValue[Side - 1] = 0;
 			for (byte PieceRank = 1; PieceRank <= 12; PieceRank++)
 			{
-				ScannerResults.KnownPieces[PieceRank - 1, Director - 1] = 0;
-				ScannerResults.MobilesIBeat[PieceRank - 1, Director - 1] = 0;
-				ScannerResults.OnboardPieceCount[PieceRank - 1, Director - 1] = 0;
-				ScannerResults.PercentUnknownUnmovedIBeat[PieceRank - 1, Director - 1] = 0;
-				ScannerResults.UnknownMobilesIBeat[PieceRank - 1, Director - 1] = 0;
-				ScannerResults.UnknownPieces[PieceRank - 1, Director - 1] = 0;
-				ScannerResults.MobilePieceValue[PieceRank - 1, Director - 1] = 0;
+				ScannerResults.KnownPieces[PieceRank - 1, Side - 1] = 0;
+				ScannerResults.MobilesIBeat[PieceRank - 1, Side - 1] = 0;
+				ScannerResults.OnboardPieceCount[PieceRank - 1, Side - 1] = 0;
+				ScannerResults.PercentUnknownUnmovedIBeat[PieceRank - 1, Side - 1] = 0;
+				ScannerResults.UnknownMobilesIBeat[PieceRank - 1, Side - 1] = 0;
+				ScannerResults.UnknownPieces[PieceRank - 1, Side - 1] = 0;
+				ScannerResults.MobilePieceValue[PieceRank - 1, Side - 1] = 0;
 			}
 		}
 
@@ -59,10 +59,10 @@ public static class __Global
 		{
 			for (byte X = 1; X <= 10; X++)
 			{
-				for (byte Director = 1; Director <= 2; Director++)
+				for (byte Side = 1; Side <= 2; Side++)
 				{
-					ScannerResults.DefenderUUBombValue[Y - 1, X - 1, Director - 1] = 0;
-					ScannerResults.DefenderUUFlagValue[Y - 1, X - 1, Director - 1] = 0;
+					ScannerResults.DefenderUUBombValue[Y - 1, X - 1, Side - 1] = 0;
+					ScannerResults.DefenderUUFlagValue[Y - 1, X - 1, Side - 1] = 0;
 				}
 			}
 		}
@@ -71,20 +71,20 @@ public static class __Global
 		{
 			for (byte X = 1; X <= 10; X++)
 			{
-				for (byte Director = 1; Director <= 2; Director++)
+				for (byte Side = 1; Side <= 2; Side++)
 				{
-					for (byte FlagX = 1; FlagX <= 10; FlagX++)
+					for (byte PieceRank = 1; PieceRank <= 10; PieceRank++)
 					{
-						ScannerResults.DefenderUUAttackedValue[FlagX - 1, Y - 1, X - 1, Director - 1] = 0;
+						ScannerResults.DefenderUUAttackedValue[PieceRank - 1, Y - 1, X - 1, Side - 1] = 0;
 					}
 				}
 			}
 		}
 
-		for (byte Director = 1; Director <= 2; Director++)
+		for (byte Side = 1; Side <= 2; Side++)
 		{
-			ScannerResults.TotalMobilePieceValue[Director - 1] = 0;
-			ScannerResults.MobilesCountRatio[Director - 1] = 0;
+			ScannerResults.TotalMobilePieceValue[Side - 1] = 0;
+			ScannerResults.MobilesCountRatio[Side - 1] = 0;
 		}
 		InprogressMove.OpponentFlagIsKnown = false;
 	}

@@ -11,20 +11,20 @@ public static class __Global
 		byte N = 0;
 		byte SumRankValue = 0;
 
-		for (byte Director = 1; Director <= 2; Director++)
+		for (byte Side = 1; Side <= 2; Side++)
 		{
 			N = 0;
 			SumRankValue = 0;
 			for (PieceRank = 1; PieceRank <= 10; PieceRank++)
 			{
-				N = (byte)(N + ScannerResults.UnknownPieces[PieceRank - 1, Director - 1]);
+				N = (byte)(N + ScannerResults.UnknownPieces[PieceRank - 1, Side - 1]);
 				SumRankValue = (byte)(SumRankValue
-					+ (ScannerResults.UnknownPieces[PieceRank - 1, Director - 1] * PieceRank)
+					+ (ScannerResults.UnknownPieces[PieceRank - 1, Side - 1] * PieceRank)
 				);
 			}
 			if (N > 0)
 			{
-				ScannerResults.AverageUnknownMobilePieceRank[Director - 1] = (byte)(SumRankValue / N);
+				ScannerResults.AverageUnknownMobilePieceRank[Side - 1] = (byte)(SumRankValue / N);
 			}
 		}
 	}

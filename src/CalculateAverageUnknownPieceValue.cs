@@ -11,20 +11,20 @@ public static class __Global
 		byte N = 0;
 		int SumRankValue = 0;
 
-		for (byte Director = 1; Director <= 2; Director++)
+		for (byte Side = 1; Side <= 2; Side++)
 		{
 			N = 0;
 			SumRankValue = 0;
 			for (PieceRank = 1; PieceRank <= 10; PieceRank++)
 			{
-				N += ScannerResults.UnknownPieces[PieceRank - 1, Director - 1];
-				SumRankValue += (ScannerResults.UnknownPieces[PieceRank - 1, Director - 1]
-					* ScannerResults.MobilePieceValue[PieceRank - 1, Director - 1]
+				N += ScannerResults.UnknownPieces[PieceRank - 1, Side - 1];
+				SumRankValue += (ScannerResults.UnknownPieces[PieceRank - 1, Side - 1]
+					* ScannerResults.MobilePieceValue[PieceRank - 1, Side - 1]
 				);
 			}
 			if (N > 0)
 			{
-				ScannerResults.AverageUnknownMobilePieceValue[Director - 1] = SumRankValue / N;
+				ScannerResults.AverageUnknownMobilePieceValue[Side - 1] = SumRankValue / N;
 			}
 		}
 	}

@@ -7,10 +7,6 @@ public static class __Global
 {
 	public static void CalculateDefenderUUFlagValues()
 	{
-		// Just to simplify reading and writing.
-{
-var _ScannerResults_TotalMobiles = ScannerResults.TotalMobiles;
-
 		for (byte Y = 7; Y <= 10; Y++)
 		{
 			for (byte X = 1; X <= 10; X++)
@@ -30,13 +26,11 @@ var _ScannerResults_TotalMobiles = ScannerResults.TotalMobiles;
 				{
 					ScannerResults.DefenderUUFlagValue[Y - 1, X - 1, 1] = (int)(
 						450
-					+	450 * (1 - _ScannerResults_TotalMobiles[1] / 40D)
+					+	450 * (1 - ScannerResults.TotalMobiles[1] / 40D)
 					);
 				}
 			}
 		}
-
-}
 	}
 }
 }

@@ -23,9 +23,7 @@ namespace CalculateGuessedPieceMobilePieceOdds
             byte PossibleRank = 0;
             double[,,] ThisRawOdds = new double[MAX_Y_COORDINATE,MAX_X_COORDINATE,LAST_MOBILE_RANK];
             double[,] ThisRawOddsSum = new double[MAX_Y_COORDINATE,MAX_X_COORDINATE];
-            const byte START_SIDE = FIRST_SIDE;
-            const byte STOP_SIDE = MAX_SIDES;
-            for (Side = START_SIDE; Side <= STOP_SIDE; Side += ((byte)1)) {
+            for (Side = FIRST_SIDE; Side <= MAX_SIDES; Side++) {
                 switch (Side) {
                     case 1:
                         ThisOppPiece = (GameSettings.AISetupState == SetupSet.SetupGenerated | GameSettings.AISetupState == SetupSet.SetupSuperSetup);
@@ -34,9 +32,9 @@ namespace CalculateGuessedPieceMobilePieceOdds
                         ThisOppPiece = (GameSettings.OpponentSetupState == SetupSet.SetupGenerated | GameSettings.OpponentSetupState == SetupSet.SetupSuperSetup);
                         break;
                 }
-                for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY += ((byte)1)) {
-                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
-                        for (PossibleRank = FIRST_RANK; PossibleRank <= LAST_MOBILE_RANK; PossibleRank += (byte)1) {
+                for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY++) {
+                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX++) {
+                        for (PossibleRank = FIRST_RANK; PossibleRank <= LAST_MOBILE_RANK; PossibleRank++) {
                             ThisRawOdds[ThisY - 1,ThisX - 1,PossibleRank - 1] = 0.0;
                         }
                         ThisRawOddsSum[ThisY - 1,ThisX - 1] = 0.0;
@@ -44,10 +42,10 @@ namespace CalculateGuessedPieceMobilePieceOdds
                     
                 }
                 
-                for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY += ((byte)1)) {
-                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
+                for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY++) {
+                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX++) {
                         if (InprogressGame.GameSquareInfo[ThisY,ThisX].SquareID == Side & InprogressGame.GameSquareInfo[ThisY,ThisX].PerceivedState != PerceivedSet.PerceivedNone) {
-                            for (PossibleRank = FIRST_RANK; PossibleRank <= LAST_MOBILE_RANK; PossibleRank += ((byte)1)) {
+                            for (PossibleRank = FIRST_RANK; PossibleRank <= LAST_MOBILE_RANK; PossibleRank++) {
                                 if (ScannerResults.UnknownPieces[PossibleRank - 1,Side - 1] != 0) {
                                     ThisRawOdds[ThisY - 1,ThisX - 1,PossibleRank - 1] = ((double)(ScannerResults.UnknownPieces[PossibleRank - 1,Side - 1]));
                                     if (ThisOppPiece) {
@@ -73,13 +71,13 @@ namespace CalculateGuessedPieceMobilePieceOdds
         
         static byte PieceIDToX (byte PieceID)
         {
-            byte Result = ((byte)((PieceID - (1)) % 10 + 1));
+            byte Result = ((byte)((PieceID - 1) % 10 + 1));
             return Result;
         }
         
         static byte PieceIDToY (byte PieceID)
         {
-            byte Result = ((byte)((PieceID - (1)) / 10 + 1));
+            byte Result = ((byte)((PieceID - 1) / 10 + 1));
             return Result;
         }
     }

@@ -16,12 +16,10 @@ namespace CalculateTotalMobilePieceValues
             int ThisPieceValue = 0;
             byte Side = 0;
             byte PieceRank = 0;
-            byte TotalX = 0;
-            const byte START_SIDE = FIRST_SIDE;
-            const byte STOP_SIDE = MAX_SIDES;
-            for (Side = START_SIDE; Side <= STOP_SIDE; Side += ((byte)1)) {
+            byte StrongestOtherRank = 0;
+            for (Side = FIRST_SIDE; Side <= MAX_SIDES; Side++) {
                 byte OtherSide = otherside.__Global.OtherSide (Side);
-                for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank += ((byte)1)) {
+                for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank++) {
                     ThisPieceValue = MobilePieceValuation.__Global.MobilePieceValuation (PieceRank,Side);
                     ScannerResults.MobilePieceValue[PieceRank - 1,Side - 1] = ThisPieceValue;
                     ScannerResults.TotalMobilePieceValue[Side - 1] = (ScannerResults.TotalMobilePieceValue[Side - 1] + (ScannerResults.OnboardPieceCount[PieceRank - 1,Side - 1] * ThisPieceValue));
@@ -45,20 +43,18 @@ namespace CalculateTotalMobilePieceValues
                 ScannerResults.MobilesValueRatio[SECOND_SIDE - 1] = (((double)(ScannerResults.TotalMobilePieceValue[SECOND_SIDE - 1])) / ScannerResults.TotalMobilePieceValue[FIRST_SIDE - 1]);
             }
             
-            const byte START_SIDE_2 = FIRST_SIDE;
-            const byte STOP_SIDE_2 = MAX_SIDES;
-            for (Side = START_SIDE_2; Side <= STOP_SIDE_2; Side += ((byte)1)) {
+            for (Side = FIRST_SIDE; Side <= MAX_SIDES; Side++) {
                 byte OtherSide = otherside.__Global.OtherSide (Side);
-                TotalX = LAST_MOBILE_RANK;
-                for (PieceRank = LAST_MOBILE_RANK; PieceRank >= FIRST_RANK; PieceRank -= ((byte)1)) {
+                StrongestOtherRank = LAST_MOBILE_RANK;
+                for (PieceRank = LAST_MOBILE_RANK; PieceRank >= FIRST_RANK; PieceRank--) {
                     if (ScannerResults.OnboardPieceCount[PieceRank - 1,OtherSide - 1] != 0) {
-                        TotalX = PieceRank;
+                        StrongestOtherRank = PieceRank;
                     }
                     
                 }
                 
-                byte Total = ((byte)0);
-                for (PieceRank = FIRST_RANK; PieceRank < TotalX; PieceRank += ((byte)1)) {
+                byte Total = 0;
+                for (PieceRank = FIRST_RANK; PieceRank < StrongestOtherRank; PieceRank++) {
                     Total = ((byte)(Total + ScannerResults.OnboardPieceCount[PieceRank - 1,Side - 1]));
                 }
                 

@@ -26,7 +26,7 @@ namespace CalculateUUAttackedValue
             double ValueLost = 0.0;
             byte ThisX = 0;
             byte ThisY = 0;
-            for (Scope.Attacker = FIRST_SIDE; Scope.Attacker <= MAX_SIDES; Scope.Attacker += ((byte)1)) {
+            for (Scope.Attacker = FIRST_SIDE; Scope.Attacker <= MAX_SIDES; Scope.Attacker++) {
                 Scope.Defender = otherside.__Global.OtherSide (Scope.Attacker);
                 switch (Scope.Attacker) {
                     case FIRST_SIDE:
@@ -38,10 +38,10 @@ namespace CalculateUUAttackedValue
                         StopY = 10;
                         break;
                 }
-                for (Scope.PieceRank = FIRST_RANK; Scope.PieceRank <= LAST_MOBILE_RANK; Scope.PieceRank += ((byte)1)) {
+                for (Scope.PieceRank = FIRST_RANK; Scope.PieceRank <= LAST_MOBILE_RANK; Scope.PieceRank++) {
                     PieceValue = ScannerResults.MobilePieceValue[Scope.PieceRank - 1,Scope.Attacker - 1];
-                    for (ThisY = StartY; ThisY <= StopY; ThisY += ((byte)1)) {
-                        for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
+                    for (ThisY = StartY; ThisY <= StopY; ThisY++) {
+                        for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX++) {
                             if (IsAUU.__Global.IsAUU (ThisX,ThisY)) {
                                 int FlagValue = ScannerResults.DefenderUUFlagValue[ThisY - 1,ThisX - 1,Scope.Defender - 1];
                                 double FlagValueWon = FlagValue;
@@ -55,10 +55,10 @@ namespace CalculateUUAttackedValue
                                 }
                                 else {
                                     if (Scope.Attacker == FIRST_SIDE) {
-                                        Scope.RevealRankFactor = (OppRevealRankLostValueFactor[BOMB_RANK - 1] * OppPieceAggressionFactor[(int)GameSettings.AggressionLevel]);
+                                        Scope.RevealRankFactor = (OppRevealRankLostValueFactor[BOMB_RANK - 1] * OppPieceAggressionFactor[GameSettings.AggressionLevel]);
                                     }
                                     else {
-                                        Scope.RevealRankFactor = (AIRevealRankLostValueFactor[BOMB_RANK - 1] * AIPieceAggressionFactor[(int)GameSettings.AggressionLevel]);
+                                        Scope.RevealRankFactor = (AIRevealRankLostValueFactor[BOMB_RANK - 1] * AIPieceAggressionFactor[GameSettings.AggressionLevel]);
                                     }
                                     
                                     BombValueWon = (-(PieceValue) + (int)(BombValue * (((double)(100 - ScannerResults.WeightedOdds[ThisY - 1,ThisX - 1].WeightedOddsBomb)) / 100) * Scope.RevealRankFactor));
@@ -91,24 +91,12 @@ namespace CalculateUUAttackedValue
         {
             byte PieceRank = 0;
             double TotalValueLost = 0.0;
-            const byte START_PIECE_RANK = FIRST_RANK;
-            const byte STOP_PIECE_RANK = LAST_MOBILE_RANK;
-            byte AstepPieceRank = 255;
-            if (START_PIECE_RANK < STOP_PIECE_RANK) {
-                AstepPieceRank = 1;
-            }
-            else if (START_PIECE_RANK > STOP_PIECE_RANK) {
-                AstepPieceRank = 255;
-            }
-            else {
-                AstepPieceRank = 0;
-            }
-            for (PieceRank = START_PIECE_RANK; AstepPieceRank == 0? PieceRank == STOP_PIECE_RANK:AstepPieceRank > 0? PieceRank <= STOP_PIECE_RANK:PieceRank >= STOP_PIECE_RANK; PieceRank = (byte)(PieceRank + AstepPieceRank)) {
+            for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank++) {
                 if (Scope.Attacker == FIRST_SIDE) {
-                    Scope.RevealRankFactor = (OppRevealRankLostValueFactor[PieceRank - 1] * OppPieceAggressionFactor[(int)GameSettings.AggressionLevel]);
+                    Scope.RevealRankFactor = (OppRevealRankLostValueFactor[PieceRank - 1] * OppPieceAggressionFactor[GameSettings.AggressionLevel]);
                 }
                 else {
-                    Scope.RevealRankFactor = (AIRevealRankLostValueFactor[PieceRank - 1] * AIPieceAggressionFactor[(int)GameSettings.AggressionLevel]);
+                    Scope.RevealRankFactor = (AIRevealRankLostValueFactor[PieceRank - 1] * AIPieceAggressionFactor[GameSettings.AggressionLevel]);
                 }
                 
                 if (AttackerPieceRank < PieceRank) {
@@ -132,8 +120,7 @@ namespace CalculateUUAttackedValue
                 
             }
             
-            int Result = ((int)(TotalValueLost));
-            return Result;
+            return (int)TotalValueLost;
         }
 
         private struct AttackScope

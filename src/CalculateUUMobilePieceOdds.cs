@@ -25,9 +25,9 @@ namespace CalculateUUMobilePieceOdds
             byte StartY = 0;
             double[,,] ThisRawOdds = new double[MAX_Y_COORDINATE,MAX_X_COORDINATE,LAST_MOBILE_RANK];
             double[,] ThisRawOddsSum = new double[MAX_Y_COORDINATE,MAX_X_COORDINATE];
-            for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY += ((byte)1)) {
-                for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
-                    for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank += ((byte)1)) {
+            for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY++) {
+                for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX++) {
+                    for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank++) {
                         ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1] = 0;
                     }
                     
@@ -37,9 +37,7 @@ namespace CalculateUUMobilePieceOdds
             
             StartY = 0;
             StopY = 0;
-            const byte START_SIDE = FIRST_SIDE;
-            const byte STOP_SIDE = MAX_SIDES;
-            for (Side = START_SIDE; Side <= STOP_SIDE; Side += ((byte)1)) {
+            for (Side = FIRST_SIDE; Side <= MAX_SIDES; Side++) {
                 switch (Side) {
                     case 1:
                         StartY = 7;
@@ -52,9 +50,9 @@ namespace CalculateUUMobilePieceOdds
                         ThisOppPiece = (GameSettings.OpponentSetupState == SetupSet.SetupGenerated | GameSettings.OpponentSetupState == SetupSet.SetupSuperSetup);
                         break;
                 }
-                for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY += ((byte)1)) {
-                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
-                        for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank += ((byte)1)) {
+                for (ThisY = MIN_Y_COORDINATE; ThisY <= MAX_Y_COORDINATE; ThisY++) {
+                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX++) {
+                        for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank++) {
                             ThisRawOdds[ThisY - 1,ThisX - 1,PieceRank - 1] = 0.0;
                         }
                         
@@ -63,10 +61,10 @@ namespace CalculateUUMobilePieceOdds
                     
                 }
                 
-                for (ThisY = StartY; ThisY <= StopY; ThisY += ((byte)1)) {
-                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
+                for (ThisY = StartY; ThisY <= StopY; ThisY++) {
+                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX++) {
                         if (IsAUU.__Global.IsAUU (ThisX,ThisY)) {
-                            for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank += ((byte)1)) {
+                            for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank++) {
                                 if (ScannerResults.UnknownPieces[PieceRank - 1,Side - 1] != 0) {
                                     ThisRawOdds[ThisY - 1,ThisX - 1,PieceRank - 1] = ((double)(ScannerResults.UnknownPieces[PieceRank - 1,Side - 1]));
                                     if (ThisOppPiece) {
@@ -86,10 +84,10 @@ namespace CalculateUUMobilePieceOdds
                     
                 }
                 
-                for (ThisY = StartY; ThisY <= StopY; ThisY += ((byte)1)) {
-                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX += ((byte)1)) {
+                for (ThisY = StartY; ThisY <= StopY; ThisY++) {
+                    for (ThisX = MIN_X_COORDINATE; ThisX <= MAX_X_COORDINATE; ThisX++) {
                         if (IsAUU.__Global.IsAUU (ThisX,ThisY)) {
-                            for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank += ((byte)1)) {
+                            for (PieceRank = FIRST_RANK; PieceRank <= LAST_MOBILE_RANK; PieceRank++) {
                                 if (ScannerResults.UnknownPieces[PieceRank - 1,Side - 1] != 0 && ThisRawOddsSum[ThisY - 1,ThisX - 1] != 0) {
                                     ScannerResults.UUMobilePieceOdds[ThisY - 1,ThisX - 1,PieceRank - 1] = (byte)((ThisRawOdds[ThisY - 1,ThisX - 1,PieceRank - 1] / ThisRawOddsSum[ThisY - 1,ThisX - 1]) * ScannerResults.WeightedOdds[ThisY - 1,ThisX - 1].WeightedOddsMobile);
                                 }

@@ -17,12 +17,10 @@ namespace CalculateUnknownAttacksByRank
             byte Defender = 0;
             byte PossibleRank = 0;
             byte PossibleMobileRank = 0;
-            const byte START_SIDE = FIRST_SIDE;
-            const byte STOP_SIDE = MAX_SIDES;
-            for (Defender = START_SIDE; Defender <= STOP_SIDE; Defender += ((byte)1)) {
+            for (Defender = FIRST_SIDE; Defender <= MAX_SIDES; Defender++) {
                 byte Attacker = otherside.__Global.OtherSide (Defender);
-                for (PossibleMobileRank = FIRST_RANK; PossibleMobileRank <= LAST_MOBILE_RANK; PossibleMobileRank += ((byte)1)) {
-                    for (PossibleRank = FIRST_RANK; PossibleRank <= LAST_MOBILE_RANK; PossibleRank += ((byte)1)) {
+                for (PossibleMobileRank = FIRST_RANK; PossibleMobileRank <= LAST_MOBILE_RANK; PossibleMobileRank++) {
+                    for (PossibleRank = FIRST_RANK; PossibleRank <= LAST_MOBILE_RANK; PossibleRank++) {
                         if (AttackerWins.__Global.AttackerWins (PossibleMobileRank,PossibleRank)) {
                             ScannerResults.UnknownMobilesIBeat[PossibleMobileRank - 1,Defender - 1] = ((byte)(ScannerResults.UnknownMobilesIBeat[PossibleMobileRank - 1,Defender - 1] + ScannerResults.UnknownPieces[PossibleRank - 1,Attacker - 1]));
                         }

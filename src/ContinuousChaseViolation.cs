@@ -10,10 +10,10 @@ namespace ContinuousChaseViolation
         static public bool ContinuousChaseViolation (byte FromX,byte FromY,byte ToX,byte ToY,bool AtRiskPiece)
         { 
             byte FromPieceID = 0;
-            byte ThreshHold = (byte)0;
-            byte EvaderY = (byte)0;
-            byte EvaderX = (byte)0;
-            byte EvaderPieceID = (byte)0;
+            byte ThreshHold = 0;
+            byte EvaderY = 0;
+            byte EvaderX = 0;
+            byte EvaderPieceID = 0;
             int NumMoves = 0;
             bool Result = false;
             if (GameSettings.ContinuousChaseState == ContinuousChaseSet.ContinuousChaseDisabled) {
@@ -35,10 +35,10 @@ namespace ContinuousChaseViolation
             ThreshHold = 0;
             switch (GameSettings.ContinuousChaseState) {
                 case ContinuousChaseSet.ContinuousChaseFiveMoves:
-                    ThreshHold = (byte)5;
+                    ThreshHold = 5;
                     break;
                 case ContinuousChaseSet.ContinuousChaseTenMoves:
-                    ThreshHold = (byte)10;
+                    ThreshHold = 10;
                     break;
             }
             if (InprogressGame.CurrentMove - ThreshHold <= 0) {

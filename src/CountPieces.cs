@@ -12,55 +12,53 @@ namespace CountPieces
             byte EnemyRank;
             byte MyX;
             byte MyY;
-            for (ushort MyXLooper = 1, loopTo = 10; MyXLooper <= loopTo; MyXLooper++)
+            for (MyY = 1; MyY <= 10; MyY++)
             {
-                for (ushort MyYLooper = 1, loopTo1 = 10; MyYLooper <= loopTo1; MyYLooper++)
+                for (MyX = 1; MyX <= 10; MyX++)
                 {
-                    MyX = (byte)MyXLooper;
-                    MyY = (byte)MyYLooper;
-                    MySquare = globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID;
+                    MySquare = globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID;
                     if (MySquare == 1 ||
                         MySquare == 2)
                     {
                         // counting the pieces of each side
 
-                        globals.__Global.ScannerResults.OnboardPieceCount[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = (byte)(globals.__Global.ScannerResults.OnboardPieceCount[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] + 1);
-                        if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank <= 10)
+                        globals.__Global.ScannerResults.OnboardPieceCount[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = (byte)(globals.__Global.ScannerResults.OnboardPieceCount[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] + 1);
+                        if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank <= 10)
                         {
-                            globals.__Global.ScannerResults.TotalMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] + 1);
-                            if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank < globals.__Global.ScannerResults.StrongestMobile[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1])
+                            globals.__Global.ScannerResults.TotalMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] + 1);
+                            if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank < globals.__Global.ScannerResults.StrongestMobile[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1])
                             {
-                                globals.__Global.ScannerResults.StrongestMobile[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank;
+                                globals.__Global.ScannerResults.StrongestMobile[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank;
                             }
                         }
 
-                        if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].PerceivedState == PerceivedSet.PerceivedKnown)
+                        if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].PerceivedState == PerceivedSet.PerceivedKnown)
                         {
-                            globals.__Global.ScannerResults.KnownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = (byte)(globals.__Global.ScannerResults.KnownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] + 1);
+                            globals.__Global.ScannerResults.KnownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = (byte)(globals.__Global.ScannerResults.KnownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] + 1);
                         }
                         else
                         {
-                            globals.__Global.ScannerResults.UnknownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = (byte)(globals.__Global.ScannerResults.UnknownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] + 1);
-                            if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank <= 10)
+                            globals.__Global.ScannerResults.UnknownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = (byte)(globals.__Global.ScannerResults.UnknownPieces[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank - 1, globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] + 1);
+                            if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank <= 10)
                             {
-                                globals.__Global.ScannerResults.TotalUnknownMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalUnknownMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] + 1);
+                                globals.__Global.ScannerResults.TotalUnknownMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalUnknownMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] + 1);
                             }
 
-                            if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].MoveCount == 0)
+                            if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].MoveCount == 0)
                             {
-                                globals.__Global.ScannerResults.TotalUnknownUnmovedPieces[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalUnknownUnmovedPieces[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] + 1);
+                                globals.__Global.ScannerResults.TotalUnknownUnmovedPieces[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalUnknownUnmovedPieces[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] + 1);
                             }
 
-                            if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank <= 10)
+                            if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank <= 10)
                             {
-                                if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].MoveCount == 0)
+                                if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].MoveCount == 0)
                                 {
-                                    globals.__Global.ScannerResults.TotalUnknownUnmovedMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalUnknownUnmovedMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] + 1);
+                                    globals.__Global.ScannerResults.TotalUnknownUnmovedMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = (byte)(globals.__Global.ScannerResults.TotalUnknownUnmovedMobiles[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] + 1);
                                 }
 
-                                if (globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank < globals.__Global.ScannerResults.StrongestUnknownMobile[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1])
+                                if (globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank < globals.__Global.ScannerResults.StrongestUnknownMobile[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1])
                                 {
-                                    globals.__Global.ScannerResults.StrongestUnknownMobile[globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].SquareID - 1] = globals.__Global.InprogressGame.GameSquareInfo[MyX, MyY].ActualRank;
+                                    globals.__Global.ScannerResults.StrongestUnknownMobile[globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].SquareID - 1] = globals.__Global.InprogressGame.GameSquareInfo[MyY, MyX].ActualRank;
                                 }
                             }
                         }

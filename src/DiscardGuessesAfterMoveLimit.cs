@@ -5,27 +5,25 @@ namespace DiscardGuessesAfterMoveLimit
     {
         public static void DiscardGuessesAfterMoveLimit()
         {
-            byte X;
             byte Y;
-            for (ushort XLooper = 1, loopTo = 10; XLooper <= loopTo; XLooper++)
+            byte X;
+            for (Y = 1; Y <= 10; Y++)
             {
-                X = (byte)XLooper;
-                for (ushort YLooper = 1, loopTo1 = 10; YLooper <= loopTo1; YLooper++)
+                for (X = 1; X <= 10; X++)
                 {
-                    Y = (byte)YLooper;
-                    if (globals.__Global.InprogressGame.GameSquareInfo[X, Y].SquareID == 2 && globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedRank <= 10 && globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedState != PerceivedSet.PerceivedKnown && globals.__Global.InprogressGame.CurrentMove - globals.__Global.InprogressGame.GameSquareInfo[X, Y].GuessMove > 30)
+                    if (globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank >= 1 && globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank <= 10 && globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState != PerceivedSet.PerceivedKnown && globals.__Global.InprogressGame.CurrentMove - globals.__Global.InprogressGame.GameSquareInfo[Y, X].GuessMove > 30)
                     {
-                        if (globals.__Global.InprogressGame.GameSquareInfo[X, Y].MoveCount == 0)
+                        if (globals.__Global.InprogressGame.GameSquareInfo[Y, X].MoveCount == 0)
                         {
-                            globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedRank = 13;
+                            globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 13;
                         }
                         else
                         {
-                            globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedRank = 14;
+                            globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 14;
                         }
 
-                        globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedState = PerceivedSet.PerceivedNone;
-                        globals.__Global.InprogressGame.GameSquareInfo[X, Y].GuessMove = 0;
+                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState = PerceivedSet.PerceivedNone;
+                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].GuessMove = 0;
                     }
                 }
             }

@@ -17,12 +17,12 @@ namespace DiscardInvalidMobileGuesses {
                         endVar1++;
                         do {
                             if(globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID == 2 && globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState != globals.PerceivedSet.PerceivedKnown) {
-                                var Rank3 = globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank;
-                                if(Rank3 >= 1 && Rank3 <= 10 && globals.__Global.ScannerResults.UnknownPieces[globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank - 1, 1] == 0) {
+                                var PerceivedRank = globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank;
+                                if(PerceivedRank >= 1 && PerceivedRank <= 10 && globals.__Global.ScannerResults.UnknownPieces[PerceivedRank - 1, 1] == 0) {
                                     if(globals.__Global.InprogressGame.GameSquareInfo[Y, X].MoveCount == 0)
-                                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = (byte)13;
+                                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 13;
                                     else
-                                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = (byte)14;
+                                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 14;
                                     globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState = globals.PerceivedSet.PerceivedNone;
                                     globals.__Global.InprogressGame.GameSquareInfo[Y, X].GuessMove = 0;
                                 }

@@ -11,7 +11,7 @@ namespace GetAISuperSetup
                 for (byte col = 1; col <= 10; col++)
                 {
                     globals.__Global.InprogressGame.GameSquareInfo[row, col].SquareID = 1;
-                    globals.__Global.InprogressGame.GameSquareInfo[row, col].ActualRank = globals.__Global.GameBoard.BufferedSetup[10 - row + 1 - 1, col - 1];
+                    globals.__Global.InprogressGame.GameSquareInfo[row, col].ActualRank = globals.__Global.GameBoard.BufferedSetup[10 - row, col - 1];
                     globals.__Global.InprogressGame.GameSquareInfo[row, col].PerceivedRank = 13;
                     globals.__Global.InprogressGame.GameSquareInfo[row, col].PieceID = CoordinatesToPieceID.__Global.CoordinatesToPieceID(col, row);
                 }

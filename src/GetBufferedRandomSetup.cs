@@ -7,71 +7,64 @@ namespace GetBufferedRandomSetup
     {
         public static void GetBufferedRandomSetup()
         {
-            var AceRow = default(byte);
-            var AceCol = default(byte);  // for checking the ace has moved, BufferedSetup(A, Z)
+            var FlagRow = default(byte);
+            var FlagCol = default(byte);  // for checking where the flag has moved, BufferedSetup(FlagRow, FlagCol)
             Random RNG = new Random();
 
             // put pieces back on board randomly
-            // Ensure ace is not on a back row.
+            // Ensure the flag is not on a front row square that it may not be set up on.
 
             do
             {
                 // put the pieces back
 
-                int row = 1;
-                byte n = 4;
-                for (var i = 1; i <= n; i++)
+                int PieceIndex = 1;
+                for (var Row = 1; Row <= 4; Row++)
                 {
-                    int col = 1;
-                    byte m = 10;
-                    for (var j = 1; j <= m; j++)
+                    for (var Col = 1; Col <= 10; Col++)
                     {
-                        col = j;
-                        globals.__Global.GameBoard.BufferedSetup[i - 1, j - 1] = globals.__Global.GameBoard.PieceSet[row - 1, 0];
-                        row += 1;
-                        // if this is the ace get the position
-                        if (globals.__Global.GameBoard.BufferedSetup[i - 1, j - 1] == 11)
+                        globals.__Global.GameBoard.BufferedSetup[Row - 1, Col - 1] = globals.__Global.GameBoard.PieceSet[PieceIndex - 1, 0];
+                        PieceIndex += 1;
+                        // if this is the flag get the position
+                        if (globals.__Global.GameBoard.BufferedSetup[Row - 1, Col - 1] == 11)
                         {
-                            AceCol = (byte)col; AceRow = (byte)i;
+                            FlagCol = (byte)Col; FlagRow = (byte)Row;
                         }
                     }
                 }
 
                 // swap them around randomly. This way the same layout is pukka
 
-                byte _tmp = default; int tmpRow = default, tmpCol = default;
-                byte _a = 4, _b = 10;
-                for (var i = 1; i <= _a; i++)
+                byte SwapRank; int SwapRow, SwapCol;
+                for (var Row = 1; Row <= 4; Row++)
                 {
-                    row = i;
-                    for (var j = 1; j <= _b; j++)
+                    for (var Col = 1; Col <= 10; Col++)
                     {
-                        int col = j;
                         // get a random position
 
-                        tmpCol = (byte)(RNG.Next(_b) + 1);
-                        tmpRow = (byte)(RNG.Next(_a) + 1);
+                        SwapCol = RNG.Next(10) + 1;
+                        SwapRow = RNG.Next(4) + 1;
                         // swap
 
-                        _tmp = globals.__Global.GameBoard.BufferedSetup[row - 1, col - 1];
-                        globals.__Global.GameBoard.BufferedSetup[row - 1, col - 1] = globals.__Global.GameBoard.BufferedSetup[tmpRow - 1, tmpCol - 1];
-                        globals.__Global.GameBoard.BufferedSetup[tmpRow - 1, tmpCol - 1] = _tmp;
-                        // adjust the AceCol and AceRow, shouldn't both of these fall foul at the same time
+                        SwapRank = globals.__Global.GameBoard.BufferedSetup[Row - 1, Col - 1];
+                        globals.__Global.GameBoard.BufferedSetup[Row - 1, Col - 1] = globals.__Global.GameBoard.BufferedSetup[SwapRow - 1, SwapCol - 1];
+                        globals.__Global.GameBoard.BufferedSetup[SwapRow - 1, SwapCol - 1] = SwapRank;
+                        // adjust FlagCol and FlagRow, shouldn't both of these fall foul at the same time
 
-                        if (globals.__Global.GameBoard.BufferedSetup[row - 1, col - 1] == 11)
+                        if (globals.__Global.GameBoard.BufferedSetup[Row - 1, Col - 1] == 11)
                         {
-                            AceCol = (byte)col; AceRow = (byte)row;
+                            FlagCol = (byte)Col; FlagRow = (byte)Row;
                         }
-                        else if (globals.__Global.GameBoard.BufferedSetup[tmpRow - 1, tmpCol - 1] == 11)
+                        else if (globals.__Global.GameBoard.BufferedSetup[SwapRow - 1, SwapCol - 1] == 11)
                         {
-                            AceCol = (byte)tmpCol; AceRow = (byte)tmpRow;
+                            FlagCol = (byte)SwapCol; FlagRow = (byte)SwapRow;
                         }
                     }
                 }
 
-                // we want random arrangements of pieces, so random swaps moves stuff about, we can't allow the ace on the back row
+                // we want random arrangements of pieces, so random swaps moves stuff about, we can't allow the flag on those front row squares
 
-            } while ((AceCol == 1 | AceCol == 2 | AceCol == 5 | AceCol == 6 | AceCol == 9 | AceCol == 10) && (AceRow == 3 | AceRow == 4));
+            } while ((FlagCol == 1 | FlagCol == 2 | FlagCol == 5 | FlagCol == 6 | FlagCol == 9 | FlagCol == 10) && (FlagRow == 3 | FlagRow == 4));
         }
     }
 }

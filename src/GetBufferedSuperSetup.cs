@@ -9,18 +9,15 @@ namespace GetBufferedSuperSetup
         {
             // Setups are held in a random access file
 
-            using var tmp = File.OpenRead(SetupFilePath);
-            var rdr = new BinaryReader(tmp);
-            tmp.Seek((SetupIndex - 1) * 40, SeekOrigin.Begin);
+            using var SetupFile = File.OpenRead(SetupFilePath);
+            var Reader = new BinaryReader(SetupFile);
+            SetupFile.Seek((SetupIndex - 1) * 40, SeekOrigin.Begin);
 
-            byte n = 1, m = 4;
-            for (byte i = n, j = m; j >= i; j--)
+            for (byte Y = 4; Y >= 1; Y--)
             {
-                for (byte k = 1, l = 10; k <= l; k++)
-                    globals.__Global.GameBoard.BufferedSetup[j - 1, k - 1] = rdr.ReadByte();
+                for (byte X = 1; X <= 10; X++)
+                    globals.__Global.GameBoard.BufferedSetup[Y - 1, X - 1] = Reader.ReadByte();
             }
-
-            tmp.Dispose();
         }
     }
 }

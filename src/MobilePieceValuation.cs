@@ -17,28 +17,26 @@ namespace MobilePieceValuation
         /// </summary>
         public static int MobilePieceValuation(byte ThisPieceRank, byte ThisPieceSide)
         {
-            bool SetupStatusAI = false;
+            bool SetupIsRandom = false;
             byte OpponentSide = 0;
             double MobilePieceValueTemp;
-            int temp_return;
             MobilePieceValueTemp = 0;
 
             switch (ThisPieceSide)
             {
                 case 1:
                     OpponentSide = 2;
-                    SetupStatusAI = (globals.__Global.GameSettings.AISetupState == SetupSet.SetupRandom);
+                    SetupIsRandom = (globals.__Global.GameSettings.AISetupState == SetupSet.SetupRandom);
                     break;
                 case 2:
                     OpponentSide = 1;
-                    SetupStatusAI = (globals.__Global.GameSettings.OpponentSetupState == SetupSet.SetupRandom);
+                    SetupIsRandom = (globals.__Global.GameSettings.OpponentSetupState == SetupSet.SetupRandom);
                     break;
             }
 
             if (globals.__Global.ScannerResults.TotalMobiles[ThisPieceSide - 1] == 1)
             {
-                temp_return = 5000;
-                return temp_return;
+                return 5000;
             }
 
             switch (ThisPieceRank)
@@ -77,7 +75,7 @@ namespace MobilePieceValuation
                     {
                         MobilePieceValueTemp = 50;
                     }
-                    else if ((SetupStatusAI || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistEnabled) ||
+                    else if ((SetupIsRandom || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistEnabled) ||
                       (ThisPieceSide == 2 && !globals.__Global.InprogressGame.AIFlagIsBombed))
                     {
                         MobilePieceValueTemp = 75;
@@ -113,9 +111,7 @@ namespace MobilePieceValuation
                     break;
             }
 
-            temp_return = (int)MobilePieceValueTemp;
-
-            return temp_return;
+            return (int)MobilePieceValueTemp;
 
         }
 

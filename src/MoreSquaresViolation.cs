@@ -1,17 +1,18 @@
 namespace MoreSquaresViolation {
     public static class __Global {
         public static bool MoreSquaresViolation(byte FromX, byte FromY, byte ToX, byte ToY) {
-            byte PieceIDOne = 0;
-            byte PieceIDTwo = 0;
-            byte PieceIDThree = 0;
-            bool SquareFlagFour = false;
-            bool SquareFlagFive;
-            int MoveCountSix;
-            int MoveCountSeven;
+            byte Y;
+            byte X;
+            byte EvaderX = 0;
+            byte EvaderY = 0;
+            byte EvaderPieceID = 0;
+            bool ChaseContinues = false;
+            bool PositionsMatch;
+            int ChaseStartMove;
+            int PastMove;
             byte[,] TestPosition = new byte[10, 10];
-            bool MoreSquaresViolationReturnValue = default;
-            MoreSquaresViolationReturnValue = false;
-            if ((int)(globals.__Global.GameSettings.MoreSquaresState) == (int)(globals.MoreSquaresSet.MoreSquaresDisabled)) {
+            bool MoreSquaresViolationReturnValue = false;
+            if (globals.__Global.GameSettings.MoreSquaresState == globals.MoreSquaresSet.MoreSquaresDisabled) {
                 return MoreSquaresViolationReturnValue;
             }
             if (globals.__Global.InprogressGame.CurrentMove < 12) {
@@ -20,38 +21,38 @@ namespace MoreSquaresViolation {
             if (((ToX == globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 2 - 1].MHFromX) && (ToY == globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 2 - 1].MHFromY))) {
                 return MoreSquaresViolationReturnValue;
             }
-            MoveCountSix = 5000;
-            SquareFlagFour = true;
-            MoveCountSeven = globals.__Global.InprogressGame.CurrentMove - 2;
-            while ((SquareFlagFour && (1 <= MoveCountSeven))) {
-                if (ChaseEvadePair.__Global.ChaseEvadePair(MoveCountSeven, ref PieceIDThree, ref PieceIDOne, ref PieceIDTwo)) {
-                    MoveCountSix = MoveCountSeven;
+            ChaseStartMove = 5000;
+            ChaseContinues = true;
+            PastMove = globals.__Global.InprogressGame.CurrentMove - 2;
+            while ((ChaseContinues && (1 <= PastMove))) {
+                if (ChaseEvadePair.__Global.ChaseEvadePair(PastMove, ref EvaderX, ref EvaderY, ref EvaderPieceID)) {
+                    ChaseStartMove = PastMove;
                 }
                 else {
-                    SquareFlagFour = false;
+                    ChaseContinues = false;
                 }
-                MoveCountSeven -= 2;
+                PastMove -= 2;
             }
-            if (MoveCountSix == 5000) {
+            if (ChaseStartMove == 5000) {
                 return MoreSquaresViolationReturnValue;
             }
-            for (PieceIDOne = 1; PieceIDOne <= 10; PieceIDOne++) {
-                for (PieceIDTwo = 1; PieceIDTwo <= 10; PieceIDTwo++) {
-                    TestPosition[PieceIDOne - 1, PieceIDTwo - 1] = globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PieceID;
+            for (Y = 1; Y <= 10; Y++) {
+                for (X = 1; X <= 10; X++) {
+                    TestPosition[Y - 1, X - 1] = globals.__Global.InprogressGame.GameSquareInfo[Y, X].PieceID;
                 }
             }
             TestPosition[ToY - 1, ToX - 1] = TestPosition[FromY - 1, FromX - 1];
             TestPosition[FromY - 1, FromX - 1] = 0;
-            for (MoveCountSeven = MoveCountSix; MoveCountSeven < globals.__Global.InprogressGame.CurrentMove; MoveCountSeven += 2) {
-                SquareFlagFive = true;
-                for (PieceIDOne = 1; (PieceIDOne <= 10) && SquareFlagFive; PieceIDOne++) {
-                    for (PieceIDTwo = 1; (PieceIDTwo <= 10) && SquareFlagFive; PieceIDTwo++) {
-                        if (globals.__Global.InprogressGame.PositionHistory[MoveCountSeven - 1, PieceIDOne - 1, PieceIDTwo - 1] != TestPosition[PieceIDOne - 1, PieceIDTwo - 1]) {
-                            SquareFlagFive = false;
+            for (PastMove = ChaseStartMove; PastMove < globals.__Global.InprogressGame.CurrentMove; PastMove += 2) {
+                PositionsMatch = true;
+                for (Y = 1; (Y <= 10) && PositionsMatch; Y++) {
+                    for (X = 1; (X <= 10) && PositionsMatch; X++) {
+                        if (globals.__Global.InprogressGame.PositionHistory[PastMove - 1, Y - 1, X - 1] != TestPosition[Y - 1, X - 1]) {
+                            PositionsMatch = false;
                         }
                     }
                 }
-                if (SquareFlagFive) {
+                if (PositionsMatch) {
                     MoreSquaresViolationReturnValue = true;
                     return MoreSquaresViolationReturnValue;
                 }

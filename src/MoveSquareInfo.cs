@@ -3,8 +3,8 @@ using System;
 namespace MoveSquareInfo {
     public static class __Global {
         public static void MoveSquareInfo(byte FromX, byte FromY, byte ToX, byte ToY) {
-            byte PieceIDOne;
-            byte PieceIDTwo;
+            byte Y;
+            byte X;
             globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].SquareID = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].SquareID;
             globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].PieceID = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].PieceID;
             globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].ActualRank = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].ActualRank;
@@ -16,7 +16,7 @@ namespace MoveSquareInfo {
                 globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].FirstMove = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].FirstMove;
             }
             globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].LastMove = globals.__Global.InprogressGame.CurrentMove;
-            if (Math.Abs((short)(FromX - ToX)) > 1 || Math.Abs((short)(FromY - ToY)) > 1) {
+            if (Math.Abs(FromX - ToX) > 1 || Math.Abs(FromY - ToY) > 1) {
                 globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].ActualRank = 9;
                 globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].PerceivedRank = 9;
                 globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].PerceivedState = globals.PerceivedSet.PerceivedKnown;
@@ -32,9 +32,9 @@ namespace MoveSquareInfo {
                 globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].GuessMove = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].GuessMove;
             }
             OffSquare.__Global.OffSquare(FromX, FromY);
-            for (PieceIDOne = 1; PieceIDOne <= 10; PieceIDOne++) {
-                for (PieceIDTwo = 1; PieceIDTwo <= 10; PieceIDTwo++) {
-                    globals.__Global.InprogressGame.PositionHistory[globals.__Global.InprogressGame.CurrentMove - 1, PieceIDOne - 1, PieceIDTwo - 1] = globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PieceID;
+            for (Y = 1; Y <= 10; Y++) {
+                for (X = 1; X <= 10; X++) {
+                    globals.__Global.InprogressGame.PositionHistory[globals.__Global.InprogressGame.CurrentMove - 1, Y - 1, X - 1] = globals.__Global.InprogressGame.GameSquareInfo[Y, X].PieceID;
                 }
             }
         }

@@ -1,8 +1,7 @@
 namespace OpponentSideX {
     public static class __Global {
         public static byte OpponentSideX(byte X, byte PieceSide) {
-            byte OpponentSideXReturnValue = default;
-            OpponentSideXReturnValue = (byte)(0);
+            byte OpponentSideXReturnValue = 0;
             switch (PieceSide) {
             case 1:
                 OpponentSideXReturnValue = (byte)(11 - X);

@@ -1,8 +1,7 @@
 namespace OpponentSideY {
     public static class __Global {
         public static byte OpponentSideY(byte Y, byte PieceSide) {
-            byte OpponentSideYReturnValue = default;
-            OpponentSideYReturnValue = (byte)(0);
+            byte OpponentSideYReturnValue = 0;
             switch (PieceSide) {
             case 1:
                 OpponentSideYReturnValue = (byte)(11 - Y);

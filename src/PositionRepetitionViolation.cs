@@ -1,14 +1,13 @@
 namespace PositionRepetitionViolation {
     public static class __Global {
         public static bool PositionRepetitionViolation(byte FromX, byte FromY, byte ToX, byte ToY, bool AtRiskPiece) {
-            bool SquareFlagOne;
-            byte PieceIDTwo;
-            byte PieceIDThree;
-            int MoveCountFour;
+            bool PositionsMatch;
+            byte Y;
+            byte X;
+            int PastMove;
             byte[,] TestPosition = new byte[10, 10];
-            bool PositionRepetitionViolationReturnValue = default;
-            PositionRepetitionViolationReturnValue = false;
-            if ((int)(globals.__Global.GameSettings.PositionRepetitionState) == (int)(globals.PositionRepetitionSet.PositionRepetitionDisabled)) {
+            bool PositionRepetitionViolationReturnValue = false;
+            if (globals.__Global.GameSettings.PositionRepetitionState == globals.PositionRepetitionSet.PositionRepetitionDisabled) {
                 return PositionRepetitionViolationReturnValue;
             }
             if (globals.__Global.InprogressGame.CurrentMove < 22) {
@@ -23,23 +22,23 @@ namespace PositionRepetitionViolation {
             if (globals.__Global.ScannerResults.TotalMobiles[0] < 5) {
                 return PositionRepetitionViolationReturnValue;
             }
-            for (PieceIDTwo = 1; PieceIDTwo <= 10; PieceIDTwo++) {
-                for (PieceIDThree = 1; PieceIDThree <= 10; PieceIDThree++) {
-                    TestPosition[PieceIDTwo - 1, PieceIDThree - 1] = globals.__Global.InprogressGame.GameSquareInfo[PieceIDTwo, PieceIDThree].PieceID;
+            for (Y = 1; Y <= 10; Y++) {
+                for (X = 1; X <= 10; X++) {
+                    TestPosition[Y - 1, X - 1] = globals.__Global.InprogressGame.GameSquareInfo[Y, X].PieceID;
                 }
             }
             TestPosition[ToY - 1, ToX - 1] = TestPosition[FromY - 1, FromX - 1];
             TestPosition[FromY - 1, FromX - 1] = 0;
-            for (MoveCountFour = globals.__Global.InprogressGame.CurrentMove - 1; MoveCountFour >= globals.__Global.InprogressGame.CurrentMove - 20; MoveCountFour--) {
-                SquareFlagOne = true;
-                for (PieceIDTwo = 1; (PieceIDTwo <= 10) && SquareFlagOne; PieceIDTwo++) {
-                    for (PieceIDThree = 1; (PieceIDThree <= 10) && SquareFlagOne; PieceIDThree++) {
-                        if (TestPosition[PieceIDTwo - 1, PieceIDThree - 1] != globals.__Global.InprogressGame.PositionHistory[MoveCountFour - 1, PieceIDTwo - 1, PieceIDThree - 1]) {
-                            SquareFlagOne = false;
+            for (PastMove = globals.__Global.InprogressGame.CurrentMove - 1; PastMove >= globals.__Global.InprogressGame.CurrentMove - 20; PastMove--) {
+                PositionsMatch = true;
+                for (Y = 1; (Y <= 10) && PositionsMatch; Y++) {
+                    for (X = 1; (X <= 10) && PositionsMatch; X++) {
+                        if (TestPosition[Y - 1, X - 1] != globals.__Global.InprogressGame.PositionHistory[PastMove - 1, Y - 1, X - 1]) {
+                            PositionsMatch = false;
                         }
                     }
                 }
-                if (SquareFlagOne) {
+                if (PositionsMatch) {
                     PositionRepetitionViolationReturnValue = true;
                     return PositionRepetitionViolationReturnValue;
                 }

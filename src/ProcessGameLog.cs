@@ -4,14 +4,14 @@ namespace ProcessGameLog {
     public static class __Global {
 
         public static void ProcessGameLog(string LogPath, string DebugFilesPath) {
-            byte PieceIDOne;
-            byte PieceIDTwo;
-            int IntSeven;
+            byte Y;
+            byte X;
+            int MoveIndex;
 
             InitializeNewGame.__Global.InitializeNewGame();
 
             using FileStream fileStream = File.OpenRead(LogPath + ".bin");
-            BinaryReader inFile = new BinaryReader((Stream)fileStream);
+            BinaryReader inFile = new BinaryReader(fileStream);
 
             globals.__Global.GameSettings.ProbeMovedFirst = inFile.ReadBoolean();
             globals.__Global.GameSettings.SkillLevelState = (globals.SkillLevelSet)inFile.ReadByte();
@@ -27,46 +27,46 @@ namespace ProcessGameLog {
             globals.__Global.GameSettings.OpponentSetupState = (globals.SetupSet)inFile.ReadByte();
             globals.__Global.GameSettings.TwoSquaresState = (globals.TwoSquaresSet)inFile.ReadByte();
 
-            for (IntSeven = 1; IntSeven <= 1000; IntSeven++) {
-                globals.__Global.InprogressGame.MoveHistory[IntSeven - 1].MHFromX = inFile.ReadByte();
-                globals.__Global.InprogressGame.MoveHistory[IntSeven - 1].MHFromY = inFile.ReadByte();
-                globals.__Global.InprogressGame.MoveHistory[IntSeven - 1].MHToX = inFile.ReadByte();
-                globals.__Global.InprogressGame.MoveHistory[IntSeven - 1].MHToY = inFile.ReadByte();
+            for (MoveIndex = 1; MoveIndex <= 1000; MoveIndex++) {
+                globals.__Global.InprogressGame.MoveHistory[MoveIndex - 1].MHFromX = inFile.ReadByte();
+                globals.__Global.InprogressGame.MoveHistory[MoveIndex - 1].MHFromY = inFile.ReadByte();
+                globals.__Global.InprogressGame.MoveHistory[MoveIndex - 1].MHToX = inFile.ReadByte();
+                globals.__Global.InprogressGame.MoveHistory[MoveIndex - 1].MHToY = inFile.ReadByte();
             }
 
-            for (PieceIDOne = 1; PieceIDOne <= 10; PieceIDOne++) {
-                for (PieceIDTwo = 1; PieceIDTwo <= 10; PieceIDTwo++) {
-                    globals.__Global.InprogressGame.OriginalPosition[PieceIDOne - 1, PieceIDTwo - 1] = inFile.ReadByte();
+            for (Y = 1; Y <= 10; Y++) {
+                for (X = 1; X <= 10; X++) {
+                    globals.__Global.InprogressGame.OriginalPosition[Y - 1, X - 1] = inFile.ReadByte();
                 }
             }
 
-            for (PieceIDOne = 1; PieceIDOne <= 4; PieceIDOne++) {
-                for (PieceIDTwo = 1; PieceIDTwo <= 10; PieceIDTwo++) {
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].CapturedBomb = false;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].ActualRank = globals.__Global.InprogressGame.OriginalPosition[PieceIDOne - 1, PieceIDTwo - 1];
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PerceivedRank = 13;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PieceID = CoordinatesToPieceID.__Global.CoordinatesToPieceID(PieceIDTwo, PieceIDOne);
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].SquareID = (byte)2;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].FirstMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].GuessMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].LastMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].MoveCount = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PerceivedState = globals.PerceivedSet.PerceivedNone;
+            for (Y = 1; Y <= 4; Y++) {
+                for (X = 1; X <= 10; X++) {
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].CapturedBomb = false;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].ActualRank = globals.__Global.InprogressGame.OriginalPosition[Y - 1, X - 1];
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 13;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PieceID = CoordinatesToPieceID.__Global.CoordinatesToPieceID(X, Y);
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID = 2;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].FirstMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].GuessMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].LastMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].MoveCount = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState = globals.PerceivedSet.PerceivedNone;
                 }
             }
 
-            for (PieceIDOne = 7; PieceIDOne <= 10; PieceIDOne++) {
-                for (PieceIDTwo = 1; PieceIDTwo <= 10; PieceIDTwo++) {
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].CapturedBomb = false;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].ActualRank = globals.__Global.InprogressGame.OriginalPosition[PieceIDOne - 1, PieceIDTwo - 1];
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PerceivedRank = 13;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PieceID = CoordinatesToPieceID.__Global.CoordinatesToPieceID(PieceIDTwo, PieceIDOne);
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].SquareID = (byte)1;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].FirstMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].GuessMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].LastMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].MoveCount = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PerceivedState = globals.PerceivedSet.PerceivedNone;
+            for (Y = 7; Y <= 10; Y++) {
+                for (X = 1; X <= 10; X++) {
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].CapturedBomb = false;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].ActualRank = globals.__Global.InprogressGame.OriginalPosition[Y - 1, X - 1];
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 13;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PieceID = CoordinatesToPieceID.__Global.CoordinatesToPieceID(X, Y);
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID = 1;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].FirstMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].GuessMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].LastMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].MoveCount = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState = globals.PerceivedSet.PerceivedNone;
                 }
             }
             fileStream.Dispose();
@@ -81,7 +81,7 @@ namespace ProcessGameLog {
                 else {
                     if (globals.__Global.GameSettings.ProbeMovedFirst == true) {
                         if (globals.__Global.InprogressGame.CurrentMove % 2 == 0) {
-                            AIAPI.__Global.AISubmitOpponentMove(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[(int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, (int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX].ActualRank);
+                            AIAPI.__Global.AISubmitOpponentMove(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX].ActualRank);
                         }
                         else {
                             BeforeMoveScanner.__Global.BeforeMoveScanner();
@@ -91,7 +91,7 @@ namespace ProcessGameLog {
                                 MakeGuesses.__Global.MakeGuesses();
                                 break;
                             }
-                            AIAPI.__Global.AISubmitAIMoveResult(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[(int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, (int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX].ActualRank);
+                            AIAPI.__Global.AISubmitAIMoveResult(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX].ActualRank);
                         }
                     }
                     else {
@@ -103,10 +103,10 @@ namespace ProcessGameLog {
                                 MakeGuesses.__Global.MakeGuesses();
                                 break;
                             }
-                            AIAPI.__Global.AISubmitAIMoveResult(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[(int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, (int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX].ActualRank);
+                            AIAPI.__Global.AISubmitAIMoveResult(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX].ActualRank);
                         }
                         else {
-                            AIAPI.__Global.AISubmitOpponentMove(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[(int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, (int)globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX].ActualRank);
+                            AIAPI.__Global.AISubmitOpponentMove(globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToX, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHToY, globals.__Global.InprogressGame.GameSquareInfo[globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromY, globals.__Global.InprogressGame.MoveHistory[globals.__Global.InprogressGame.CurrentMove - 1].MHFromX].ActualRank);
                         }
                     }
                     SaveGame.__Global.SaveGame(DebugFilesPath + (globals.__Global.InprogressGame.CurrentMove - 1).ToString() + ".bin");

@@ -1,12 +1,12 @@
 namespace ReassignGuessesToSpeculativeGuessedOpponentPieces {
     public static class __Global {
         public static void ReassignGuessesToSpeculativeGuessedOpponentPieces() {
-            byte PieceIDOne;
-            byte PieceIDTwo;
-            for (PieceIDOne = 1; PieceIDOne <= 10; PieceIDOne++) {
-                for (PieceIDTwo = 1; PieceIDTwo <= 10; PieceIDTwo++) {
-                    if ((globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].SquareID == (byte)2) && ((int)(globals.__Global.InprogressGame.GameSquareInfo[PieceIDOne, PieceIDTwo].PerceivedState) == (int)(globals.PerceivedSet.PerceivedSpeculative))) {
-                        GuessPiece.__Global.GuessPiece(SpeculativeOpponentPieceRank.__Global.SpeculativeOpponentPieceRank(), (byte)255, PieceIDTwo, PieceIDOne, globals.PerceivedSet.PerceivedSpeculative);
+            byte Y;
+            byte X;
+            for (Y = 1; Y <= 10; Y++) {
+                for (X = 1; X <= 10; X++) {
+                    if ((globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState == globals.PerceivedSet.PerceivedSpeculative)) {
+                        GuessPiece.__Global.GuessPiece(SpeculativeOpponentPieceRank.__Global.SpeculativeOpponentPieceRank(), 255, X, Y, globals.PerceivedSet.PerceivedSpeculative);
                     }
                 }
             }

@@ -64,9 +64,6 @@ namespace ResumeGame {
           InprogressGame.GameSquareInfo[mby, mbx].PerceivedState = (PerceivedSet)mBinaryReader.ReadByte();
         }
       }
-
-      mBinaryReader.Dispose();
-
     }
   }
 }

@@ -26,11 +26,9 @@ namespace RiskToLoseToScout {
       RiskToLoseToScout.StrongerIsKnown = false;
       RiskToLoseToScout.GPAttackRisks = 0;
       RiskToLoseToScout.UUAttackRisks = 0;
-      AdjacentRiskRecord RiskToLoseToScout1;
 
       if (GameSettings.ScoutRangeAttacksState == ScoutRangeAttacksSet.ScoutRangeAttacksDisabled) {
-        RiskToLoseToScout1 = RiskToLoseToScout;
-        return RiskToLoseToScout1;
+        return RiskToLoseToScout;
       }
 
       mOtherSide = otherside.__Global.OtherSide(PieceSide);
@@ -67,8 +65,7 @@ namespace RiskToLoseToScout {
 
       }
 
-      RiskToLoseToScout1 = RiskToLoseToScout;
-      return RiskToLoseToScout1;
+      return RiskToLoseToScout;
     }
   }
 }

@@ -57,7 +57,7 @@ namespace ScoutRangeMove {
       byte ToY) {
       bool mScoutRangeMove;
 
-      mScoutRangeMove = emSquaresInScoutRange(FromX, FromY, ToX, ToY) && !(Math.Abs((short)(FromX - ToX)) <= 1 && Math.Abs((short)(FromY - ToY)) <= 1);
+      mScoutRangeMove = emSquaresInScoutRange(FromX, FromY, ToX, ToY) && !(Math.Abs(FromX - ToX) <= 1 && Math.Abs(FromY - ToY) <= 1);
 
       return mScoutRangeMove;
     }

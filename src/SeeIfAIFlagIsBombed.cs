@@ -7,48 +7,48 @@ namespace SeeIfAIFlagIsBombed
         public static void SeeIfAIFlagIsBombed()
         {
             BombedSearchState state;
-            byte iA;
-            byte iB;
-            state = new BombedSearchState(); state.Scratch = new bool[10, 10]; state.SquareIndex = new byte[10, 10]; globals.__Global.InprogressGame.AIFlagIsBombed = false; state.PathFound = false; byte rowEnd = 10;
-            iA = 1;
-            if (iA < rowEnd)            {
+            byte Y;
+            byte X;
+            state = new BombedSearchState(); state.ShieldBomb = new bool[10, 10]; state.SquareIndex = new byte[10, 10]; globals.__Global.InprogressGame.AIFlagIsBombed = false; state.PathFound = false; byte rowEnd = 10;
+            Y = 1;
+            if (Y < rowEnd)            {
                 rowEnd += 1;
                 do                {
                     byte colEnd = 10;
-                    iB = 1;
-                    if (iB < colEnd)                    {
+                    X = 1;
+                    if (X < colEnd)                    {
                         colEnd += 1;
                         do                        {
-                            state.SquareIndex[iA- 1, iB- 1] = 0;
-                            state.Scratch[iA- 1, iB- 1] = false;
-                            iB += 1;
-                        }                        while(!(iB == colEnd));
+                            state.SquareIndex[Y- 1, X- 1] = 0;
+                            state.ShieldBomb[Y- 1, X- 1] = false;
+                            X += 1;
+                        }                        while(!(X == colEnd));
                     }
 
-                    iA += 1;
-                }                while(!(iA == rowEnd));
+                    Y += 1;
+                }                while(!(Y == rowEnd));
             }
 
             state.SquareIndex[globals.__Global.InprogressGame.AIFlagY- 1, globals.__Global.InprogressGame.AIFlagX- 1] = 1;
             SearchEscapeRoute(ref state, globals.__Global.InprogressGame.AIFlagX, globals.__Global.InprogressGame.AIFlagY, 2);
-            if (state.PathFound == false)            {
+            if (!state.PathFound)            {
                 byte rowStop = 7;
-                iA = 10;
-                if (iA >= rowStop)                {
+                Y = 10;
+                if (Y >= rowStop)                {
                     rowStop -= 1;
                     do                    {
                         byte colEnd = 10;
-                        iB = 1;
-                        if (iB < colEnd)                        {
+                        X = 1;
+                        if (X < colEnd)                        {
                             colEnd += 1;
                             do                            {
-                                globals.__Global.InprogressGame.GameSquareInfo[(int)iA, (int)iB].ShieldBomb = state.Scratch[iA- 1, iB- 1];
-                                iB += 1;
-                            }                            while(!(iB == colEnd));
+                                globals.__Global.InprogressGame.GameSquareInfo[Y, X].ShieldBomb = state.ShieldBomb[Y- 1, X- 1];
+                                X += 1;
+                            }                            while(!(X == colEnd));
                         }
 
-                        iA -= 1;
-                    }                    while(!(iA == rowStop));
+                        Y -= 1;
+                    }                    while(!(Y == rowStop));
                 }
 
                 globals.__Global.InprogressGame.AIFlagIsBombed = true;
@@ -57,32 +57,32 @@ namespace SeeIfAIFlagIsBombed
 
         static void SearchEscapeRoute(ref BombedSearchState state, byte ThisX, byte ThisY, byte ThisIndex)
         {
-            if ((ThisY <= 6) && (globals.__Global.InprogressGame.GameSquareInfo[(int)ThisY, (int)ThisX].SquareID != 0))            {
+            if ((ThisY <= 6) && (globals.__Global.InprogressGame.GameSquareInfo[ThisY, ThisX].SquareID != 0))            {
                 state.PathFound = true;
                 return;
             }
 
-            byte iA;
-            byte iC;
-            byte iD;
+            byte Direction;
+            byte NextX;
+            byte NextY;
             byte directionEnd = 4;
-            iA = 1;
-            if (iA < directionEnd)            {
+            Direction = 1;
+            if (Direction < directionEnd)            {
                 directionEnd += 1;
                 do                {
-                    iC = (byte)(ThisX + globals.__Global.GameBoard.StandardOrder[iA- 1].DimensionX);
-                    iD = (byte)(ThisY + globals.__Global.GameBoard.StandardOrder[iA- 1].DimensionY);
-                    if ((globals.__Global.InprogressGame.GameSquareInfo[(int)iD, (int)iC].SquareID != 0) && (state.SquareIndex[iD- 1, iC- 1] == 0))                    {
-                        if (globals.__Global.InprogressGame.GameSquareInfo[(int)iD, (int)iC].ActualRank == 12)                        {
-                            state.Scratch[iD- 1, iC- 1] = true;
+                    NextX = (byte)(ThisX + globals.__Global.GameBoard.StandardOrder[Direction- 1].DimensionX);
+                    NextY = (byte)(ThisY + globals.__Global.GameBoard.StandardOrder[Direction- 1].DimensionY);
+                    if ((globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID != 0) && (state.SquareIndex[NextY- 1, NextX- 1] == 0))                    {
+                        if (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].ActualRank == 12)                        {
+                            state.ShieldBomb[NextY- 1, NextX- 1] = true;
                         } else                        {
-                            state.SquareIndex[iD- 1, iC- 1] = ThisIndex;
-                            SearchEscapeRoute(ref state, iC, iD, (byte)(ThisIndex + 1));
+                            state.SquareIndex[NextY- 1, NextX- 1] = ThisIndex;
+                            SearchEscapeRoute(ref state, NextX, NextY, (byte)(ThisIndex + 1));
                         }
                     }
 
-                    iA += 1;
-                }                while(!(iA == directionEnd));
+                    Direction += 1;
+                }                while(!(Direction == directionEnd));
             }
         }
 
@@ -90,7 +90,7 @@ namespace SeeIfAIFlagIsBombed
         {
             public bool PathFound;
             public byte[,] SquareIndex;
-            public bool[,] Scratch;
+            public bool[,] ShieldBomb;
         }
 
     }

@@ -19,7 +19,7 @@ namespace SeeIfDesignedGameOpponentFlagKnown
             {
                 for (byte X = 1; X <= 10; X++)
                 {
-                    if (IsAUU.__Global.IsAUU(X, Y) == true)
+                    if (IsAUU.__Global.IsAUU(X, Y))
                     {
                         SetupCount++;
                         SetupRank = 11;

@@ -23,7 +23,7 @@ namespace SeeIfRandomGameOpponentFlagAndOrBombsKnown
             {
                 for (byte X = 1; X <= 10; X++)
                 {
-                    if (IsAUU.__Global.IsAUU(X, Y) == true)
+                    if (IsAUU.__Global.IsAUU(X, Y))
                     {
                         BoardSpots++;
 
@@ -50,7 +50,7 @@ namespace SeeIfRandomGameOpponentFlagAndOrBombsKnown
                     {
                         for (byte X = 1; X <= 10; X++)
                         {
-                            if (IsAUU.__Global.IsAUU(X, Y) == true)
+                            if (IsAUU.__Global.IsAUU(X, Y))
                             {
                                 OpponentFlagKnownProcessing(X, Y, 12);
                             }

@@ -9,10 +9,10 @@ namespace UUAttackResult
         {
             // Note: Determines the result of an attack by a known attacker on an unknown defender
 
-            byte Direction;
+            byte DefenderSide;
 
             MoveResultSet ReturnMoveResult = MoveResultSet.MoveResultLoseAttack;
-            Direction = otherside.__Global.OtherSide(AttackerSide);
+            DefenderSide = otherside.__Global.OtherSide(AttackerSide);
 
             switch (AttackerSide)
             {
@@ -49,7 +49,7 @@ namespace UUAttackResult
                                 {
                                     ReturnMoveResult = MoveResultSet.MoveResultWinAttack;
                                 }
-                                else if (ScannerResults.DefenderUUAttackedValue[AttackerPieceRank - 1, DefenderY - 1, DefenderX - 1, Direction - 1] > 0 && ((ScannerResults.WeightedOdds[DefenderY - 1, DefenderX - 1].WeightedOddsFlag >= 20 || ScannerResults.UnknownPieces[11, 0] == 0)))
+                                else if (ScannerResults.DefenderUUAttackedValue[AttackerPieceRank - 1, DefenderY - 1, DefenderX - 1, DefenderSide - 1] > 0 && ((ScannerResults.WeightedOdds[DefenderY - 1, DefenderX - 1].WeightedOddsFlag >= 20 || ScannerResults.UnknownPieces[11, 0] == 0)))
                                 {
                                     ReturnMoveResult = MoveResultSet.MoveResultWinAttack;
                                 }
@@ -69,7 +69,7 @@ namespace UUAttackResult
                                 {
                                     ReturnMoveResult = MoveResultSet.MoveResultWinAttack;
                                 }
-                                else if (ScannerResults.DefenderUUAttackedValue[AttackerPieceRank - 1, DefenderY - 1, DefenderX - 1, Direction - 1] > 0)
+                                else if (ScannerResults.DefenderUUAttackedValue[AttackerPieceRank - 1, DefenderY - 1, DefenderX - 1, DefenderSide - 1] > 0)
                                 {
                                     ReturnMoveResult = MoveResultSet.MoveResultWinAttack;
                                 }
@@ -86,7 +86,7 @@ namespace UUAttackResult
                                 break;
 
                             case 10:
-                                if (ScannerResults.DefenderUUAttackedValue[AttackerPieceRank - 1, DefenderY - 1, DefenderX - 1, Direction - 1] > 0 && ScannerResults.WeightedOdds[DefenderY - 1, DefenderX - 1].WeightedOddsFlag >= 20)
+                                if (ScannerResults.DefenderUUAttackedValue[AttackerPieceRank - 1, DefenderY - 1, DefenderX - 1, DefenderSide - 1] > 0 && ScannerResults.WeightedOdds[DefenderY - 1, DefenderX - 1].WeightedOddsFlag >= 20)
                                 {
                                     ReturnMoveResult = MoveResultSet.MoveResultWinAttack;
                                 }

@@ -242,14 +242,6 @@ namespace defaultrecords
 
         public static void AssignMoveRecord(MoveRecord FromRecord, ref MoveRecord ToRecord)
         {
-            ToRecord.MCFromPerceivedState = FromRecord.MCFromPerceivedState;
-            ToRecord.MCToPerceivedState = FromRecord.MCToPerceivedState;
-            ToRecord.MCFromRiskToLose = FromRecord.MCFromRiskToLose;
-            ToRecord.MCToRiskToLose = FromRecord.MCToRiskToLose;
-            ToRecord.MCFromStrAdjacentDefenderPiece = FromRecord.MCFromStrAdjacentDefenderPiece;
-            ToRecord.MCFromStrAdjacentMoverPiece = FromRecord.MCFromStrAdjacentMoverPiece;
-            ToRecord.MCToStrAdjacentDefenderPiece = FromRecord.MCToStrAdjacentDefenderPiece;
-            ToRecord.MCToStrAdjacentMoverPiece = FromRecord.MCToStrAdjacentMoverPiece;
             ToRecord.MCTrappedPieceAttack = FromRecord.MCTrappedPieceAttack;
             ToRecord.MCTrappedPiece = FromRecord.MCTrappedPiece;
             ToRecord.MCScoutMove = FromRecord.MCScoutMove;

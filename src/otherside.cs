@@ -1,14 +1,13 @@
 namespace otherside {
     public static class __Global {
         public static byte OtherSide(byte ThisSide) {
-            byte OtherSideReturnValue = default;
-            OtherSideReturnValue = (byte)(0);
+            byte OtherSideReturnValue = 0;
             switch (ThisSide) {
             case 1:
-                OtherSideReturnValue = (byte)(2);
+                OtherSideReturnValue = 2;
                 break;
             case 2:
-                OtherSideReturnValue = (byte)(1);
+                OtherSideReturnValue = 1;
                 break;
             }
             return OtherSideReturnValue;
