@@ -417,9 +417,9 @@ namespace AIAPI
 
     public static void AISubmitAIMoveResult(byte FromX, byte FromY, byte ToX, byte ToY, byte DefenderPieceRank)
     {
-      byte AttackerPieceRank;
-      byte OriginalPieceId = globals.__Global.InprogressGame.GameSquareInfo[FromY,FromX].ActualRank;
-      AttackerPieceRank = globals.__Global.InprogressGame.GameSquareInfo[FromY,FromX].PieceID;
+      byte AttackerPieceId;
+      byte AttackerPieceRank = globals.__Global.InprogressGame.GameSquareInfo[FromY,FromX].ActualRank;
+      AttackerPieceId = globals.__Global.InprogressGame.GameSquareInfo[FromY,FromX].PieceID;
       byte DefenderPieceId = globals.__Global.InprogressGame.GameSquareInfo[ToY,ToX].PieceID;
       if (DefenderPieceRank == 0)
         {
@@ -427,16 +427,16 @@ namespace AIAPI
       }
       else
       {
-        AttackPiece.__Global.AttackPiece(FromX, FromY, ToX, ToY, OriginalPieceId, DefenderPieceRank);
+        AttackPiece.__Global.AttackPiece(FromX, FromY, ToX, ToY, AttackerPieceRank, DefenderPieceRank);
       } 
-      RecordCurrentMove.__Global.RecordCurrentMove(FromX, FromY, AttackerPieceRank, ToX, ToY, DefenderPieceId);
+      RecordCurrentMove.__Global.RecordCurrentMove(FromX, FromY, AttackerPieceId, ToX, ToY, DefenderPieceId);
       globals.__Global.InprogressGame.CurrentMove = globals.__Global.InprogressGame.CurrentMove + 1;
     }
 
     public static void AISubmitOpponentMove(byte FromX, byte FromY, byte ToX, byte ToY, byte OpponentPieceRank)
     {
       byte DefenderPieceRank, DefenderPieceId;
-      byte AttackerPieceRank = globals.__Global.InprogressGame.GameSquareInfo[FromY,FromX].PieceID;
+      byte AttackerPieceId = globals.__Global.InprogressGame.GameSquareInfo[FromY,FromX].PieceID;
       DefenderPieceRank = globals.__Global.InprogressGame.GameSquareInfo[ToY,ToX].ActualRank;
       DefenderPieceId = globals.__Global.InprogressGame.GameSquareInfo[ToY,ToX].PieceID;
       if (globals.__Global.InprogressGame.GameSquareInfo[ToY,ToX].SquareID == 3)
@@ -447,7 +447,7 @@ namespace AIAPI
       {
         AttackPiece.__Global.AttackPiece(FromX, FromY, ToX, ToY, OpponentPieceRank, DefenderPieceRank);
       } 
-      RecordCurrentMove.__Global.RecordCurrentMove(FromX, FromY, AttackerPieceRank, ToX, ToY, DefenderPieceId);
+      RecordCurrentMove.__Global.RecordCurrentMove(FromX, FromY, AttackerPieceId, ToX, ToY, DefenderPieceId);
       globals.__Global.InprogressGame.CurrentMove = globals.__Global.InprogressGame.CurrentMove + 1;
     }
     

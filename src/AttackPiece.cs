@@ -15,16 +15,7 @@ public static class __Global
 	,	byte DefenderPieceRank
 	)
 	{
-// Just to simplify reading and writing.
-{
-var _AttackerPieceRank = AttackerPieceRank;
-var _DefenderPieceRank = DefenderPieceRank;
-var _InFromX = FromX;
-var _InFromY = FromY;
-var _InToX = ToX;
-var _InToY = ToY;
-
-		switch (_DefenderPieceRank)
+		switch (DefenderPieceRank)
 		{
 		case 1:
 		case 2:
@@ -58,8 +49,8 @@ var _InToY = ToY;
 		,	int LoserY
 		)
 		{
-			InprogressGame.GameSquareInfo[WinnerY, WinnerX].ActualRank = _AttackerPieceRank;
-			InprogressGame.GameSquareInfo[WinnerY, WinnerX].PerceivedRank = _AttackerPieceRank;
+			InprogressGame.GameSquareInfo[WinnerY, WinnerX].ActualRank = AttackerPieceRank;
+			InprogressGame.GameSquareInfo[WinnerY, WinnerX].PerceivedRank = AttackerPieceRank;
 			InprogressGame.GameSquareInfo[WinnerY, WinnerX].PerceivedState = PerceivedSet.PerceivedKnown;
 			MoveSquareInfo.__Global.MoveSquareInfo((byte)WinnerX, (byte)WinnerY, (byte)LoserX, (byte)LoserY);
 			return;
@@ -72,8 +63,8 @@ var _InToY = ToY;
 		,	int LoserY
 		)
 		{
-			InprogressGame.GameSquareInfo[WinnerY, WinnerX].ActualRank = _DefenderPieceRank;
-			InprogressGame.GameSquareInfo[WinnerY, WinnerX].PerceivedRank = _DefenderPieceRank;
+			InprogressGame.GameSquareInfo[WinnerY, WinnerX].ActualRank = DefenderPieceRank;
+			InprogressGame.GameSquareInfo[WinnerY, WinnerX].PerceivedRank = DefenderPieceRank;
 			InprogressGame.GameSquareInfo[WinnerY, WinnerX].PerceivedState = PerceivedSet.PerceivedKnown;
 			OffSquare.__Global.OffSquare(LoserX, LoserY);
 			return;
@@ -86,42 +77,42 @@ var _InToY = ToY;
 		,	int LoserY
 		)
 		{
-			OffSquare.__Global.OffSquare((byte)_InFromX, (byte)_InFromY);
-			OffSquare.__Global.OffSquare((byte)_InToX, (byte)_InToY);
+			OffSquare.__Global.OffSquare(FromX, FromY);
+			OffSquare.__Global.OffSquare(ToX, ToY);
 			return;
 		}
 
 		void calcGamePieceAttacksGamePiece()
 		{
-			if (AttackerWins.__Global.AttackerWins(_AttackerPieceRank, _DefenderPieceRank))
+			if (AttackerWins.__Global.AttackerWins(AttackerPieceRank, DefenderPieceRank))
 			{
 				attackerWinsDefenderLoses(
-					_InFromX
-				,	_InFromY
-				,	_InToX
-				,	_InToY
+					FromX
+				,	FromY
+				,	ToX
+				,	ToY
 				);
 			}
 			else
 			if
-			(	_AttackerPieceRank == _DefenderPieceRank
+			(	AttackerPieceRank == DefenderPieceRank
 			&&	GameSettings.EqualRankAttacksWinState == EqualRankAttacksWinSet.EqualRankAttacksWinDisabled
 			)
 			{
 				attackerAndDefenderDestroyed(
-					_InFromX
-				,	_InFromY
-				,	_InToX
-				,	_InToY
+					FromX
+				,	FromY
+				,	ToX
+				,	ToY
 				);
 			}
 			else
 			{
 				attackerLosesDefenderWins(
-					_InToX
-				,	_InToY
-				,	_InFromX
-				,	_InFromY
+					ToX
+				,	ToY
+				,	FromX
+				,	FromY
 				);
 			}
 		}
@@ -129,50 +120,47 @@ var _InToY = ToY;
 		void calcGamePieceAttacksGameFlag()
 		{
 			attackerWinsDefenderLoses(
-				_InFromX
-			,	_InFromY
-			,	_InToX
-			,	_InToY
+				FromX
+			,	FromY
+			,	ToX
+			,	ToY
 			);
 		}
 
 		void calcGamePieceAttacksGameBomb()
 		{
-			if (_AttackerPieceRank == 8)
+			if (AttackerPieceRank == 8)
 			{
 
-				InprogressGame.GameSquareInfo[_InToY, _InToX].CapturedBomb = true;
+				InprogressGame.GameSquareInfo[ToY, ToX].CapturedBomb = true;
 				attackerWinsDefenderLoses(
-					_InFromX
-				,	_InFromY
-				,	_InToX
-				,	_InToY
+					FromX
+				,	FromY
+				,	ToX
+				,	ToY
 				);
 			}
 			else
 			if (GameSettings.BombsPersistState == BombsPersistSet.BombsPersistDisabled)
 			{
-				InprogressGame.GameSquareInfo[_InToY, _InToX].CapturedBomb = true;
+				InprogressGame.GameSquareInfo[ToY, ToX].CapturedBomb = true;
 				attackerAndDefenderDestroyed(
-					_InFromX
-				,	_InFromY
-				,	_InToX
-				,	_InToY
+					FromX
+				,	FromY
+				,	ToX
+				,	ToY
 				);
 			}
 			else
 			{
 				attackerLosesDefenderWins(
-					_InToX
-				,	_InToY
-				,	_InFromX
-				,	_InFromY
+					ToX
+				,	ToY
+				,	FromX
+				,	FromY
 				);
 			}
 		}
-
-}
-
 	}
 
 }

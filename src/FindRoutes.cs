@@ -9,8 +9,8 @@ namespace FindRoutes {
 
             byte pieceIndex;
             byte pieceLimit = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].RoutePieceCount[1];
-            pieceIndex = (byte)1;
-            if ((uint)pieceIndex <= (uint)pieceLimit) {
+            pieceIndex = 1;
+            if (pieceIndex <= pieceLimit) {
                 pieceLimit++;
                 do {
                     SearchForFlagThreatRoutes.__Global.SearchForFlagThreatRoutes(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].OpponentRoutePiece[pieceIndex - 1].RoutePieceRank, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].OpponentRoutePiece[pieceIndex - 1].RoutePieceID, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].OpponentRoutePiece[pieceIndex - 1].RoutePieceX, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].OpponentRoutePiece[pieceIndex - 1].RoutePieceY, 2, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].OpponentRoutePiece[pieceIndex - 1].RoutePieceValue, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].OpponentRoutePiece[pieceIndex - 1].RoutePiecePerceivedState);
@@ -23,8 +23,8 @@ namespace FindRoutes {
                 SearchForAIFlagProtectRoutes.__Global.SearchForAIFlagProtectRoutes();
                 SearchForAIBombProtectRoutes.__Global.SearchForAIBombProtectRoutes();
                 pieceLimit = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].RoutePieceCount[0];
-                pieceIndex = (byte)1;
-                if ((uint)pieceIndex <= (uint)pieceLimit) {
+                pieceIndex = 1;
+                if (pieceIndex <= pieceLimit) {
                     pieceLimit++;
                     do {
                         SearchForFlagThreatRoutes.__Global.SearchForFlagThreatRoutes(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIRoutePiece[pieceIndex - 1].RoutePieceRank, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIRoutePiece[pieceIndex - 1].RoutePieceID, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIRoutePiece[pieceIndex - 1].RoutePieceX, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIRoutePiece[pieceIndex - 1].RoutePieceY, 1, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIRoutePiece[pieceIndex - 1].RoutePieceValue, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIRoutePiece[pieceIndex - 1].RoutePiecePerceivedState);
@@ -44,9 +44,9 @@ namespace FindRoutes {
             globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIFlagThreatCount = 0;
             globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIBombThreatCount = 0;
             byte threatIndex, column, row;
-            byte limit = (byte)40;
-            threatIndex = (byte)1;
-            if ((uint)threatIndex <= (uint)limit) {
+            byte limit = 40;
+            threatIndex = 1;
+            if (threatIndex <= limit) {
                 limit++;
                 do {
                     globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIFlagThreat[threatIndex - 1] = defaultrecords.__Global.GetDefaultThreatRecord();
@@ -55,14 +55,14 @@ namespace FindRoutes {
                 } while (threatIndex != limit);
             }
 
-            limit = (byte)10;
-            row = (byte)1;
-            if ((uint)row <= (uint)limit) {
+            limit = 10;
+            row = 1;
+            if (row <= limit) {
                 limit++;
                 do {
-                    byte columnLimit = (byte)10;
-                    column = (byte)1;
-                    if ((uint)column <= (uint)columnLimit) {
+                    byte columnLimit = 10;
+                    column = 1;
+                    if (column <= columnLimit) {
                         columnLimit++;
                         do {
                             globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AdjacentPiecesFound[row - 1, column - 1] = false;
@@ -87,25 +87,25 @@ namespace FindRoutes {
             switch (MoverSide) {
             case 1:
                 globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].RoutePieceCount[0] = 0;
-                rowLimit = (byte)10;
-                y = (byte)1;
-                if ((uint)y <= (uint)rowLimit) {
+                rowLimit = 10;
+                y = 1;
+                if (y <= rowLimit) {
                     rowLimit++;
                     do {
-                        byte columnLimit = (byte)10;
-                        x = (byte)1;
-                        if ((uint)x <= (uint)columnLimit) {
+                        byte columnLimit = 10;
+                        x = 1;
+                        if (x <= columnLimit) {
                             columnLimit++;
                             do {
-                                int isOwnPiece;
+                                bool isOwnPiece;
                                 if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].SquareID == 1) {
                                     byte squareRank = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].ActualRank;
-                                    isOwnPiece = squareRank >= 1 & squareRank <= 10 ? 1 : 0;
+                                    isOwnPiece = squareRank >= 1 & squareRank <= 10;
                                 } else {
-                                    isOwnPiece = 0;
+                                    isOwnPiece = false;
                                 }
 
-                                if (isOwnPiece != 0) {
+                                if (isOwnPiece) {
                                     globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[y - 1, x - 1] = defaultrecords.__Global.GetDefaultRoutesInfoRecord();
                                     rank = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].ActualRank;
                                     perceivedState = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedState;
@@ -131,25 +131,25 @@ namespace FindRoutes {
                 break;
             case 2:
                 globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].RoutePieceCount[1] = 0;
-                rowLimit = (byte)10;
-                y = (byte)1;
-                if ((uint)y <= (uint)rowLimit) {
+                rowLimit = 10;
+                y = 1;
+                if (y <= rowLimit) {
                     rowLimit++;
                     do {
-                        byte columnLimit = (byte)10;
-                        x = (byte)1;
-                        if ((uint)x <= (uint)columnLimit) {
+                        byte columnLimit = 10;
+                        x = 1;
+                        if (x <= columnLimit) {
                             columnLimit++;
                             do {
-                                int isOpponentPiece;
+                                bool isOpponentPiece;
                                 if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].SquareID == 2) {
                                     byte squareRank = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedRank;
-                                    isOpponentPiece = squareRank >= 1 & squareRank <= 10 ? 1 : 0;
+                                    isOpponentPiece = squareRank >= 1 & squareRank <= 10;
                                 } else {
-                                    isOpponentPiece = 0;
+                                    isOpponentPiece = false;
                                 }
 
-                                if (isOpponentPiece != 0 && !(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedState == globals.PerceivedSet.PerceivedProtector && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].MoveCount == 0)) {
+                                if (isOpponentPiece && !(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedState == globals.PerceivedSet.PerceivedProtector && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].MoveCount == 0)) {
                                     rank = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedRank;
                                     perceivedState = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedState;
                                     byte ply;
@@ -182,14 +182,14 @@ namespace FindRoutes {
                                     globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[y - 1, x - 1] = defaultrecords.__Global.GetDefaultRoutesInfoRecord();
                                     FindDistancesFromSquares.__Global.FindDistancesFromSquares(rank, x, y, MoverSide, perceivedState, ref flagRouteFound, ref bombRouteFound, ref otherRouteFound);
                                     if (considerGuess && !flagRouteFound && !bombRouteFound) {
-                                        int inNearRows;
+                                        bool inNearRows;
                                         if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedRank != 9) {
-                                            inNearRows = y >= 1 & y <= 4 ? 1 : 0;
+                                            inNearRows = y >= 1 & y <= 4;
                                         } else {
-                                            inNearRows = 0;
+                                            inNearRows = false;
                                         }
 
-                                        if (inNearRows != 0 && (!globals.__Global.InprogressGame.AIFlagIsBombed || (globals.__Global.ScannerResults.OnboardPieceCount[9, 0] != 0 && globals.__Global.ScannerResults.OnboardPieceCount[0, 1] != 0))) {
+                                        if (inNearRows && (!globals.__Global.InprogressGame.AIFlagIsBombed || (globals.__Global.ScannerResults.OnboardPieceCount[9, 0] != 0 && globals.__Global.ScannerResults.OnboardPieceCount[0, 1] != 0))) {
                                             savedRank = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedRank;
                                             globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[y, x].PerceivedRank = 9;
                                             rank = 9;

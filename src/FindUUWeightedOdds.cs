@@ -44,7 +44,6 @@ namespace FindUUWeightedOdds
 
         private static void FindUUWeightedOddsWithUUSide(byte UUSide)
         {
-            bool bAIDoingRandomSetup = true;
             UUSideInfo r = default(UUSideInfo);
             r.UUSide = UUSide;
 			r.OSide = otherside.__Global.OtherSide(r.UUSide);
@@ -77,20 +76,20 @@ namespace FindUUWeightedOdds
 					}
 					break;
 			}
-            byte minX;
-            byte maxX;
-            minX = 0;
-            maxX = 0;
+            byte minY;
+            byte maxY;
+            minY = 0;
+            maxY = 0;
             switch (r.UUSide)
             {
                 case 1:
-                    minX = 7;
-                    maxX = 10;
+                    minY = 7;
+                    maxY = 10;
                     break;
 
                 case 2:
-                    minX = 1;
-                    maxX = 4;
+                    minY = 1;
+                    maxY = 4;
                     break;
             }
             double TotalUnknownWeight;
@@ -113,7 +112,7 @@ namespace FindUUWeightedOdds
                     globals.__Global.ScannerResults.UUScoreScratch[ThisY - 1, ThisX - 1].UUScoreMobile = 0;
                 }
             }
-            for (ThisY = minX; ThisY <= maxX; ThisY++)
+            for (ThisY = minY; ThisY <= maxY; ThisY++)
             {
                 for (ThisX = 1; ThisX <= 10; ThisX++)
                 {
@@ -140,7 +139,7 @@ namespace FindUUWeightedOdds
             globals.ShieldSet nShieldedType = default(globals.ShieldSet);
             if (bUUIsSetupBomb)
             {
-                for (ThisY = minX; ThisY <= maxX; ThisY++)
+                for (ThisY = minY; ThisY <= maxY; ThisY++)
                 {
                     for (ThisX = 1; ThisX <= 10; ThisX++)
                     {
@@ -168,7 +167,7 @@ namespace FindUUWeightedOdds
                 }
                 if (BombedAUUs == 1 && UnusedAUUs == 0 && globals.__Global.ScannerResults.ShieldedSquare[BombedAUUsY - 1, BombedAUUsX - 1].ShieldedStrength >= 3 && globals.__Global.ScannerResults.ShieldedSquare[BombedAUUsY - 1, BombedAUUsX - 1].ShieldedStrength >= LargestUUShield)
                 {
-                    for (ThisY = minX; ThisY <= maxX; ThisY++)
+                    for (ThisY = minY; ThisY <= maxY; ThisY++)
                     {
                         for (ThisX = 1; ThisX <= 10; ThisX++)
                         {
@@ -181,7 +180,7 @@ namespace FindUUWeightedOdds
                 }
                 else if (UnusedAUUs == 1 && BombedAUUs == 0 && globals.__Global.ScannerResults.ShieldedSquare[UnusedAUUsY - 1, UnusedAUUsX - 1].ShieldedStrength >= 3 && globals.__Global.ScannerResults.ShieldedSquare[UnusedAUUsY - 1, UnusedAUUsX - 1].ShieldedStrength >= LargestUUShield)
                 {
-                    for (ThisY = minX; ThisY <= maxX; ThisY++)
+                    for (ThisY = minY; ThisY <= maxY; ThisY++)
                     {
                         for (ThisX = 1; ThisX <= 10; ThisX++)
                         {
@@ -192,7 +191,7 @@ namespace FindUUWeightedOdds
                         }
                     }
                 }
-                for (ThisY = minX; ThisY <= maxX; ThisY++)
+                for (ThisY = minY; ThisY <= maxY; ThisY++)
                 {
                     for (ThisX = 1; ThisX <= 10; ThisX++)
                     {
@@ -215,13 +214,13 @@ namespace FindUUWeightedOdds
                     }
                 }
             }
-            for (ThisY = minX; ThisY <= maxX; ThisY++)
+            for (ThisY = minY; ThisY <= maxY; ThisY++)
             {
                 for (ThisX = 1; ThisX <= 10; ThisX++)
                 {
                     if (IsAUU.__Global.IsAUU(ThisX, ThisY))
                     {
-                        if (bUUIsSetupBomb == bAIDoingRandomSetup)
+                        if (bUUIsSetupBomb)
                         {
                             switch (r.UUSide)
                             {
@@ -318,7 +317,7 @@ namespace FindUUWeightedOdds
             }
             if (TotalUnknownWeight != 0)
             {
-                for (ThisY = minX; ThisY <= maxX; ThisY++)
+                for (ThisY = minY; ThisY <= maxY; ThisY++)
                 {
                     for (ThisX = 1; ThisX <= 10; ThisX++)
                     {
@@ -334,7 +333,7 @@ namespace FindUUWeightedOdds
                 if (r.UUSide == 2 && NumAUUs > 1 && globals.__Global.ScannerResults.TotalUnknownMobiles[1] != 0)
                 {
                     byte NumBorderingAUUs;
-                    for (ThisY = minX; ThisY <= maxX; ThisY++)
+                    for (ThisY = minY; ThisY <= maxY; ThisY++)
                     {
                         for (ThisX = 1; ThisX <= 10; ThisX++)
                         {
@@ -355,7 +354,7 @@ namespace FindUUWeightedOdds
                         }
                     }
                 }
-                for (ThisY = minX; ThisY <= maxX; ThisY++)
+                for (ThisY = minY; ThisY <= maxY; ThisY++)
                 {
                     for (ThisX = 1; ThisX <= 10; ThisX++)
                     {
@@ -369,7 +368,7 @@ namespace FindUUWeightedOdds
             bool Assigned;
             double ExtraAssignment;
             ExtraAssignment = 0;
-            for (ThisY = minX; ThisY <= maxX; ThisY++)
+            for (ThisY = minY; ThisY <= maxY; ThisY++)
             {
                 for (ThisX = 1; ThisX <= 10; ThisX++)
                 {
@@ -385,7 +384,7 @@ namespace FindUUWeightedOdds
             while (ExtraAssignment >= 0.1 && Assigned)
             {
                 Assigned = false;
-                for (ThisY = minX; ThisY <= maxX && ExtraAssignment >= 0.1; ThisY++)
+                for (ThisY = minY; ThisY <= maxY && ExtraAssignment >= 0.1; ThisY++)
                 {
                     for (ThisX = 1; ThisX <= 10 && ExtraAssignment >= 0.1; ThisX++)
                     {
@@ -399,7 +398,7 @@ namespace FindUUWeightedOdds
                 }
             }
 			// Sets UUScoreScratch.UUScoreMobile for all AUU combinations
-            for (ThisY = minX; ThisY <= maxX; ThisY++)
+            for (ThisY = minY; ThisY <= maxY; ThisY++)
             {
                 for (ThisX = 1; ThisX <= 10; ThisX++)
                 {
@@ -409,7 +408,7 @@ namespace FindUUWeightedOdds
                     }
                 }
             }
-            for (ThisY = minX; ThisY <= maxX; ThisY++)
+            for (ThisY = minY; ThisY <= maxY; ThisY++)
             {
                 for (ThisX = 1; ThisX <= 10; ThisX++)
                 {
@@ -422,7 +421,7 @@ namespace FindUUWeightedOdds
                 }
             }
 			// Fine tune the WeightedOddsMobile in case rounding above causes them to not add up to 100% in total.
-            for (ThisY = minX; ThisY <= maxX; ThisY++)
+            for (ThisY = minY; ThisY <= maxY; ThisY++)
             {
                 for (ThisX = 1; ThisX <= 10; ThisX++)
                 {
@@ -432,7 +431,7 @@ namespace FindUUWeightedOdds
                     }
                 }
             }
-            for (ThisY = minX; ThisY <= maxX; ThisY++)
+            for (ThisY = minY; ThisY <= maxY; ThisY++)
             {
                 for (ThisX = 1; ThisX <= 10; ThisX++)
                 {
@@ -510,19 +509,19 @@ namespace FindUUWeightedOdds
                     switch (r.ShieldScore)
                     {
                         case 0:
-                            NextStrengthLevel = (byte)2;
+                            NextStrengthLevel = 2;
                             break;
 
                         case 1:
-                            NextStrengthLevel = (byte)3;
+                            NextStrengthLevel = 3;
                             break;
 
                         case 2:
-                            NextStrengthLevel = (byte)4;
+                            NextStrengthLevel = 4;
                             break;
 
                         case 3:
-                            NextStrengthLevel = (byte)5;
+                            NextStrengthLevel = 5;
                             break;
                     }
 					break;
@@ -531,27 +530,27 @@ namespace FindUUWeightedOdds
                     switch (r.ShieldScore)
                     {
                         case 0:
-                            NextStrengthLevel = (byte)1;
+                            NextStrengthLevel = 1;
                             break;
 
                         case 1:
-                            NextStrengthLevel = (byte)2;
+                            NextStrengthLevel = 2;
                             break;
 
                         case 2:
-                            NextStrengthLevel = (byte)3;
+                            NextStrengthLevel = 3;
                             break;
 
                         case 3:
-                            NextStrengthLevel = (byte)4;
+                            NextStrengthLevel = 4;
                             break;
 
                         case 4:
-                            NextStrengthLevel = (byte)5;
+                            NextStrengthLevel = 5;
                             break;
 
                         case 5:
-                            NextStrengthLevel = (byte)5;
+                            NextStrengthLevel = 5;
                             break;
                     }
                     break;
@@ -560,27 +559,27 @@ namespace FindUUWeightedOdds
                     switch (r.ShieldScore)
                     {
                         case 0:
-                            NextStrengthLevel = (byte)1;
+                            NextStrengthLevel = 1;
                             break;
 
                         case 1:
-                            NextStrengthLevel = (byte)2;
+                            NextStrengthLevel = 2;
                             break;
 
                         case 2:
-                            NextStrengthLevel = (byte)3;
+                            NextStrengthLevel = 3;
                             break;
 
                         case 3:
-                            NextStrengthLevel = (byte)4;
+                            NextStrengthLevel = 4;
                             break;
 
                         case 4:
-                            NextStrengthLevel = (byte)5;
+                            NextStrengthLevel = 5;
                             break;
 
                         case 5:
-                            NextStrengthLevel = (byte)5;
+                            NextStrengthLevel = 5;
                             break;
                     }
                     break;
@@ -589,27 +588,27 @@ namespace FindUUWeightedOdds
                     switch (r.ShieldScore)
                     {
                         case 0:
-                            NextStrengthLevel = (byte)1;
+                            NextStrengthLevel = 1;
                             break;
 
                         case 1:
                         case 2:
-                            NextStrengthLevel = (byte)2;
+                            NextStrengthLevel = 2;
                             break;
 
                         case 3:
                         case 4:
-                            NextStrengthLevel = (byte)3;
+                            NextStrengthLevel = 3;
                             break;
 
                         case 5:
                         case 6:
-                            NextStrengthLevel = (byte)4;
+                            NextStrengthLevel = 4;
                             break;
 
                         case 7:
                         case 8:
-                            NextStrengthLevel = (byte)5;
+                            NextStrengthLevel = 5;
                             break;
                     }
                     break;

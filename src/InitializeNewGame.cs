@@ -74,44 +74,43 @@ namespace InitializeNewGame
             }
 
             for (I = 1; I <= 1000; I++)
-                for (X = 1; X <= 10; X++)
-                    for (Y = 1; Y <= 10; Y++)
+                for (Y = 1; Y <= 10; Y++)
+                    for (X = 1; X <= 10; X++)
                     {
-                        globals.__Global.InprogressGame.PositionHistory[I - 1, X - 1, Y - 1] = 0;
+                        globals.__Global.InprogressGame.PositionHistory[I - 1, Y - 1, X - 1] = 0;
                     }
 
-            for (X = 0; X <= 11; X++)
-                for (Y = 0; Y <= 11; Y++)
+            for (Y = 0; Y <= 11; Y++)
+                for (X = 0; X <= 11; X++)
                 {
-                    byte uTemp5 = (byte)X;
-                    if ((!((X != 0) && (X != 11) && (Y != 0) && (Y != 11))) || ((uTemp5 >= 5 && uTemp5 <= 6) && (Y >= 3 && Y <= 4) || (uTemp5 >= 5 && uTemp5 <= 6) && (Y >= 7 && Y <= 8)))
+                    if ((!((Y != 0) && (Y != 11) && (X != 0) && (X != 11))) || ((Y >= 5 && Y <= 6) && (X >= 3 && X <= 4) || (Y >= 5 && Y <= 6) && (X >= 7 && X <= 8)))
                     {
-                        globals.__Global.InprogressGame.GameSquareInfo[X, Y].SquareID = 0;
+                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID = 0;
                     }
                     else
                     {
-                        globals.__Global.InprogressGame.GameSquareInfo[X, Y].SquareID = 3;
+                        globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID = 3;
                     }
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].CapturedBomb = false;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].ShieldBomb = false;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].ActualRank = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].FreeRange = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedRank = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].PieceID = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].FirstMove = 1000;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].GuessMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].LastMove = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].MoveCount = 0;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedState = globals.PerceivedSet.PerceivedNone;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].CapturedBomb = false;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].ShieldBomb = false;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].ActualRank = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].FreeRange = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PieceID = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].FirstMove = 1000;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].GuessMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].LastMove = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].MoveCount = 0;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedState = globals.PerceivedSet.PerceivedNone;
                 }
 
-            for (X = 1; X <= 4; X++)
+            for (Y = 1; Y <= 4; Y++)
             {
-                for (Y = 1; Y <= 10; Y++)
+                for (X = 1; X <= 10; X++)
                 {
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].SquareID = 2;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].PerceivedRank = 13;
-                    globals.__Global.InprogressGame.GameSquareInfo[X, Y].PieceID = CoordinatesToPieceID.__Global.CoordinatesToPieceID((byte)Y, (byte)X);
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].SquareID = 2;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PerceivedRank = 13;
+                    globals.__Global.InprogressGame.GameSquareInfo[Y, X].PieceID = CoordinatesToPieceID.__Global.CoordinatesToPieceID((byte)X, (byte)Y);
                 }
             }
 
@@ -157,8 +156,7 @@ namespace InitializeNewGame
             globals.__Global.InprogressGame.AIFlagY = 0;
             globals.__Global.InprogressGame.CurrentMove = 1;
 
-            globals.SkillLevelSet temp4 = globals.__Global.GameSettings.SkillLevelState;
-            switch (temp4)
+            switch (globals.__Global.GameSettings.SkillLevelState)
             {
                 case globals.SkillLevelSet.SkillLevelBeginner:
                     globals.__Global.InprogressGame.TimeLimitSearchPlies = 3;

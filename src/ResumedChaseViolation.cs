@@ -1,20 +1,20 @@
 namespace ResumedChaseViolation {
     public static class __Global {
         public static bool ResumedChaseViolation(byte FromX, byte FromY, byte ToX, byte ToY, bool AtRiskPiece) {
-            bool BoolOne;
-            byte PieceIDTwo;
-            byte PieceIDThree = 0;
-            byte PieceIDFour = 0;
-            byte PieceIDFive = 0;
-            byte PieceIDSix;
-            byte PieceIDSeven;
-            byte PieceIDEight;
-            byte PieceIDNine;
+            bool MoverFound;
+            byte MoverPieceID;
+            byte Direction;
+            byte EvaderY = 0;
+            byte EvaderPieceID = 0;
+            byte EvaderX = 0;
+            byte MoverRank;
+            byte ChaseCount;
+            byte NextY;
+            byte NextX;
             byte ChasedPerceivedRank;
-            int MoveCountTen;
-            bool ResumedChaseViolationReturnValue = default;
-            ResumedChaseViolationReturnValue = false;
-            if ((int)(globals.__Global.GameSettings.ResumedChaseState) == (int)(globals.ResumedChaseSet.ResumedChaseDisabled)) {
+            int ChaseMove;
+            bool ResumedChaseViolationReturnValue = false;
+            if (globals.__Global.GameSettings.ResumedChaseState == globals.ResumedChaseSet.ResumedChaseDisabled) {
                 return ResumedChaseViolationReturnValue;
             }
             if (globals.__Global.InprogressGame.GameSquareInfo[ToY, ToX].SquareID != 3) {
@@ -26,99 +26,99 @@ namespace ResumedChaseViolation {
             if (globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].MoveCount == 0) {
                 return ResumedChaseViolationReturnValue;
             }
-            PieceIDTwo = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].PieceID;
-            PieceIDSix = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].ActualRank;
-            BoolOne = false;
-            MoveCountTen = globals.__Global.InprogressGame.CurrentMove;
-            while ((BoolOne == false) && (MoveCountTen - 2 >= 1)) {
-                MoveCountTen -= 2;
-                BoolOne = (globals.__Global.InprogressGame.MoveHistory[MoveCountTen - 1].MHFromPieceID == PieceIDTwo);
+            MoverPieceID = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].PieceID;
+            MoverRank = globals.__Global.InprogressGame.GameSquareInfo[FromY, FromX].ActualRank;
+            MoverFound = false;
+            ChaseMove = globals.__Global.InprogressGame.CurrentMove;
+            while (!MoverFound && (ChaseMove - 2 >= 1)) {
+                ChaseMove -= 2;
+                MoverFound = (globals.__Global.InprogressGame.MoveHistory[ChaseMove - 1].MHFromPieceID == MoverPieceID);
             }
-            if (!BoolOne) {
+            if (!MoverFound) {
                 return ResumedChaseViolationReturnValue;
             }
-            if (!ChaseEvadePair.__Global.ChaseEvadePair(MoveCountTen, ref PieceIDFive, ref PieceIDThree, ref PieceIDFour)) {
+            if (!ChaseEvadePair.__Global.ChaseEvadePair(ChaseMove, ref EvaderX, ref EvaderY, ref EvaderPieceID)) {
                 return ResumedChaseViolationReturnValue;
             }
-            if (globals.__Global.InprogressGame.CurrentMove == MoveCountTen + 2) {
+            if (globals.__Global.InprogressGame.CurrentMove == ChaseMove + 2) {
                 return ResumedChaseViolationReturnValue;
             }
-            if (Distance.__Global.Distance(ToY, ToX, PieceIDThree, PieceIDFive) > 1) {
+            if (Distance.__Global.Distance(ToY, ToX, EvaderY, EvaderX) > 1) {
                 return ResumedChaseViolationReturnValue;
             }
-            PieceIDSeven = (byte)ChaseEvadePairedMoveCount.__Global.ChaseEvadePairedMoveCount(PieceIDTwo, PieceIDFour, MoveCountTen + 2, true);
-            if (PieceIDSeven < 2) {
+            ChaseCount = (byte)ChaseEvadePairedMoveCount.__Global.ChaseEvadePairedMoveCount(MoverPieceID, EvaderPieceID, ChaseMove + 2, true);
+            if (ChaseCount < 2) {
                 return ResumedChaseViolationReturnValue;
             }
-            if (globals.__Global.InprogressGame.GameSquareInfo[PieceIDThree, PieceIDFive].PieceID != PieceIDFour) {
+            if (globals.__Global.InprogressGame.GameSquareInfo[EvaderY, EvaderX].PieceID != EvaderPieceID) {
                 return ResumedChaseViolationReturnValue;
             }
-            ChasedPerceivedRank = globals.__Global.InprogressGame.GameSquareInfo[PieceIDThree, PieceIDFive].PerceivedRank;
-            for (PieceIDTwo = 1; PieceIDTwo <= 8; PieceIDTwo++) {
-                PieceIDNine = (byte)(PieceIDFive + (short)globals.__Global.GameBoard.SurroundingBoxOrder[PieceIDTwo - 1].DimensionX);
-                PieceIDEight = (byte)(PieceIDThree + (short)globals.__Global.GameBoard.SurroundingBoxOrder[PieceIDTwo - 1].DimensionY);
-                if (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].LastMove > MoveCountTen) {
-                    switch ((int)(globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID)) {
+            ChasedPerceivedRank = globals.__Global.InprogressGame.GameSquareInfo[EvaderY, EvaderX].PerceivedRank;
+            for (Direction = 1; Direction <= 8; Direction++) {
+                NextX = (byte)(EvaderX + globals.__Global.GameBoard.SurroundingBoxOrder[Direction - 1].DimensionX);
+                NextY = (byte)(EvaderY + globals.__Global.GameBoard.SurroundingBoxOrder[Direction - 1].DimensionY);
+                if (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].LastMove > ChaseMove) {
+                    switch (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID) {
                     case 1:
-                        if (AttackerWins.__Global.AttackerWins(globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].ActualRank, ChasedPerceivedRank)) {
+                        if (AttackerWins.__Global.AttackerWins(globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].ActualRank, ChasedPerceivedRank)) {
                             return ResumedChaseViolationReturnValue;
                         }
                         break;
                     case 2:
-                        if (AttackerWins.__Global.AttackerWins(PieceIDSix, globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].PerceivedRank)) {
+                        if (AttackerWins.__Global.AttackerWins(MoverRank, globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].PerceivedRank)) {
                             return ResumedChaseViolationReturnValue;
                         }
                         break;
                     }
                 }
             }
-            for (PieceIDTwo = 1; PieceIDTwo <= 4; PieceIDTwo++) {
-                PieceIDNine = (byte)(ToX + (short)globals.__Global.GameBoard.SurroundingBoxOrder[PieceIDTwo - 1].DimensionX);
-                PieceIDEight = (byte)(ToY + (short)globals.__Global.GameBoard.SurroundingBoxOrder[PieceIDTwo - 1].DimensionY);
-                if ((PieceIDNine == PieceIDFive) && (PieceIDEight == PieceIDThree)) {
+            for (Direction = 1; Direction <= 4; Direction++) {
+                NextX = (byte)(ToX + globals.__Global.GameBoard.SurroundingBoxOrder[Direction - 1].DimensionX);
+                NextY = (byte)(ToY + globals.__Global.GameBoard.SurroundingBoxOrder[Direction - 1].DimensionY);
+                if ((NextX == EvaderX) && (NextY == EvaderY)) {
                 } else {
-                    if ((globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 2) && AttackerWins.__Global.AttackerWins(PieceIDSix, globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].PerceivedRank)) {
+                    if ((globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 2) && AttackerWins.__Global.AttackerWins(MoverRank, globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].PerceivedRank)) {
                         return ResumedChaseViolationReturnValue;
                     }
                 }
             }
             if (ToX < 10) {
-                PieceIDNine = ToX;
-                PieceIDEight = ToY;
+                NextX = ToX;
+                NextY = ToY;
                 do {
-                    PieceIDNine += 1;
-                } while (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 3);
-                if ((globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].PerceivedRank == 9)) {
+                    NextX += 1;
+                } while (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 3);
+                if ((globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].PerceivedRank == 9)) {
                     return ResumedChaseViolationReturnValue;
                 }
             }
             if (ToX > 1) {
-                PieceIDNine = ToX;
-                PieceIDEight = ToY;
+                NextX = ToX;
+                NextY = ToY;
                 do {
-                    PieceIDNine -= 1;
-                } while (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 3);
-                if ((globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].PerceivedRank == 9)) {
+                    NextX -= 1;
+                } while (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 3);
+                if ((globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].PerceivedRank == 9)) {
                     return ResumedChaseViolationReturnValue;
                 }
             }
             if (ToY < 10) {
-                PieceIDNine = ToX;
-                PieceIDEight = ToY;
+                NextX = ToX;
+                NextY = ToY;
                 do {
-                    PieceIDEight += 1;
-                } while (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 3);
-                if ((globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].PerceivedRank == 9)) {
+                    NextY += 1;
+                } while (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 3);
+                if ((globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].PerceivedRank == 9)) {
                     return ResumedChaseViolationReturnValue;
                 }
             }
             if (ToY > 1) {
-                PieceIDNine = ToX;
-                PieceIDEight = ToY;
+                NextX = ToX;
+                NextY = ToY;
                 do {
-                    PieceIDEight -= 1;
-                } while (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 3);
-                if ((globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[PieceIDEight, PieceIDNine].PerceivedRank == 9)) {
+                    NextY -= 1;
+                } while (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 3);
+                if ((globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].SquareID == 2) && (globals.__Global.InprogressGame.GameSquareInfo[NextY, NextX].PerceivedRank == 9)) {
                     return ResumedChaseViolationReturnValue;
                 }
             }

@@ -47,7 +47,7 @@ namespace SearchForAIFlagProtectRoutes
 
          static void CheckForFlagProtectRoutes(ref SearchForAIFlagProtectRoutesGlobals g, byte ThisX, byte ThisY, byte LastX, byte LastY)
         {
-            ForLoopNotePad h = new ForLoopNotePad();
+            SquareInFocus h = new SquareInFocus();
             h.ThisX = ThisX;
             h.ThisY = ThisY;
             if (g.ProtectEvaluated[h.ThisY - 1, h.ThisX - 1] == true)               //Was this FlagProtectRoute fully evaluated before?
@@ -127,7 +127,7 @@ namespace SearchForAIFlagProtectRoutes
             }           //Mobile Move, after the ScoutRange Move's passed-over squares.
         }       //Routine
 
-        static void SetRouteInfo(ref SearchForAIFlagProtectRoutesGlobals g, ref ForLoopNotePad h)
+        static void SetRouteInfo(ref SearchForAIFlagProtectRoutesGlobals g, ref SquareInFocus h)
         {
             globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].AIFlagThreat[g.FlagThreatIndex - 1].ThreatIntercepted = true;
             globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareRoutesInfo[g.ProtectY - 1, g.ProtectX - 1].FlagProtectRoute = true;
@@ -137,7 +137,7 @@ namespace SearchForAIFlagProtectRoutes
             CheckFlagProtectNextSquare(ref g, ref h, g.ProtectX, g.ProtectY, h.ThisX, h.ThisY, h.ThisX, h.ThisY);
         }       //Routine
 
-        static void CheckFlagProtectNextSquare(ref SearchForAIFlagProtectRoutesGlobals g, ref ForLoopNotePad h, byte PieceX, byte PieceY, byte ThisX, byte ThisY, byte NextX, byte NextY)
+        static void CheckFlagProtectNextSquare(ref SearchForAIFlagProtectRoutesGlobals g, ref SquareInFocus h, byte PieceX, byte PieceY, byte ThisX, byte ThisY, byte NextX, byte NextY)
         {
             if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[PieceY - 1, PieceX - 1, ThisY - 1, ThisX - 1].FlagProtectNextSquares == 3)
             {
@@ -175,7 +175,7 @@ namespace SearchForAIFlagProtectRoutes
             public byte FlagTargetY;
         }
 
-        private struct ForLoopNotePad
+        private struct SquareInFocus
         {
             public byte ThisX;
             public byte ThisY;

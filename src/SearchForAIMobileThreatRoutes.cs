@@ -31,28 +31,28 @@ namespace SearchForAIMobileThreatRoutes
                 {
                     if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].SquareID == 2 
                             && globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.PieceY - 1,g.PieceX - 1,PursuitY - 1,PursuitX - 1].Access != 0 
-                            && AttackerLoseAttacker_Check(ref g, PursuitX, PursuitY) == true 
+                            && AttackerWins_Check(ref g, PursuitX, PursuitY) == true 
                             && !(PiecePerceivedState != globals.PerceivedSet.PerceivedKnown 
                             && PieceValue * globals.__Global.AIRevealRankLostValueFactor[g.PieceRank - 1] * globals.__Global.AIPieceAggressionFactor[(int)globals.__Global.GameSettings.AggressionLevel] > globals.__Global.ScannerResults.MobilePieceValue[globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].PerceivedRank - 1,1]))      //Skip the target if revealing this piece's rank risks more than the target is worth.
                     {
                         //Valid Threat
-                        byte ScoutPieceID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].PieceID;
-                        byte ScoutPieceX = PursuitX;
-                        byte ScoutPieceY = PursuitY;
-                        byte ScoutPieceDistance = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.PieceY - 1,g.PieceX - 1,PursuitY - 1,PursuitX - 1].ToSquareDistance;
-                        int ScoutPieceValue = globals.__Global.ScannerResults.MobilePieceValue[globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].PerceivedRank - 1,1];
-                        byte ScoutPieceFreeRange = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].FreeRange;
-                        double ThisScore = CalcPursuitInterceptPriority(ref g,ScoutPieceValue, ScoutPieceDistance, ScoutPieceFreeRange);
-                        int ThreatInterceptValue = (int) (ScoutPieceValue * globals.__Global.MobileThreatRouteFactor[ScoutPieceDistance - 1]);
-                        int ThreatInterceptValueNeg = - (int) (ScoutPieceValue * globals.__Global.MobileThreatRouteFactor[ScoutPieceDistance + 1 - 1]);
+                        byte TargetPieceID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].PieceID;
+                        byte TargetPieceX = PursuitX;
+                        byte TargetPieceY = PursuitY;
+                        byte TargetPieceDistance = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].SquareToSquares[g.PieceY - 1,g.PieceX - 1,PursuitY - 1,PursuitX - 1].ToSquareDistance;
+                        int TargetPieceValue = globals.__Global.ScannerResults.MobilePieceValue[globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].PerceivedRank - 1,1];
+                        byte TargetPieceFreeRange = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[PursuitY,PursuitX].FreeRange;
+                        double ThisScore = CalcPursuitInterceptPriority(ref g,TargetPieceValue, TargetPieceDistance, TargetPieceFreeRange);
+                        int ThreatInterceptValue = (int) (TargetPieceValue * globals.__Global.MobileThreatRouteFactor[TargetPieceDistance - 1]);
+                        int ThreatInterceptValueNeg = - (int) (TargetPieceValue * globals.__Global.MobileThreatRouteFactor[TargetPieceDistance + 1 - 1]);
                         if (ThisScore > BestScore)
                         {       //if its the best found found so far
                             FoundPursuitPath = true;
                             BestScore = ThisScore;
-                            FoundPursuitTargetPieceID = ScoutPieceID;
-                            FoundPursuitTargetPieceFreeRange = ScoutPieceFreeRange;
-                            FoundPursuitTargetX = ScoutPieceX;
-                            FoundPursuitTargetY = ScoutPieceY;
+                            FoundPursuitTargetPieceID = TargetPieceID;
+                            FoundPursuitTargetPieceFreeRange = TargetPieceFreeRange;
+                            FoundPursuitTargetX = TargetPieceX;
+                            FoundPursuitTargetY = TargetPieceY;
                             FoundPursuitValue = ThreatInterceptValue;
                             FoundPursuitValueNeg = ThreatInterceptValueNeg;
                         }       //if ThisScore
@@ -72,10 +72,10 @@ namespace SearchForAIMobileThreatRoutes
             }
         }           //Routine
 
-        static bool AttackerLoseAttacker_Check(ref SearchForAIMobileThreatRoutesGlobals g,byte TargetX, byte TargetY)
+        static bool AttackerWins_Check(ref SearchForAIMobileThreatRoutesGlobals g,byte TargetX, byte TargetY)
         {
             globals.MoveResultSet LocalMoveResult;
-            if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[TargetY,TargetX].PerceivedRank == 9)         //Know rank is Spy
+            if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[TargetY,TargetX].PerceivedRank == 9)         //Known rank is Scout
             {
                 LocalMoveResult = globals.MoveResultSet.MoveResultLoseAttack;
             }
@@ -87,8 +87,7 @@ namespace SearchForAIMobileThreatRoutes
             {
                 LocalMoveResult = MobilePieceAttackResult. __Global. MobilePieceAttackResult((byte)g.PieceRank, (byte)globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[TargetY,TargetX].PerceivedRank, 1, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[TargetY,TargetX].PerceivedState);
             }
-            bool TempReturn = LocalMoveResult == globals.MoveResultSet.MoveResultWinAttack;
-            return TempReturn;
+            return LocalMoveResult == globals.MoveResultSet.MoveResultWinAttack;
         }           //Function
 
         static double CalcPursuitInterceptPriority(ref SearchForAIMobileThreatRoutesGlobals g, int PursuitPieceValue, byte PursuitPieceDistance, byte PursuitPieceFreeRange)

@@ -52,8 +52,8 @@ namespace SearchForBombThreatRoutes
                     if (destinationY < xEnd)                    {
                         xEnd += 1;
                         do                        {
-                            if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)targetY, (int)destinationY].SquareID == state.OSide) && (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, destinationY- 1].Access != 0) && IsBombTarget(ref state, destinationY, targetY))                            {
-                                targetID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)targetY, (int)destinationY].PieceID;
+                            if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[targetY, destinationY].SquareID == state.OSide) && (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, destinationY- 1].Access != 0) && IsBombTarget(ref state, destinationY, targetY))                            {
+                                targetID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[targetY, destinationY].PieceID;
                                 state.TargetX = destinationY;
                                 state.TargetY = targetY;
                                 byte Distance = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, destinationY- 1].ToSquareDistance;
@@ -109,15 +109,15 @@ namespace SearchForBombThreatRoutes
             bool returnBool = false;
             switch(state.MoverSide)            {
                 case 1:
-                    if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)TargetY, (int)TargetX].PerceivedRank == 12)                    {
+                    if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[TargetY, TargetX].PerceivedRank == 12)                    {
                         returnBool = true;
-                    } else if (((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)TargetY, (int)TargetX].PerceivedRank == 13) && globals.__Global.ScannerResults.ShieldingSquare[TargetY- 1, TargetX- 1].LikelyFlagProtector))                    {
+                    } else if (((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[TargetY, TargetX].PerceivedRank == 13) && globals.__Global.ScannerResults.ShieldingSquare[TargetY- 1, TargetX- 1].LikelyFlagProtector))                    {
                         returnBool = true;
                     }
 
                     break;
                 case 2:
-                    if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)TargetY, (int)TargetX].ActualRank == 12) && (state.PieceRank == 8 || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistEnabled))                    {
+                    if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[TargetY, TargetX].ActualRank == 12) && (state.PieceRank == 8 || globals.__Global.GameSettings.BombsPersistState == BombsPersistSet.BombsPersistEnabled))                    {
                         returnBool = true;
                     }
 
@@ -132,7 +132,7 @@ namespace SearchForBombThreatRoutes
             int returnInt = default(int);
             switch(state.MoverSide)            {
                 case 1:
-                    if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)state.TargetY, (int)state.TargetX].PerceivedRank == 12)                    {
+                    if (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[state.TargetY, state.TargetX].PerceivedRank == 12)                    {
                         SetupSet setupState = globals.__Global.GameSettings.OpponentSetupState;
                         if (setupState == SetupSet.SetupGenerated || setupState == SetupSet.SetupSuperSetup)                        {
                             returnInt = 175;

@@ -25,7 +25,7 @@ namespace SearchForFlagThreatRoutes
             int thisThreatValueNeg;
             int intValue;
             int intValueNeg;
-            state = new FlagRouteState(); state.MoverSide = MoverSide; state.PieceRank = PieceRank; state.PieceY = PieceY; state.PieceX = PieceX; state.OSide = otherside.__Global.OtherSide(state.MoverSide); if ((state.MoverSide == 2) && !(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)globals.__Global.InprogressGame.AIFlagY, (int)globals.__Global.InprogressGame.AIFlagX].SquareID == 1))            {
+            state = new FlagRouteState(); state.MoverSide = MoverSide; state.PieceRank = PieceRank; state.PieceY = PieceY; state.PieceX = PieceX; state.OSide = otherside.__Global.OtherSide(state.MoverSide); if ((state.MoverSide == 2) && !(globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[globals.__Global.InprogressGame.AIFlagY, globals.__Global.InprogressGame.AIFlagX].SquareID == 1))            {
                 return;
             }
 
@@ -50,8 +50,8 @@ namespace SearchForFlagThreatRoutes
                             if (targetX < xEnd)                            {
                                 xEnd += 1;
                                 do                                {
-                                    if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)targetY, (int)targetX].SquareID == 2) && (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, targetX- 1].Access != 0) && CanThreatenFlag(ref state, targetX, targetY, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, targetX- 1].ToSquareDistance))                                    {
-                                        targetID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)targetY, (int)targetX].PieceID;
+                                    if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[targetY, targetX].SquareID == 2) && (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, targetX- 1].Access != 0) && CanThreatenFlag(ref state, targetX, targetY, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, targetX- 1].ToSquareDistance))                                    {
+                                        targetID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[targetY, targetX].PieceID;
                                         destinationX = targetX;
                                         destinationY = targetY;
                                         targetDistance = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, targetY- 1, targetX- 1].ToSquareDistance;
@@ -85,7 +85,7 @@ namespace SearchForFlagThreatRoutes
                 case 2:
                     if ((globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, globals.__Global.InprogressGame.AIFlagY- 1, globals.__Global.InprogressGame.AIFlagX- 1].Access != 0) && CanThreatenFlag(ref state, globals.__Global.InprogressGame.AIFlagX, globals.__Global.InprogressGame.AIFlagY, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, globals.__Global.InprogressGame.AIFlagY- 1, globals.__Global.InprogressGame.AIFlagX- 1].ToSquareDistance))                    {
                         routeExists = true;
-                        bestTargetPieceID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)globals.__Global.InprogressGame.AIFlagY, (int)globals.__Global.InprogressGame.AIFlagX].PieceID;
+                        bestTargetPieceID = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[globals.__Global.InprogressGame.AIFlagY, globals.__Global.InprogressGame.AIFlagX].PieceID;
                         bestTargetX = globals.__Global.InprogressGame.AIFlagX;
                         bestTargetY = globals.__Global.InprogressGame.AIFlagY;
                         bestTargetDistance = globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].SquareToSquares[state.PieceY- 1, state.PieceX- 1, globals.__Global.InprogressGame.AIFlagY- 1, globals.__Global.InprogressGame.AIFlagX- 1].ToSquareDistance;
@@ -127,7 +127,7 @@ namespace SearchForFlagThreatRoutes
             switch(state.MoverSide)            {
                 case 1:
                     if (globals.__Global.InprogressMove.OpponentFlagIsKnown)                    {
-                        returnBool = (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[(int)TargetY, (int)TargetX].PerceivedRank == 11);
+                        returnBool = (globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly- 1].NodeSquareInfo[TargetY, TargetX].PerceivedRank == 11);
                     } else                    {
                         returnBool = (globals.__Global.ScannerResults.DefenderUUAttackedValue[state.PieceRank- 1, TargetY- 1, TargetX- 1, state.OSide- 1] > 0);
                     }

@@ -1440,21 +1440,21 @@ namespace FindBestMove
                 return;
             }
 
-            SortMoves3(ref Node, 1, Node.NodeMoveCount);
+            QuickSortMoves(ref Node, 1, Node.NodeMoveCount);
         }
 
-        private static void SortMoves3(ref NodeState Node, byte Start, byte Stop)
+        private static void QuickSortMoves(ref NodeState Node, byte Start, byte Stop)
         {
             byte mid;
             if (Start < Stop)
             {
-                mid = SortMoves2(ref Node, Start, Stop);
-                SortMoves3(ref Node, Start, (byte)(mid - 1));
-                SortMoves3(ref Node, (byte)(mid + 1), Stop);
+                mid = PartitionMoves(ref Node, Start, Stop);
+                QuickSortMoves(ref Node, Start, (byte)(mid - 1));
+                QuickSortMoves(ref Node, (byte)(mid + 1), Stop);
             }
         }
 
-        private static byte SortMoves2(ref NodeState Node, byte Start, byte Stop)
+        private static byte PartitionMoves(ref NodeState Node, byte Start, byte Stop)
         {
             byte retValue;
             int pivot = Node.Move[Node.SortedMovesIndex[Start - 1] - 1].MRSortValue;
@@ -1473,17 +1473,17 @@ namespace FindBestMove
                 }
                 if (i < j)
                 {
-                    exchange(ref Node.SortedMovesIndex[i - 1], ref Node.SortedMovesIndex[j - 1]);
+                    Exchange(ref Node.SortedMovesIndex[i - 1], ref Node.SortedMovesIndex[j - 1]);
                 }
             }
 
-            exchange(ref Node.SortedMovesIndex[Start - 1], ref Node.SortedMovesIndex[j - 1]);
+            Exchange(ref Node.SortedMovesIndex[Start - 1], ref Node.SortedMovesIndex[j - 1]);
             retValue = j;
 
             return retValue;
         }
 
-        private static void exchange(ref byte A, ref byte B)
+        private static void Exchange(ref byte A, ref byte B)
         {
             byte Temp;
             Temp = A;
@@ -1493,16 +1493,16 @@ namespace FindBestMove
 
         private static void SearchMoves(ref NodeState Node)
         {
-            byte ThisMove_I2;
+            byte ThisMoveIndex;
             var Highest = Node.NodeMoveCount;
-            for (ThisMove_I2 = 1; ThisMove_I2 <= Highest; ThisMove_I2 += 1)
+            for (ThisMoveIndex = 1; ThisMoveIndex <= Highest; ThisMoveIndex += 1)
             {
                 if (globals.__Global.InprogressMove.CurrentPly == 1 && Node.AtLeastOneMoveFound)
                 {
                     globals.__Global.InprogressMove.MoveElapsedTime = DateTime.Now - globals.__Global.InprogressMove.MoveStartTime;
                     if (globals.__Global.InprogressMove.MoveElapsedTime.TotalSeconds >= globals.__Global.GameSettings.AIMoveTimeLimit)
                     {
-                        if (ThisMove_I2 / (double)Node.NodeMoveCount < 0.667)
+                        if (ThisMoveIndex / (double)Node.NodeMoveCount < 0.667)
                         {
                             globals.__Global.InprogressGame.LastSearchWasTerminated = true;
                             globals.__Global.InprogressGame.SearchPliesTerminations[globals.__Global.InprogressGame.TimeLimitSearchPlies - 1] = (byte)(globals.__Global.InprogressGame.SearchPliesTerminations[globals.__Global.InprogressGame.TimeLimitSearchPlies - 1] + 1);
@@ -1514,31 +1514,31 @@ namespace FindBestMove
 
                 if (globals.__Global.InprogressMove.CurrentPly < globals.__Global.InprogressGame.TimeLimitSearchPlies)
                 {
-                    SearchChildNode(ref Node, ref ThisMove_I2);
+                    SearchChildNode(ref Node, ref ThisMoveIndex);
                     if (Node.Prune) return;
                 }
                 else
                 {
-                    Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRChildBestRating = 0;
-                    Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRSequenceToHereRating = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRMoveNetRating;
-                    UpdateNodeBest(ref Node, ref ThisMove_I2);
+                    Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRChildBestRating = 0;
+                    Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRSequenceToHereRating = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRMoveNetRating;
+                    UpdateNodeBest(ref Node, ref ThisMoveIndex);
                 }
             }
         }
 
-        private static void UpdateNodeBest(ref NodeState Node, ref byte ThisMove_I2)
+        private static void UpdateNodeBest(ref NodeState Node, ref byte ThisMoveIndex)
         {
-            if (ThisMove_I2 == 1 || Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRSequenceToHereRating > Node.ThisNodeBestRating || (Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRSequenceToHereRating == Node.ThisNodeBestRating && Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRMoveNetRating > Node.Move[Node.SortedMovesIndex[Node.ThisNodeBestIndex - 1] - 1].MRMoveNetRating) || (Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRSequenceToHereRating == Node.ThisNodeBestRating && Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRMoveNetRating == Node.Move[Node.SortedMovesIndex[Node.ThisNodeBestIndex - 1] - 1].MRMoveNetRating && Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromLastMove < Node.ThisNodeBestLastMove))
+            if (ThisMoveIndex == 1 || Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRSequenceToHereRating > Node.ThisNodeBestRating || (Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRSequenceToHereRating == Node.ThisNodeBestRating && Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRMoveNetRating > Node.Move[Node.SortedMovesIndex[Node.ThisNodeBestIndex - 1] - 1].MRMoveNetRating) || (Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRSequenceToHereRating == Node.ThisNodeBestRating && Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRMoveNetRating == Node.Move[Node.SortedMovesIndex[Node.ThisNodeBestIndex - 1] - 1].MRMoveNetRating && Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromLastMove < Node.ThisNodeBestLastMove))
             {
                 globals.__Global.InprogressMove.DebugNodeRatingsBetter++;
-                Node.ThisNodeBestRating = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRSequenceToHereRating;
-                Node.ThisNodeBestIndex = ThisMove_I2;
-                Node.ThisNodeBestLastMove = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromLastMove;
+                Node.ThisNodeBestRating = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRSequenceToHereRating;
+                Node.ThisNodeBestIndex = ThisMoveIndex;
+                Node.ThisNodeBestLastMove = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromLastMove;
 
                 var StopIterativeDeepeningVar = globals.__Global.InprogressMove.CurrentPly;
                 if ((StopIterativeDeepeningVar >= 2) & (StopIterativeDeepeningVar <= (byte)(globals.__Global.InprogressGame.TimeLimitSearchPlies - 1)))
                 {
-                    if (Node.ParentNodeBestRating >= Node.ParentMoveNetRating - Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRSequenceToHereRating)
+                    if (Node.ParentNodeBestRating >= Node.ParentMoveNetRating - Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRSequenceToHereRating)
                     {
                         Node.Prune = true;
                         globals.__Global.InprogressMove.DebugPrunes = globals.__Global.InprogressMove.DebugPrunes + 1;
@@ -1551,11 +1551,11 @@ namespace FindBestMove
 
                 if (globals.__Global.InprogressMove.CurrentPly == 1)
                 {
-                    globals.__Global.InprogressMove.BestMoveFromActualRank = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromActualRank;
-                    globals.__Global.InprogressMove.BestMoveFromX = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromX;
-                    globals.__Global.InprogressMove.BestMoveFromY = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromY;
-                    globals.__Global.InprogressMove.BestMoveToX = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCToX;
-                    globals.__Global.InprogressMove.BestMoveToY = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCToY;
+                    globals.__Global.InprogressMove.BestMoveFromActualRank = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromActualRank;
+                    globals.__Global.InprogressMove.BestMoveFromX = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromX;
+                    globals.__Global.InprogressMove.BestMoveFromY = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromY;
+                    globals.__Global.InprogressMove.BestMoveToX = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCToX;
+                    globals.__Global.InprogressMove.BestMoveToY = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCToY;
                     Node.AtLeastOneMoveFound = true;
                 }
             }
@@ -1566,28 +1566,28 @@ namespace FindBestMove
 
             if (globals.__Global.InprogressMove.CurrentPly == 1)
             {
-                DebugCode.__Global.WriteDebugMove(ThisMove_I2, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1], Node.Prune);
+                DebugCode.__Global.WriteDebugMove(ThisMoveIndex, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1], Node.Prune);
             }
         }
 
-        private static void SearchChildNode(ref NodeState Node, ref byte ThisMove_I2)
+        private static void SearchChildNode(ref NodeState Node, ref byte ThisMoveIndex)
         {
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.BombProtectMove = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRBombProtectRating > 0;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.FlagProtectMove = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRFlagProtectRating > 0;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatMove = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRMobileThreatRating > 0;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MoverPieceID = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromPieceID;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatTargetX = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCMobileThreatTargetX;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatTargetY = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCMobileThreatTargetY;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatTargetFreeRange = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCMobileThreatTargetFreeRange;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatRating = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRMobileThreatRating;
-            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.ContingentRating = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRContingentRating;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.BombProtectMove = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRBombProtectRating > 0;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.FlagProtectMove = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRFlagProtectRating > 0;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatMove = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRMobileThreatRating > 0;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MoverPieceID = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromPieceID;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatTargetX = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCMobileThreatTargetX;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatTargetY = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCMobileThreatTargetY;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatTargetFreeRange = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCMobileThreatTargetFreeRange;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.MobileThreatRating = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRMobileThreatRating;
+            globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].ThisNodeMovedInfo.ContingentRating = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRContingentRating;
 
             globals.__Global.InprogressMove.DebugNodesRecursed++;
-            Node.ThisMoveChildNodeBestRating = FindBestMove(Node.OSide, Node.ThisNodeBestRating, ThisMove_I2, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromX, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromY, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCToX, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCToY, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCMoveResult, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCScoutMove, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRMoveNetRating, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromY, Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MCFromX]);
-            Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRChildBestRating = Node.ThisMoveChildNodeBestRating;
-            Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRSequenceToHereRating = Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRMoveNetRating - Node.Move[Node.SortedMovesIndex[ThisMove_I2 - 1] - 1].MRChildBestRating;
+            Node.ThisMoveChildNodeBestRating = FindBestMove(Node.OSide, Node.ThisNodeBestRating, ThisMoveIndex, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromX, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromY, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCToX, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCToY, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCMoveResult, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCScoutMove, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRMoveNetRating, globals.__Global.InprogressNode[globals.__Global.InprogressMove.CurrentPly - 1].NodeSquareInfo[Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromY, Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MCFromX]);
+            Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRChildBestRating = Node.ThisMoveChildNodeBestRating;
+            Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRSequenceToHereRating = Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRMoveNetRating - Node.Move[Node.SortedMovesIndex[ThisMoveIndex - 1] - 1].MRChildBestRating;
 
-            UpdateNodeBest(ref Node, ref ThisMove_I2);
+            UpdateNodeBest(ref Node, ref ThisMoveIndex);
         }
 
         private struct NodeState
