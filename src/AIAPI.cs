@@ -162,7 +162,7 @@ namespace AIAPI
     {
       for (Y = 1; Y <= 10; Y++)
       {
-        globals.__Global.ScannerResults.WeightedOdds[X-1,Y-1] = new WeightedOddsRecord();
+        globals.__Global.ScannerResults.WeightedOdds[Y-1,X-1] = new WeightedOddsRecord();
       }
     }
     globals.__Global.ScannerResults.ShieldedSquare = new ShieldedSquareRecord[10,10];
@@ -170,7 +170,7 @@ namespace AIAPI
     {
       for (Y = 1; Y <= 10; Y++)
       {
-        globals.__Global.ScannerResults.ShieldedSquare[X-1,Y-1] = new ShieldedSquareRecord();
+        globals.__Global.ScannerResults.ShieldedSquare[Y-1,X-1] = new ShieldedSquareRecord();
       }
     }
     globals.__Global.ScannerResults.ShieldingSquare = new ShieldingSquareRecord[10,10];
@@ -178,7 +178,7 @@ namespace AIAPI
     {
       for (Y = 1; Y <= 10; Y++)
       {
-        globals.__Global.ScannerResults.ShieldingSquare[X-1,Y-1] = new ShieldingSquareRecord();
+        globals.__Global.ScannerResults.ShieldingSquare[Y-1,X-1] = new ShieldingSquareRecord();
       }
     }
     
@@ -191,7 +191,7 @@ namespace AIAPI
     {
       for (Y = 1; Y <= 10; Y++)
       {
-        globals.__Global.ScannerResults.UUScore[X-1,Y-1] = defaultrecords.__Global.GetDefaultUUScoreRecord();
+        globals.__Global.ScannerResults.UUScore[Y-1,X-1] = defaultrecords.__Global.GetDefaultUUScoreRecord();
       }
     }
     globals.__Global.ScannerResults.UUScoreScratch = new UUScoreRecord[10,10];
@@ -199,7 +199,7 @@ namespace AIAPI
     {
       for (Y = 1; Y <= 10; Y++)
       {
-        globals.__Global.ScannerResults.UUScoreScratch[X-1,Y-1] = defaultrecords.__Global.GetDefaultUUScoreRecord();
+        globals.__Global.ScannerResults.UUScoreScratch[Y-1,X-1] = defaultrecords.__Global.GetDefaultUUScoreRecord();
       }
     }
 	}

@@ -590,8 +590,8 @@ namespace GetBufferedGeneratedSetup
             {
                 for (X = 1; X <= 10; X++)
                 {
-                    byte usee = GameBoard.BufferedSetup[Y - 1, X - 1];
-                    if (usee >= LowPieceRank && usee <= HighPieceRank)
+                    byte PlacedRank = GameBoard.BufferedSetup[Y - 1, X - 1];
+                    if (PlacedRank >= LowPieceRank && PlacedRank <= HighPieceRank)
                     {
                         PieceCountPointer[GameBoard.BufferedSetup[Y - 1, X - 1] - 1]--;
                     }
